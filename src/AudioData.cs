@@ -1,0 +1,6 @@
+using UnityEngine;
+
+class AudioData {
+    public AudioClip clip;
+    public float startTime;
+}

@@ -1,0 +1,110 @@
+using UnityEngine;
+
+public class ObjectDrag : TouchObject {
+	
+	public bool randomStartPlace;
+	public Vector2 dragDXY = new Vector2(10000000000, 10000000000);
+	public Rect dragRect = new Rect(0, 0, 0, 0);
+	public bool backForceOn = true;
+	public string onBackMessage;
+	
+	private bool isDrag;
+	private bool isBack;
+	private Vector3 lastObjPos;
+	private Vector3 basePostion = Vector3.zero;
+	private float dragDist = 1;
+
+	void Start()
+	{
+		if(dragDXY.x != 0 || dragDXY.y != 0)
+		{
+			dragRect.xMin = -dragDXY.x;
+			dragRect.xMax =  dragDXY.x;
+			dragRect.yMin = -dragDXY.y;
+			dragRect.yMax =  dragDXY.y;
+		}
+		
+		Vector3 startPlace = Vector3.zero;
+		if(randomStartPlace)
+		{
+			startPlace = new Vector3(Random.Range(dragRect.xMin, dragRect.xMax), Random.Range(dragRect.yMin, dragRect.yMax), 0);
+		}
+		basePostion = transform.position;
+		transform.position = basePostion + startPlace;
+	}
+	
+	protected override void Update_This()
+	{
+		if(!isBack && !isDrag && basePostion.magnitude > 0 && (transform.position - basePostion).magnitude > 2) isDrag = true;
+		if(isSlideID(this.gameObject.GetInstanceID()) && isDrag)
+		{
+			if(backForceOn) isBack = true;
+			isDrag = false;
+			dragDist = getDragDist();
+		}
+		if(isBack && !isDrag)
+		{
+			Vector3 dist = basePostion - transform.position;
+			if(dist.magnitude > 10)
+			{
+				float force = 20 * dist.magnitude / dragDist;
+				transform.position += dist.normalized * force;
+			}
+			else
+			{
+				transform.position = basePostion;
+				isBack = false;
+				isDrag = false;
+				if(onBackMessage != null && onBackMessage.Length > 0)
+				{
+					SendMessage(onBackMessage);
+				}
+			}
+		}
+	}
+	
+	protected override void onTapAction()
+	{
+		if(!isDrag)
+		{
+			isDrag = true;
+			lastObjPos = transform.position;
+		}
+	}
+	
+	protected override void onSlideAction(Vector2 delta)
+	{
+		isDrag = true;
+		Vector2 d = delta;
+		Vector3 v = lastObjPos + (Vector3)d;
+		v.x = Mathf.Max(Mathf.Min(v.x, basePostion.x + dragRect.xMax), basePostion.x + dragRect.xMin);
+		v.y = Mathf.Max(Mathf.Min(v.y, basePostion.y + dragRect.yMax), basePostion.y + dragRect.yMin);
+		v.z = transform.position.z;
+		transform.position = v;
+	}
+	
+	float getDragDist()
+	{
+		return Mathf.Max(20, (transform.position - basePostion).magnitude);
+	}
+
+	public Vector3 getBasePosition()
+	{
+		return basePostion;
+	}
+	
+	public void setBasePosition(Vector3 basePosition)
+	{
+		basePostion = basePosition;
+	}
+	
+	public bool IsDrag()
+	{
+		return isDrag;
+	}
+	
+	public bool IsBack()
+	{
+		return isBack;
+	}
+}

@@ -1,0 +1,77 @@
+using UnityEngine;
+
+public class ObjectSoundPlayer : TouchObject {
+  public string onFinishMessage;
+  public AudioClip[] audioActions;
+
+  public bool startOnAwake;
+  public string messageToStart;
+  public string messageToStop;
+
+  public bool loop;
+  public float pauseMin;
+  public float pauseMax = 1.0f;
+
+  private Randomizer randomizer;
+
+  private bool stoped;
+
+  private float nextPlayTime = -1f;
+     
+  private void Start() {
+    if (startOnAwake) {
+      startAudio();
+    }
+  }
+
+	protected override void Update_This() {
+    if ((GetComponent<AudioSource>() != null) && !GetComponent<AudioSource>().isPlaying) {
+        if (loop) {
+          if (nextPlayTime < 0) {
+            nextPlayTime = Time.time + Random.Range(pauseMin, pauseMax);
+          }
+          if (Time.time >= nextPlayTime) {
+            startAudio();
+            nextPlayTime = -1f;
+          }
+        } else if (!stoped) {
+          stoped = true;
+          SendMessage(onFinishMessage);
+        }
+    }
+	}
+
+	private void startAudio() {
+    AudioClip audioAction1 = audioAction;
+    if (audioActions != null && audioActions.Length > 0) {
+      if (randomizer == null) {
+        randomizer = new Randomizer(0, audioActions.Length);
+      }
+      int i = randomizer.GetRandom();
+      audioAction1 = audioActions[i];
+    }    
+    stoped = false;
+   
+    this.playAudio(audioAction1);
+	}
+
+  private void stopAudio(){
+    if (GetComponent<AudioSource>() != null) {
+       GetComponent<AudioSource>().Stop();
+    }
+  }
+
+  protected override void CatchMessage(string message) {
+    if (message == messageToStart) {
+      if ((GetComponent<AudioSource>() == null) || !GetComponent<AudioSource>().isPlaying) {
+        startAudio();
+        if (GetComponent<AudioSource>() != null) {
+           iTween.AudioTo(this.gameObject, 1, 1, 1);
+        }
+      }
+    }
+     if ((message == messageToStop) &&  (GetComponent<AudioSource>() != null) && GetComponent<AudioSource>().isPlaying) {
+       iTween.AudioTo(this.gameObject, iTween.Hash("volume", 0, "time", 1, "oncomplete", "stopAudio"));
+    }
+  }
+}
