@@ -84,6 +84,7 @@ public class BANNER : ObjBase {
     public static BANNER providerMyAds;
 
     protected bool cq = false;
+    protected bool isInited;
     /// <summary>
     /// Set by RequestRewardedVideo on every provider it asks, and by the base requestRewardedVideo.
     /// </summary>

@@ -28,7 +28,7 @@ public class BannerMy : BANNER
 	{
 	}
 
-	public override void init (String id)
+	public override void init (RecordAds ads)
 	{
 		OutDebug ("--INIT BannerMy--");
 		LoadStates ();

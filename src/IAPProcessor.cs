@@ -59,6 +59,7 @@ public class IAPProcessor : MonoBehaviour, IStoreListener {
 	}
 
 	private void OnRestorePurchaseComplete(bool result) {
+		OnPurchaseComplete (curr_product_id, null); // nothing restored: the request ends unrewarded (no-op once completed)
 	}
 
 	private void OnPurchaseComplete(string product_id, Product product) {

@@ -30,7 +30,7 @@ public class ItemsPanelElement : TouchObject
 	public bool Apply(ItemID ItemID) {
 		if (item != null && item.id != ItemID) {
 			Debug.Log ("----->> apply " + ItemID + " to " + item.id);
-			List<Item> objs = Item.GetList ();
+			Item[] objs = Item.GetList ();
 			foreach (Item o in objs) {
 				bool o_has_item = hasItem (o.required, ItemID);
 				bool result_has_item = hasItem (o.required, item.id);

@@ -26,11 +26,11 @@ public class RecordAccount
 	public long energyTime = 0;
 	public int energyCount = 0;
 	public RecordResult[] results;
-	public Weapon[] weapons;
+	public RecordWeapon[] weapons;
 	public Version version = Version.UNKNOWN;
     public bool musicOn = false;
     public bool soundOn = false;
-    public Language language = null;
+    public Language language = Language.Unknown;
     public string[] person_ids;
     public string[] unlocked_scene_ids;
     public DateTime reviewDate;

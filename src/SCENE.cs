@@ -99,7 +99,7 @@ public class SCENE : ObjBase
 	protected MenuReceived menuReceived;
 	void Awake()
 	{
-		if(PUBLIC.language == PUBLIC.LANGUAGES.NONE)
+		if(PUBLIC.language == Language.Unknown)
 		{
 			PUBLIC.language = PUBLIC.getSystemLanguage();
 		}

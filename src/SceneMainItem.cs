@@ -45,19 +45,19 @@ public class SceneMainItem : TouchObject {
 				}
 				else {
 					SetActive(gameObject, "txt-index", false);
-					SetText (gameObject, "txt-full", RecordLocalization.getStringLoc ("full-version").getString ().ToUpper ());
+					MenuClass.SetText (gameObject, "txt-full", RecordLocalization.getStringLoc ("full-version").getString ().ToUpper ());
 				}
-                SetPicture(gameObject, "pic", recordQuest.GetScreenName() + ".png");
-				SetText(gameObject, "txt-index", index.ToString());
+                MenuClass.SetPicture(gameObject, "pic", recordQuest.GetScreenName() + ".png");
+				MenuClass.SetText(gameObject, "txt-index", index.ToString());
 				SetStars(ACCOUNT.GetStars(recordQuest.id));
 			}
 			else{
 				if (ind < ACCOUNT.MaxFreeLevelsTotal () || ACCOUNT.IsFull ())
-					SetText (gameObject, "txt-full", RecordLocalization.getStringLoc ("locked").getString ().ToUpper ());
+					MenuClass.SetText (gameObject, "txt-full", RecordLocalization.getStringLoc ("locked").getString ().ToUpper ());
 				else
-					SetText (gameObject, "txt-full", RecordLocalization.getStringLoc ("full-version").getString ().ToUpper ());
-				SetPicture(gameObject, "pic", "xxx");
-				SetText (gameObject, "txt-index", string.Empty);
+					MenuClass.SetText (gameObject, "txt-full", RecordLocalization.getStringLoc ("full-version").getString ().ToUpper ());
+				MenuClass.SetPicture(gameObject, "pic", "xxx");
+				MenuClass.SetText (gameObject, "txt-index", string.Empty);
 				// The collider is switched off only when the quest has a non-negative index.
 				if (ind >= 0)
 					GetComponent<Collider>().enabled = false;
@@ -90,7 +90,7 @@ public class SceneMainItem : TouchObject {
 
 	void setStarsRequired(int stars){
 		if (stars > 0)
-			SetText(gameObject, "txt-stars", stars.ToString());
+			MenuClass.SetText(gameObject, "txt-stars", stars.ToString());
 		else {
 			var obj = findWithNameDeep("stars-required");
 			if (obj != null)

@@ -123,7 +123,7 @@ public class ScenePurchase : SCENE
 
   void onExit()
   {
-    SCENE.onKillMessage = "STARTLEVEL:main";
+    onKillMessage = "STARTLEVEL:main";
     Close();
   }
 

@@ -72,7 +72,7 @@ public class ViewPointPuzzleRotors : ViewPoint
     {
         if (linksCount > 0 && linksRate > 0)
         {
-            linksRate = Mathf.Min(linksRate, 1f / (linksCount * 2f));
+            linksRate = Mathf.Min(linksRate, 1f / (this.linksCount * 2f));
             int linksCount = Mathf.FloorToInt(items.Length * linksRate);
             links = new Links[linksCount];
             Randomizer rRandom = new Randomizer(items.Length);
