@@ -50,6 +50,11 @@ public static class GameHost
 				if (!float.TryParse(arg, NumberStyles.Float, CultureInfo.InvariantCulture, out seconds)) return false;
 				Wait(seconds);
 				return true;
+			case "drag":
+				string[] ends = arg.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+				if (ends.Length != 2) return false;
+				if (!Drag(ends[0], ends[1])) Console.WriteLine("no active objects named " + arg);
+				return true;
 			case "show":
 				foreach (string text in Texts()) Console.WriteLine(text);
 				return true;
@@ -84,6 +89,8 @@ public static class GameHost
 	{
 		GameObject go = FindActive(name);
 		if (go == null) return false;
+		Component inside = go.GetComponentInChildren<IPointerClickHandler>() as Component;
+		if (inside != null && go.GetComponentInParent<Canvas>() != null) go = inside.gameObject;   // a uGUI slot's picture
 		if (go.GetComponentInParent<IPointerClickHandler>() != null || go.GetComponentInParent<IPointerDownHandler>() != null)
 		{
 			EventSystem.PointerDown(go);
@@ -104,6 +111,38 @@ public static class GameHost
 		Engine.Step(FRAME);
 		Wait(0.1f);
 		return true;
+	}
+
+	// A press on the object (or on its child that takes presses), the pointer moved over frames onto the
+	// target's screen point, and a release there: an inventory item dropped on a view point or on another item.
+	public static bool Drag(string name, string target)
+	{
+		GameObject go = FindActive(name), to = FindActive(target);
+		if (go == null || to == null) return false;
+		Component handler = go.GetComponentInChildren<IPointerDownHandler>() as Component;
+		if (handler != null) go = handler.gameObject;
+		Vector2 from = ScreenPoint(go), end = ScreenPoint(to);
+		Input.SetMouse(from, true);
+		EventSystem.PointerDown(go);
+		for (int i = 1; i <= 10; i++)
+		{
+			Input.SetMouse(Vector2.Lerp(from, end, i / 10f), true);
+			Engine.Step(FRAME);
+		}
+		Input.SetMouse(end, false);
+		EventSystem.PointerUp(go);
+		Engine.Step(FRAME);
+		Wait(0.1f);
+		return true;
+	}
+
+	// Where the object shows on the screen: a uGUI object stands at its screen point, the others are projected.
+	static Vector2 ScreenPoint(GameObject go)
+	{
+		if (go.GetComponentInParent<Canvas>() != null) return go.transform.position;
+		Collider col = go.GetComponent<Collider>();
+		Vector3 point = col is BoxCollider ? go.transform.localToWorldMatrix.MultiplyPoint(((BoxCollider)col).center) : go.transform.position;
+		return Camera.main != null ? (Vector2)Camera.main.WorldToScreenPoint(point) : Vector2.zero;
 	}
 
 	// The texts of the active objects: the game's ObjectText and uGUI Text.

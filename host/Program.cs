@@ -1,5 +1,6 @@
 // The start: a console host doing the engine's part. It loads the boot scene with START, runs frames
-// and reads one action a line from standard input: tap NAME, key escape, wait SECONDS, show.
+// and reads one action a line from standard input: tap NAME, drag NAME TARGET, key escape,
+// wait SECONDS, show.
 using System;
 using System.IO;
 
@@ -15,7 +16,7 @@ public static class Program
 		{
 			if (!GameHost.Execute(line))
 			{
-				Console.WriteLine("? " + line + "  (tap NAME | key escape | wait SECONDS | show)");
+				Console.WriteLine("? " + line + "  (tap NAME | drag NAME TARGET | key escape | wait SECONDS | show)");
 			}
 		}
 		Console.WriteLine(GameHost.QuitRequested ? "quit" : "end of input");

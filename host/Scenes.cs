@@ -10,11 +10,13 @@ public static partial class Scenes
 	public static void RegisterAll()
 	{
 		Engine.RegisterScene(GameHost.BOOT_SCENE, BuildBoot);
+		RegisterPurchase();
 		foreach (RecordQuest quest in Task.GetQuestList())
 		{
 			RecordQuest q = quest;
 			Engine.RegisterScene(q.scene_name, () => BuildQuest(q));
 		}
+		RegisterFlow();
 	}
 
 	public static GameObject Add(string name, Transform parent, Vector3 localPosition)
@@ -66,7 +68,8 @@ public static partial class Scenes
 		GameObject root = Add(quest.scene_name, null, Vector3.zero);
 		root.SetActive(false);
 		Camera("Main Camera", root.transform, new Vector3(0, 0, -10)).AddComponent<CameraRotor3D>();
-		Add("VIEWPOINTS", root.transform, Vector3.zero);
+		GameObject viewPoints = Add("VIEWPOINTS", root.transform, Vector3.zero);
+		if (quest.id == "quest-A") BuildQuestA(root.transform, viewPoints.transform);
 		BuildInterface(root.transform);
 		root.AddComponent<SceneQuest>();
 		root.SetActive(true);
@@ -74,18 +77,22 @@ public static partial class Scenes
 
 	static void BuildInterface(Transform parent)
 	{
-		GameObject canvas = Add("Canvas", parent, Vector3.zero);
+		GameObject canvas = UI("Canvas", parent, Vector3.zero);
 		canvas.AddComponent<Canvas>();
 		InterfaceGame ig = canvas.AddComponent<InterfaceGame>();
-		ig.textMessage = Text<Text>("text-message", canvas.transform, Vector3.zero);
-		ig.textTimer = Text<Text>("text-timer", canvas.transform, Vector3.zero);
-		ig.buttonHelp = Add("button-help", canvas.transform, Vector3.zero);
-		ig.buttonPause = Add("button-pause", canvas.transform, Vector3.zero);
-		ig.buttonBack = Add("button-back", canvas.transform, Vector3.zero);
-		GameObject panel = Add("items-panel", canvas.transform, Vector3.zero);
+		ig.textMessage = UI("text-message", canvas.transform, new Vector3(512, 700, 0)).AddComponent<Text>();
+		ig.textTimer = UI("text-timer", canvas.transform, new Vector3(940, 740, 0)).AddComponent<Text>();
+		ig.buttonHelp = UIButton("button-help", canvas.transform, new Vector3(960, 660, 0), ig.OnHelp);
+		ig.buttonPause = UIButton("button-pause", canvas.transform, new Vector3(60, 720, 0), ig.OnPause);
+		ig.buttonBack = UIButton("button-back", canvas.transform, new Vector3(60, 60, 0), ig.OnBack);
+		GameObject panel = UI("items-panel", canvas.transform, new Vector3(300, 60, 0));
+		panel.AddComponent<HorizontalLayoutGroup>();
 		ItemsPanelGUI items = panel.AddComponent<ItemsPanelGUI>();
 		ig.itemsPanel = items;
-		items.itemProto = Add("item", panel.transform, Vector3.zero).AddComponent<ItemsPanelGUIElement>();
-		items.helpPointer = Add("help-pointer", panel.transform, Vector3.zero).AddComponent<Image>();
+		GameObject item = UI("item", panel.transform, panel.transform.position);
+		items.itemProto = item.AddComponent<ItemsPanelGUIElement>();
+		items.itemProto.pic = UI("pic", item.transform, item.transform.position).AddComponent<SpriteGuiDrag>();
+		items.itemProto.pic.gameObject.AddComponent<Image>();
+		items.helpPointer = UI("items-help", UI("items-help-bar", canvas.transform, new Vector3(300, 120, 0)).transform, new Vector3(300, 120, 0)).AddComponent<Image>();
 	}
 }

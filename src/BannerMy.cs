@@ -165,7 +165,7 @@ public class BannerMy : BANNER
 		if (state == null || ads == null) {
 			return DateTime.UtcNow; // zero
 		}
-		int delayClick = 24 * 3600;
+		int delayClick = 24 * 60; // a day, in minutes like delay_mins
 		int delay = state.clicked ? delayClick : ads.delay_mins;
 		DateTime afterTime = DateTime.FromFileTimeUtc (state.date).AddMinutes (delay);
 		return afterTime;

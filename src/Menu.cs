@@ -412,12 +412,6 @@ public class Menu : MenuClass
         this.onKillAction = action;
     }
 
-    void OnDestroy()
-    {
-        SCENE.DecPauseCount();
-    }
-
-
     protected virtual void onAndroidEscape()
     {
         onExit();

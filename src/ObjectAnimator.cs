@@ -103,13 +103,14 @@ public class ObjectAnimator : ObjectAnimatorClass {
 	}
 
     protected override void Update_This() {
-		if (pauseTime < 0 && isPlaying) {
+		if (pauseTime < 0 && (isPlaying || isLoop && !fisrtPlay)) {
 			dTime = Mathf.Min(dTime + Time.deltaTime, delayAnimation);
 
 			if (isLoop) {
 				if (!GetComponent<Animation>().isPlaying && isPlaying) {
 					dTime = 0;
 					isPlaying = false;
+					fisrtPlay = false;
 					if (onLoopMessage != null) {
 						SendMessage(onLoopMessage);
 					}

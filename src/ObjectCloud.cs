@@ -35,7 +35,7 @@ public class ObjectCloud : TouchObject
 			cp.transform.localScale = Vector3.one * s;
 			cp.transform.parent = gameObject.transform;
 			cp.transform.localPosition = generatePosition();
-			cp.transform.Rotate(new Vector3(0,0,1), Random.Range(particleMinRotation*Mathf.PI/180, particleMaxRotation*Mathf.PI/180));
+			cp.transform.Rotate(new Vector3(0,0,1), Random.Range(particleMinRotation, particleMaxRotation));
 			particles.Add(cp);
 			particlesBase.Add(cp.transform.localPosition);
 			particlesTargets.Add(generateTarget(i));

@@ -36,7 +36,7 @@ public class ObjectDrag : TouchObject {
 	protected override void Update_This()
 	{
 		if(!isBack && !isDrag && basePostion.magnitude > 0 && (transform.position - basePostion).magnitude > 2) isDrag = true;
-		if(isSlideID(this.gameObject.GetInstanceID()) && isDrag)
+		if(!isSlideID(this.gameObject.GetInstanceID()) && isDrag)
 		{
 			if(backForceOn) isBack = true;
 			isDrag = false;
@@ -76,7 +76,7 @@ public class ObjectDrag : TouchObject {
 	{
 		isDrag = true;
 		Vector2 d = delta;
-		Vector3 v = lastObjPos + (Vector3)d;
+		Vector3 v = transform.position + (Vector3)d;
 		v.x = Mathf.Max(Mathf.Min(v.x, basePostion.x + dragRect.xMax), basePostion.x + dragRect.xMin);
 		v.y = Mathf.Max(Mathf.Min(v.y, basePostion.y + dragRect.yMax), basePostion.y + dragRect.yMin);
 		v.z = transform.position.z;

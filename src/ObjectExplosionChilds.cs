@@ -82,6 +82,7 @@ public class ObjectExplosionChilds : ObjectExplosion
 			createCrashSprite( transform.position );
 
 			generatePieces( pos );
+			SendMessage( onExplodeMessage );
 
 			if ( explodeOnTap )
 			{

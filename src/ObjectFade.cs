@@ -53,11 +53,11 @@ public class ObjectFade : TouchObject
 	{
 		if ( da != 0f && isOn )
 		{
-			float a = Mathf.Max( 0, this.alpha + da * Time.deltaTime / fadeTime );
+			float a = Mathf.Min( alphaMax, Mathf.Max( alphaMin, this.alpha + da * Time.deltaTime / fadeTime ) );
 			alpha = a;
 			setAlpha( a );
 
-			if ( da < 0f && a <= 0f )
+			if ( da < 0f && a <= alphaMin )
 			{
 				da = 0f;
 				if ( messageFadeFinish != null )
@@ -67,7 +67,7 @@ public class ObjectFade : TouchObject
 				isOn = false;
 			}
 
-			if ( da > 0f && a >= 1f )
+			if ( da > 0f && a >= alphaMax )
 			{
 				da = 0f;
 				if ( messageRiseFinish != null )

@@ -53,6 +53,10 @@ public class ObjectFadeiTween : TouchObject
 		{
 			iTween.FadeTo( gameObject, ObjBase.Hash( "alpha", alphaFrom, "time", fadeTime, "easetype", "linear", "oncompletetarget", gameObject, "oncomplete", "onComplete" ) );
 		}
+		else
+		{
+			onComplete();
+		}
 	}
 
 	void onComplete()

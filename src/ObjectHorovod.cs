@@ -34,7 +34,7 @@ public class ObjectHorovod : TouchObject {
             rate[i] = Mathf.Sqrt(oldR / newR);
         }
     }
-	void Update () {
+	protected override void Update_This () {
         float dt = Time.time-startTime;
         if (dt>=rotationTime) {
             startTime = Time.time;

@@ -24,10 +24,10 @@ public class ObjectIAP : ObjBase {
         PUBLIC.riseDarkness(startRestore);
     }
     private void startPurchase() {
-        IAP.Purchase("com.example.rooms.full");
+        IAP.Purchase(product_id);
     }
     private void startRestore() {
-        IAP.RestorePurchase("com.example.rooms.full");
+        IAP.RestorePurchase("ru.daldaza.rooms.full");
     }
 
     protected override void CatchMessage(string message) {

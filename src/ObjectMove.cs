@@ -84,8 +84,8 @@ public class ObjectMove : ObjBase {
 		bool stopFrom = false;
 		
 		if (moveDir0 == moveDir) {
-			if ((moveTo.x-pos.x)*moveDir0.x<0) stopTo = true;
-			if ((pos.x-moveFrom.x)*moveDir0.x<0) stopFrom = true;
+			if ((moveTo.x-pos.x)*moveDir0.x+(moveTo.y-pos.y)*moveDir0.y<0) stopTo = true;
+			if ((pos.x-moveFrom.x)*moveDir0.x+(pos.y-moveFrom.y)*moveDir0.y<0) stopFrom = true;
 		}
 		else {
 			if ((moveTo.x-pos.x)*moveDir.x>0) stopTo = true;
@@ -95,14 +95,14 @@ public class ObjectMove : ObjBase {
 		if (stopTo) {
 			Debug.Log("stopTo: pos.x="+pos.x+", moveTo.x="+moveTo.x+", moveFrom.x="+moveFrom.x);
 			startTime = Time.time;
-			transform.localPosition = moveFrom;
+			transform.localPosition = (Vector3)moveFrom + Vector3.forward * transform.localPosition.z;
 			if (!loop) onMove = false;
 			Debug.Log("stopTo: onMove="+onMove+" loop="+loop);
 		}
 		else if (stopFrom) {
 			Debug.Log("stopFrom: pos.x="+pos.x+", moveTo.x="+moveTo.x+", moveFrom.x="+moveFrom.x);
 			startTime = Time.time;
-			transform.localPosition = moveTo;
+			transform.localPosition = (Vector3)moveTo + Vector3.forward * transform.localPosition.z;
 			if (!loop) onMove = false;
 			Debug.Log("stopTo: onMove="+onMove+" loop="+loop);
 		}

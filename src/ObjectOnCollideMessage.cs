@@ -6,9 +6,9 @@ public class ObjectOnCollideMessage : ObjBase {
 	public string[] ignoredNames;
 	
 	void OnCollisionEnter(Collision collision) {
-		if ( onCollisionMessage != null && ignoredNames != null && ignoredNames.Length>0) {
+		if ( onCollisionMessage != null) {
 			bool check = true;
-			for(int i=0;i<ignoredNames.Length;i++) {
+			for(int i=0;ignoredNames != null && i<ignoredNames.Length;i++) {
 				if (ignoredNames[i]==collision.collider.name) {
 					check = false;
 				}

@@ -63,7 +63,7 @@ public class ObjectRain : TouchObject {
 		float dt = Time.time-startTime;
 		if(startTime>0f){
 			if(dt<=rainTime){
-				float a = Mathf.Min(1f, 2f*Mathf.Sin(2f*Mathf.PI*dt/rainTime));
+				float a = Mathf.Min(1f, 2f*Mathf.Sin(Mathf.PI*dt/rainTime));
 				setAllAlpha(a);
 			}else{
 				if(onFinishMessage!=null && onFinishMessage.Length>0){

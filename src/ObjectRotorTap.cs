@@ -78,7 +78,7 @@ public class ObjectRotorTap : TouchObject {
 
 
 	void onRotateComplete(){
-		if(lastRotation!=thisRotation && !isRotated()){
+		if(lastRotation!=thisRotation && isEqualAngles(startRotation, thisRotation)){
 			lastRotation = thisRotation;
 			if(onZeroMessage!=null && onZeroMessage.Length>0){
 				SendMessage(onZeroMessage);

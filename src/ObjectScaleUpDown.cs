@@ -13,7 +13,7 @@ public class ObjectScaleUpDown : TouchObject {
 	
 	void Awake () {
 		if(startFromMin){
-			transform.localScale = scaleMin;
+			transform.localScale = new Vector3(scaleMin.x, scaleMin.y, transform.localScale.z);
 		}
 	}
 	

@@ -32,7 +32,7 @@ public class ObjectScaleXY : TouchObject {
 					nmr = 1;
 				}
 				float f = Mathf.Cos(nmr*Mathf.PI*dt*number/scaleTime);
-				Vector3 scaleVector = Vector3.zero;
+				Vector3 scaleVector = startScale;
 				scaleVector.x = startScale.x*(1f+0.5f*(1-f)*(scaleX-1));
 				scaleVector.y = startScale.y*(1f+0.5f*(1-f)*(scaleY-1));
 				transform.localScale = scaleVector;

@@ -107,6 +107,7 @@ public class ObjectSlider : TouchObject {
     if ((slideNum >= slideCount) && (dir > 0)) {                              
        dir = -1;
     }
+    if (slideNum <= 1) dir = 1; // a loop turns back at the first slide
     if ((slideNum <= 1) && (!loop))  {
       isPlay = false;
 	   } 

@@ -109,6 +109,7 @@ public class ObjectSliderSprite : TouchObject {
     if ((slideNum >= slideCount) && (dir > 0)) {                              
        dir = -1;
     }
+    if (slideNum <= 1) dir = 1; // a loop turns back at the first slide
     if ((slideNum <= 1) && (!loop))  {
       isPlay = false;
 	   } 
@@ -124,14 +125,15 @@ public class ObjectSliderSprite : TouchObject {
     GameObject sl = null;
     string slideName = this.slideName + n.ToString();
 	GameObject slide1 = new GameObject();
-	slide1.GetComponent<Renderer>().sharedMaterial = mat;
 	slide1.AddComponent<SpriteTextureMap2D>();
+	slide1.GetComponent<Renderer>().sharedMaterial = mat;
 	SpriteTextureMap2D stm = slide1.GetComponent<SpriteTextureMap2D>();
 	stm.setPictureName(slideName);
     if (slide1.GetComponent<MeshFilter>().mesh != null) {
 		sl = (GameObject)Instantiate(slide1, transform.position, transform.rotation);
 		sl.transform.parent = transform;
 	}
+	Destroy(slide1);
   	return sl;
   }
 

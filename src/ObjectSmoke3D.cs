@@ -44,7 +44,7 @@ public class ObjectSmoke3D : ObjBase {
       Vector3 newPos = cloud.transform.position + wind1;
       iTween.MoveTo(cloud, iTween.Hash("position", newPos, "time", sampleLifeTime, "easetype", "linear", "oncompletetarget", gameObject, "oncomplete", "removeSample", "oncompleteparams", cloud));
       iTween.FadeTo(cloud, iTween.Hash("alpha", sampleAlphaTo, "time", sampleLifeTime, "easetype", "linear"));
-      iTween.ScaleTo(cloud, iTween.Hash("scale", sampleScaleTo  * (1 + Random.Range(-0.1f, 0.1f)), "time", sampleLifeTime, "easetype", "linear"));
+      iTween.ScaleTo(cloud, iTween.Hash("scale", Vector3.one * sampleScaleTo  * (1 + Random.Range(-0.1f, 0.1f)), "time", sampleLifeTime, "easetype", "linear"));
       return cloud;
     }
 

@@ -26,7 +26,7 @@ public class ObjectSoundPlayer : TouchObject {
 
 	protected override void Update_This() {
     if ((GetComponent<AudioSource>() != null) && !GetComponent<AudioSource>().isPlaying) {
-        if (loop) {
+        if (loop && !stoped) {
           if (nextPlayTime < 0) {
             nextPlayTime = Time.time + Random.Range(pauseMin, pauseMax);
           }
@@ -56,6 +56,7 @@ public class ObjectSoundPlayer : TouchObject {
 	}
 
   private void stopAudio(){
+    stoped = true;
     if (GetComponent<AudioSource>() != null) {
        GetComponent<AudioSource>().Stop();
     }

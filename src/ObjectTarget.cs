@@ -24,6 +24,7 @@ public class ObjectTarget : TouchObject {
       if (!isTouched) {
         isScaled = false;
       }
+      isTouched = false;
     }
   }
 

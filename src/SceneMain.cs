@@ -20,7 +20,7 @@ public class SceneMain : SCENE
   bool started;
   private Menu menuQuit;
   private static int bannerRound = 0;
-  static private int bannerRoundMax = 4;
+  private int bannerRoundMax = 4;
 
   protected override void Init()
   {

@@ -227,7 +227,7 @@ public class SceneQuest : SCENE {
 			if ( !viewPoint.IsFinished() ) {
 				viewPoint.CheckAvailable(viewPoints);
 			} else {
-				if ( viewPoint.IsRepeatable() ) {
+				if ( viewPoint.IsRepeatable() && !viewPoint.IsRestarted() ) {
 					viewPoint.Restart();
 				}
 			}

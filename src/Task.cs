@@ -4578,7 +4578,7 @@ public class Task
 	}
 	
 	public static void RestoreQuests () {
-		if (questsStored != null) quests = questsStored;
+		if (questsStored != null) questsStored.CopyTo (quests, 0);
 	}
 	
 	public static RecordQuest[] GetQuestList () {

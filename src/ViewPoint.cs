@@ -387,6 +387,7 @@ public class ViewPoint : TouchObject {
 		playAudio(audioReaction);
 
 		isComplete = true;
+		restarted = false;
 		enableCollider(false);
 	}
 	

@@ -52,10 +52,10 @@ public class ViewPointButtonRotate : ViewPoint {
 			iTween.RotateBy (rotor, iTween.Hash ("amount", amt, "time", rotateTime, "easetype", "linear"));
 		
 			playAudio(audioReaction);
-		}
 
 		isDone = true;
 		Complete ();
+		}
 	}
 	
 	public override void Restart(){

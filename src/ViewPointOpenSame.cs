@@ -87,7 +87,7 @@ public class ViewPointOpenSame : ViewPoint {
         if (focusOn && isAvailable)
         {
             int n = getItemIndex(id);
-            if (n >= 0)
+            if (n >= 0 && !currItems.Contains(items[n]))
             {
                 currItems.Add(items[n]);
                 if (currType < 0)

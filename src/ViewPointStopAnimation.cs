@@ -21,8 +21,8 @@ public class ViewPointStopAnimation : ViewPoint {
 				else {
 					startTime = -1f;
 					isDone = true;
-					getSkin().GetComponent<Animation>().Stop();
 					Complete();
+					getSkin().GetComponent<Animation>().Stop();
 				}
 			}
 			else {

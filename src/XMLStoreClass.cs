@@ -45,14 +45,14 @@ public class XMLStoreClass {
 	
 	
 	public static string GetBase64(string toEncode) {
-	    byte[] toEncodeAsBytes = System.Text.ASCIIEncoding.ASCII.GetBytes(toEncode);
+	    byte[] toEncodeAsBytes = System.Text.Encoding.UTF8.GetBytes(toEncode);
 	    string returnValue = System.Convert.ToBase64String(toEncodeAsBytes);
 	    return returnValue;
 	}
 	
 	public static string Base64ToString(string toDecode) {
 		byte[] toDecodeAsBytes = System.Convert.FromBase64String(toDecode);
-		return System.Text.ASCIIEncoding.ASCII.GetString(toDecodeAsBytes);
+		return System.Text.Encoding.UTF8.GetString(toDecodeAsBytes);
 	}
 	
 	private static string CodeString(string str) {

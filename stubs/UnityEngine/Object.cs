@@ -58,7 +58,10 @@ namespace UnityEngine
 					if (t.IsInstanceOfType(g)) res.Add(g);
 					foreach (Component c in g.comps) if (!c.destroyed && t.IsInstanceOfType(c)) res.Add(c);
 				}
-			return res.ToArray();
+			// As Unity, an array of the type asked for (so `as T[]` works).
+			Object[] arr = typeof(Object).IsAssignableFrom(t) ? (Object[])Array.CreateInstance(t, res.Count) : new Object[res.Count];
+			res.CopyTo(arr);
+			return arr;
 		}
 
 		// ---- Instantiate ----

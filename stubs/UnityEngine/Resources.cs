@@ -6,6 +6,7 @@
 //     <SomeComponent field="value" other="res:path" target="obj:child/inner"/>
 //     <GameObject name="child">...</GameObject>
 //   </GameObject>
+// A material file may hold the Resources path of its main texture (an atlas picture named like its plist).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -34,13 +35,16 @@ namespace UnityEngine
 		static readonly string[][] exts = {
 			new[] { ".prefab.xml" }, new[] { ".txt", ".xml", ".bytes", ".plist", ".json" },
 			new[] { ".png", ".jpg", ".jpeg" }, new[] { ".wav", ".ogg", ".mp3" }, new[] { ".mat" } };
-		internal static void ClearCache() { cache.Clear(); }
+		// The scene's own prefabs (named only by an inspector field), handed in by path by the tests.
+		internal static readonly Dictionary<string, Object> scene = new Dictionary<string, Object>();
+		internal static void ClearCache() { cache.Clear(); scene.Clear(); }
 
 		public static Object Load(string path) { return Load(path, typeof(Object)); }
 		public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
 		public static Object Load(string path, Type type)
 		{
 			if (string.IsNullOrEmpty(path)) return null;
+			if (scene.TryGetValue(path, out Object given)) return given;
 			type = type ?? typeof(Object);
 			bool comp = typeof(Component).IsAssignableFrom(type);
 			bool[] fits = {
@@ -88,7 +92,7 @@ namespace UnityEngine
 					s.name = name;
 					return s;
 				case 3: return new AudioClip(name, 1f);
-				default: return new Material() { name = name };
+				default: return new Material() { name = name, mainTexture = Load(File.ReadAllText(file).Trim(), typeof(Texture2D)) as Texture };
 			}
 		}
 

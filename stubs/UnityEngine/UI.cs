@@ -1,6 +1,7 @@
-// Stand-in for the Unity engine's uGUI (not the real engine): UnityEngine.UI's Text, Image and RawImage hold
-// their data only (nothing is drawn); UnityEngine.EventSystems' pointer handlers are called through the host's
-// EventSystem hooks (the host decides which object the pointer is over); UnityEngine.Events' UnityEvent.
+// Stand-in for the Unity engine's uGUI (not the real engine): UnityEngine.UI's Text, Image, RawImage, Button and
+// HorizontalLayoutGroup hold their data only (nothing is drawn; the row layout only places its children);
+// UnityEngine.EventSystems' pointer handlers are called through the host's EventSystem hooks (the host decides
+// which object the pointer is over); UnityEngine.Events' UnityEvent.
 using System.Collections.Generic;
 using UnityEngine.EventSystems;
 
@@ -29,6 +30,25 @@ namespace UnityEngine.UI
 	public class RawImage : MaskableGraphic
 	{
 		public Texture texture { get; set; }
+	}
+
+	// A button: a click on it (the host's pointer hooks) calls its onClick listeners, as the scene wires them.
+	public class Button : MonoBehaviour, IPointerClickHandler
+	{
+		public Events.UnityEvent onClick { get; } = new Events.UnityEvent();
+		public void OnPointerClick(PointerEventData eventData) { if (enabled) onClick.Invoke(); }
+	}
+
+	// A row layout: after each frame's updates its active children stand side by side, spacing apart (local x).
+	public class HorizontalLayoutGroup : MonoBehaviour
+	{
+		public float spacing = 100;
+		void LateUpdate()
+		{
+			float x = 0;
+			foreach (Transform t in transform)
+				if (t.gameObject.activeSelf) { t.localPosition = new Vector3(x, 0, t.localPosition.z); x += spacing; }
+		}
 	}
 }
 

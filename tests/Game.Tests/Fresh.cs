@@ -26,6 +26,7 @@ public static class Fresh
 					if (!f.IsLiteral && !f.IsInitOnly) initial.Add(new KeyValuePair<FieldInfo, object>(f, f.GetValue(null)));
 			}
 		}
+		Engine.Reset();   // H4-TEMP
 		foreach (KeyValuePair<FieldInfo, object> v in initial) v.Key.SetValue(null, v.Value);
 		GameHost.Setup(saveFolder);
 		return saveFolder;
