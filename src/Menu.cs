@@ -385,6 +385,7 @@ public class Menu : MenuClass
         if (SCENE.currQuest != null)
         {
             RecordQuest nextQuest = Task.GetNextQuest(SCENE.currQuest.id);
+            SCENE.currQuest = nextQuest;
             string start = "main";
             if (nextQuest != null)
             {

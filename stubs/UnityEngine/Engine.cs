@@ -50,7 +50,7 @@ namespace UnityEngine
 			time = realtime = levelTime = 0; deltaTime = unscaledDeltaTime = 0; frame = 0; Time.timeScale = 1f;
 			loadedLevelName = ""; QuitRequested = false;
 			Application.openedUrls.Clear(); Errors.Clear(); Exceptions.Clear();
-			Resources.ClearCache();
+			Resources.ClearCache(); Input.Clear();
 		}
 
 		public static void Run(float seconds, float dt = 1f / 30f)

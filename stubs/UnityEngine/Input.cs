@@ -110,6 +110,14 @@ namespace UnityEngine
 		public static void SetAcceleration(Vector3 acceleration) => s_Acceleration = acceleration;
 		public static void SetDeviceOrientation(DeviceOrientation orientation) => s_DeviceOrientation = orientation;
 
+		/// <summary>Called by Engine.Reset: no touch, no button, no key, the device still and upright.</summary>
+		internal static void Clear()
+		{
+			s_Touches = new Touch[0]; s_MousePos = Vector3.zero; s_KeysDown.Clear();
+			for (int i = 0; i < 3; i++) { s_Held[i] = s_Down[i] = s_Up[i] = false; }
+			s_Acceleration = Vector3.zero; s_DeviceOrientation = DeviceOrientation.Unknown;
+		}
+
 		/// <summary>Called by Engine.Step last: one-frame edges end; ended touches leave, the others stay still.</summary>
 		internal static void EndFrame()
 		{

@@ -95,6 +95,20 @@ public class ComponentTests1
 	}
 
 	[Fact]
+	public void C1_ObjectAnimator_TapHoldsALoopForItsPause()
+	{
+		Fresh.Game();
+		GameObject go = O();
+		Animation an = Anim(go, true);
+		Add<ObjectAnimator>(go, c => { c.isLoop = true; c.onClickPause = 1; });
+		W(0.2f);
+		Tap();
+		Assert.False(an.isPlaying);
+		W(1f);
+		Assert.True(an.isPlaying);
+	}
+
+	[Fact]
 	public void C1_ObjectAnimatorFade_TapFadesUpThenFinishes()
 	{
 		Fresh.Game();
@@ -527,6 +541,22 @@ public class ComponentTests1
 		Assert.Contains("boom", Got.m);
 		Assert.Equal(3, Count("p1(Clone)"));
 		Assert.Equal(1, Count("fx(Clone)"));
+	}
+
+	[Fact]
+	public void C7_ObjectExplosion3D_CollisionSetsItOffOnlyOnTheGround()
+	{
+		Fresh.Game();
+		var e = Make<ObjectExplosion3D>(c => c.pieceNumber = 0);
+		GameObject g = O("g");
+		W(0.1f);
+		e.SendMessage("OnCollisionEnter", new Collision(g.GetComponent<Collider>()));
+		W(0.1f);
+		Assert.NotNull(GameHost.FindActive("o"));
+		g.tag = "GROUND";
+		e.SendMessage("OnCollisionEnter", new Collision(g.GetComponent<Collider>()));
+		W(0.1f);
+		Gone();
 	}
 
 	[Fact]

@@ -211,6 +211,22 @@ public class FlowTests
 		GameHost.Tap("button-next");
 		GameHost.Wait(2f);
 		Assert.Equal("scene-B", SCENE.currScene.name);
+		Assert.Equal("quest-B", SCENE.currQuest.id);
+	}
+
+	[Fact]
+	public void ResultCardDrawsThisRunsAndTheBestStarsApart()
+	{
+		Fresh.Game();
+		Stars(1, "quest-A");
+		ObjBase.initROOT();
+		GameObject card = PUBLIC.OpenMenu("MENU-COMMON", ObjBase.ROOT.transform);
+		card.GetComponent<MenuStars>().Init("quest-A", new RecordResult { scene_id = "quest-A", stars = 3, time = 50 }, new RecordAward());
+		GameHost.Wait(0.5f);
+		Assert.Equal("star-full.png", Pic("THIS-RESULT", "star-3"));
+		Assert.Equal("star-empty.png", Pic("BEST-RESULT", "star-2"));
+		Assert.True(Has("txt-time: 0:50") && Has("txt-time: 1:10"));
+		Assert.NotNull(GameHost.FindActive("AWARD"));
 	}
 
 	[Fact]

@@ -26,7 +26,7 @@ public static class Fresh
 					if (!f.IsLiteral && !f.IsInitOnly) initial.Add(new KeyValuePair<FieldInfo, object>(f, f.GetValue(null)));
 			}
 		}
-		Engine.Reset();   // H4-TEMP
+		Engine.Reset();   // the last test's objects go first: their OnDestroy (SCENE saves ACCOUNT) must not refill the fields reset below
 		foreach (KeyValuePair<FieldInfo, object> v in initial) v.Key.SetValue(null, v.Value);
 		GameHost.Setup(saveFolder);
 		return saveFolder;

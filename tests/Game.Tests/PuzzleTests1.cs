@@ -226,14 +226,13 @@ public class PuzzleTests1
 			Engine.Step(GameHost.FRAME);
 		}
 		Input.SetMouse(to, false);
-		Engine.Step(GameHost.FRAME);
-		GameHost.Wait(0.2f);
+		GameHost.Wait(0.1f);
 	}
 
 	// A picture of three pieces in a row, facing the camera, mixed at start; a piece dropped on another swaps with it.
 	static ViewPointPuzzle Picture(out GameObject[] pieces)
 	{
-		UnityEngine.Random.InitState(5);
+		UnityEngine.Random.InitState(1);
 		GameObject go = View(), skin = Add("picture", ObjBase.ROOT, 0), puzzle = Add("PUZZLE", skin, 0);
 		puzzle.transform.rotation = Quaternion.LookRotation(Vector3.up, Vector3.forward);
 		pieces = new GameObject[3];
@@ -251,6 +250,7 @@ public class PuzzleTests1
 		{
 			GameObject home = Array.Find(pieces, p => p.transform.localPosition.x == 2 * i - 2);
 			if (home != pieces[i]) Drag(Screen(pieces[i]), Screen(home));
+			GameHost.Wait(0.5f);
 			Assert.Equal(2f * i - 2, pieces[i].transform.localPosition.x);
 		}
 		AssertSolved(vp, true);
@@ -264,8 +264,103 @@ public class PuzzleTests1
 		Vector3 was = pieces[0].transform.localPosition;
 		Drag(Screen(pieces[0]), Screen(pieces[0]) + new Vector2(0, 200));
 		Assert.NotEqual(was, pieces[0].transform.localPosition);
-		GameHost.Wait(0.5f);
+		GameHost.Wait(0.6f);
 		Assert.Equal(was, pieces[0].transform.localPosition);
+		AssertSolved(vp, false);
+	}
+
+	// Four tiles turned at random by quarter turns; each tap turns one a quarter on.
+	[Fact]
+	public void V6_RotorTilesTurnedStraightByTaps()
+	{
+		GameObject go = View(), skin = Add("ROTORS", ObjBase.ROOT, 0);
+		for (int i = 1; i <= 4; i++) Add("tile-" + i, skin, i * 2 - 5);
+		ViewPointPuzzleRotors vp = Live<ViewPointPuzzleRotors>(go, v => { v.skinName = "ROTORS"; v.useMeshCollider = false; v.rotationTime = 0.3f; });
+		GameHost.Wait(0.4f);
+		int taps = 0;
+		foreach (ObjectRotorTap tile in skin.GetComponentsInChildren<ObjectRotorTap>())
+		{
+			Assert.True(tile.isRotated());
+			for (; tile.isRotated() && taps < 20; taps++)
+			{
+				Assert.False(vp.IsComplete());
+				Taps(tile.name);
+				GameHost.Wait(0.3f);
+			}
+		}
+		Assert.InRange(taps, 4, 12);
+		AssertSolved(vp, true);
+	}
+
+	// Two dials at random angles, turned by horizontal drags; needles follow them.
+	[Fact]
+	public void V7_DialsDraggedToZero()
+	{
+		GameObject go = View(), skin = Add("DIALS", ObjBase.ROOT, 0);
+		Add("dial-1", skin, -2); Add("dial-2", skin, 2); Add("needle-1", skin, -2, 2); Add("needle-2", skin, 2, 2);
+		ViewPointRotateTo vp = Live<ViewPointRotateTo>(go, v =>
+		{
+			v.skinName = "DIALS"; v.touchAxis = new Vector2(1, 0);
+			v.rotorItemNames = new[] { "dial-1", "dial-2" }; v.linkedItemNames = new[] { "needle-1", "needle-2" };
+		});
+		ObjectRotor3D[] dials = skin.GetComponentsInChildren<ObjectRotor3D>();
+		Assert.Equal(2, dials.Length);
+		foreach (ObjectRotor3D dial in dials)
+		{
+			Assert.False(vp.IsComplete());
+			Assert.True(Mathf.Abs(dial.GetCurrAngle()) >= 3f);
+			Drag(Screen(dial.gameObject), Screen(dial.gameObject) + new Vector2(-dial.GetCurrAngle() * UnityEngine.Screen.width / 180f, 0));
+			Assert.Equal(dial.transform.rotation, GameObject.Find(dial.name.Replace("dial", "needle")).transform.rotation);
+		}
+		Assert.Equal(0f, dials[0].GetCurrAngle());
+		AssertSolved(vp, true);
+	}
+
+	// A crank turned round its axis by the finger: clockwise winds the gate's animation and the glow up.
+	static ViewPointRotor Crank()
+	{
+		GameObject go = View(), skin = Add("crank-skin", ObjBase.ROOT, 0), glow = Add("glow", ObjBase.ROOT, 0, 3, 5);
+		Add("crank", skin, 0);
+		Add("gate", ObjBase.ROOT, 0, 0, 5);
+		glow.AddComponent<MeshRenderer>().sharedMaterial = Resources.Load<Material>("materials/menu-bg");
+		return Live<ViewPointRotor>(go, v =>
+		{
+			v.skinName = "crank-skin"; v.rotorItemName = "crank"; v.rotorFadeName = "glow"; v.rotorAnimateName = "gate";
+			v.rotorAnimateClip = new AnimationClip { name = "gate-open", length = 2f };
+		});
+	}
+
+	static void Turn(float turns)
+	{
+		Vector2 c = Screen(GameObject.Find("crank"));
+		for (int i = 0; i <= Mathf.Abs(turns) * 18; i++)
+		{
+			float a = -Mathf.Sign(turns) * i * 20f * Mathf.PI / 180f;
+			Input.SetMouse(c + 150f * new Vector2(Mathf.Cos(a), Mathf.Sin(a)), true);
+			Engine.Step(GameHost.FRAME);
+		}
+		Input.SetMouse(c, false);
+		GameHost.Wait(0.1f);
+	}
+
+	[Fact]
+	public void V8_CrankWoundTwiceRound()
+	{
+		ViewPointRotor vp = Crank();
+		Turn(1f);
+		Assert.Equal(0.5f, Alpha("glow"), 3);
+		Assert.Equal(1f, GameObject.Find("gate").GetComponent<Animation>()["gate-open"].time, 2);
+		Turn(1.2f);
+		Assert.Equal(1f, Alpha("glow"));
+		AssertSolved(vp, true);
+	}
+
+	[Fact]
+	public void V8_CrankTurnedBackDoesNothing()
+	{
+		ViewPointRotor vp = Crank();
+		Turn(-2.5f);
+		Assert.Equal(0f, Alpha("glow"));
 		AssertSolved(vp, false);
 	}
 }

@@ -120,6 +120,24 @@ public class QuestTests
 	}
 
 	[Fact]
+	public void Recipes_OnlyTheTwoPartsOfARecipeCombineInEitherOrder()
+	{
+		Quest("scene-A");
+		ItemsPanelGUI panel = InterfaceGame.Instance.itemsPanel;
+		panel.Add(ItemID.VASE_1);
+		panel.Add(ItemID.TABLETS);
+		panel.Add(ItemID.NEWSPAPER);
+		GameHost.Wait(0.1f);
+		GameHost.Drag("item-2", "item-1");     // no recipe: both stay
+		GameHost.Wait(1f);
+		Assert.True(panel.HasItem(ItemID.NEWSPAPER) && panel.HasItem(ItemID.TABLETS));
+		GameHost.Drag("item-1", "item-0");     // TABLETS onto VASE_1
+		GameHost.Wait(1f);
+		Assert.True(panel.HasItem(ItemID.VASE_2));
+		Assert.False(panel.HasItem(ItemID.TABLETS));
+	}
+
+	[Fact]
 	public void Q3_HelpButtonOffersHelpAndPointsAtAViewPoint()
 	{
 		Quest("scene-A");

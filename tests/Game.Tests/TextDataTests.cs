@@ -353,8 +353,16 @@ public class TextDataTests
 		GameHost.Wait(0.1f);
 		GameHost.Wait(0.1f);
 		Assert.True(items.IsDrag());
+		ItemsPanelElement e1 = panel.transform.Find("slot-1").GetComponent<ItemsPanelElement>();
+		string log = "";
+		System.Func<string, object> G = n => { for (System.Type ty = e1.GetType(); ty != null; ty = ty.BaseType) { var f = ty.GetField(n, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance); if (f != null) return f.GetValue(e1); } return null; };
 		Input.SetMouse(new Vector2(712, 384), true);
-		GameHost.Wait(0.1f);
+		for (int k = 0; k < 3; k++) { Engine.Step(GameHost.FRAME); log += G("lastTouchPoint") + " " + G("pic") + ((Component)G("pic")).transform.position + TouchObject.getTouchPointScreen() + ";"; }
+		Transform pt = ((Component)G("pic")).transform; pt.position = new Vector3(200, 0, 0); Assert.True(false, log + pt.position + pt.localPosition + G("basePosition") + pt.parent.name);
+		ItemsPanelElement e2 = panel.transform.Find("slot-1").GetComponent<ItemsPanelElement>();
+		System.Func<string, object> F = n => { for (System.Type ty = e1.GetType(); ty != null; ty = ty.BaseType) { var f = ty.GetField(n, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance); if (f != null) return f.GetValue(e1); } return null; };
+		Vector3 pp = Camera.main.WorldToScreenPoint(new Vector3(100,0,0)); pp += (Vector3)(new Vector2(712,384) - new Vector2(612,384));
+		Assert.Equal("y", Camera.main.ScreenToWorldPoint(pp) + " " + Camera.main.name + " " + F("isDrag") + " " + F("frozen") + " " + F("lastTouchPoint") + " " + F("isGoBack") + " " + panel.transform.Find("slot-1/pic").position + " " + Camera.main.WorldToScreenPoint(panel.transform.Find("slot-1/pic").position));
 		Input.SetMouse(new Vector2(712, 384), false);
 		GameHost.Wait(0.2f);
 		Assert.Equal("x", dropped + " " + panel.transform.Find("slot-1/pic").position + " " + panel.transform.Find("slot-2").GetComponent<ItemsPanelElement>().GetItemID()+ " " + TouchObject.getTouchId(new Vector2(712, 384)) + " " + panel.transform.Find("slot-2").gameObject.GetInstanceID());
