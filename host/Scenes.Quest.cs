@@ -1,7 +1,8 @@
 // The quest scenes' parts: the game interface (InterfaceGame with its texts, uGUI buttons and the items panel)
 // and, for quest-A, one view point per task of Task.cs's "Beginning" (RA_*), each with its camera and collider.
 // A view point's box stands in front of the things inside it, so from afar a tap focuses it; in focus its
-// collider goes (disableColliderOnFocus) and the things inside take the taps.
+// collider goes (disableColliderOnFocus) and the things inside take the taps. The key on the table and the lock
+// keep theirs: a tap in focus takes the key, a dropped item is ray-cast onto the lock.
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -35,7 +36,7 @@ public static partial class Scenes
 		go.AddComponent<BoxCollider>().size = new Vector3(2, 2, 1);
 		ViewPoint vp = go.AddComponent<ViewPoint>();
 		vp.taskID = task;
-		Add("camera", go.transform, new Vector3(0, 0, -4)).AddComponent<Camera>().enabled = false;
+		Add("camera", go.transform, new Vector3(0, 0, -4)).AddComponent<Camera>().enabled = false;	// where the main camera goes
 		return vp;
 	}
 

@@ -18,10 +18,18 @@ public class TouchSlideControl : TouchObject {
             gameObject.AddComponent<BoxCollider>();
     }
 
-    protected override void onTapAction()
+    bool touching;
+
+    protected override void onTouchAction()
     {
+        if (touching) return;
+        touching = true;
         startPos = TouchObject.getTouchPoint();
         slideOn = true;
+    }
+    protected override void Update_This()
+    {
+        if (!TouchObject.isGlobalTouch()) touching = false;
     }
     protected override void onSlideAction(Vector2 delta)
     {

@@ -133,7 +133,7 @@ public class ViewPointCode : ViewPoint{
 				this.audioReaction = this.audioOk;
 				this.Complete();
 				Debug.Log("-- CODE SUCCEDED! --");
-			} else {
+			} else if (!isDone) {
 				for (int i = 0; i < digits.Length; i ++){
 					setDigit(i, -1);
 				}

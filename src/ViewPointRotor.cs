@@ -115,7 +115,7 @@ public class ViewPointRotor : ViewPoint {
 				}
 				
 				
-				if (animRate >= 1) {
+				if (animRate >= 1 && !isComplete) {
 					isDone = true;
 			
 					if (blockOnComplete && rotorAnimate != null) {

@@ -67,10 +67,10 @@ public class MenuStars : Menu {
                 }
                 // Stars fill from the left up to result.stars: with stars = 2, star-1 and star-2
                 // are full and star-3 is empty because 3 > 2. The star objects are searched for
-                // from the menu root, not from the container.
+                // in the container.
                 for (int starIndex = 0; starIndex < 3; starIndex++) {
                     string starName = "star-" + (starIndex + 1).ToString();
-                    SpriteTextureMap2D sprite = this.findWithNameDeep(starName).GetComponent<SpriteTextureMap2D>();
+                    SpriteTextureMap2D sprite = ObjBase.findWithNameDeep(container, starName).GetComponent<SpriteTextureMap2D>();
                     string pictureName = "star-full.png";
                     if (starIndex + 1 > result.stars) {
                         pictureName = "star-empty.png";

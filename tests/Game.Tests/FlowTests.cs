@@ -128,7 +128,7 @@ public class FlowTests
 	}
 
 	[Fact]
-	public void M4_F6_EscapeOnMainAsksToQuitCloseReturnsYesQuits()
+	public void M4_EscapeOnMainAsksToQuitCloseReturnsYesQuits()
 	{
 		Fresh.Game();
 		Go("main");
@@ -175,12 +175,18 @@ public class FlowTests
 	}
 
 	[Fact]
-	public void F6_EscapeInQuestOpensThePauseCard()
+	public void F6_EscapeInQuestPausesAndOnPurchaseGoesToMain()
 	{
 		Fresh.Game();
 		PlayQuestA();
 		GameHost.Key(KeyCode.Escape);
 		Assert.NotNull(GameHost.FindActive("MENU-COMMON"));
+
+		Fresh.Game();
+		Go("purchase");
+		GameHost.Key(KeyCode.Escape);
+		GameHost.Wait(2f);
+		Assert.Equal("main", Application.loadedLevelName);
 	}
 
 	[Fact]
@@ -247,6 +253,21 @@ public class FlowTests
 		Assert.Equal("scene-B", Application.loadedLevelName);
 		Assert.Equal("quest-B", SCENE.currQuest.id);
 		Assert.Empty(Engine.Exceptions);
+	}
+
+	[Fact]
+	public void LeavingResultsShowsADueInterstitialFirst()
+	{
+		Fresh.Game();
+		ObjBase.initROOT();
+		CountingAds ads = ObjBase.ROOT.AddComponent<CountingAds>();
+		BANNER.provider = BANNER.providerInterstitial = ads;
+		BANNER.minInterstitialDelay = 0;
+		Go("results");
+		GameHost.Tap("button-exit");
+		GameHost.Wait(2f);
+		Assert.Equal(1, ads.shown);
+		Assert.Equal("main", Application.loadedLevelName);
 	}
 
 	[Fact]

@@ -1,5 +1,5 @@
-// V2-V8: each puzzle built as a quest scene holds it (under ROOT, with its own main camera), brought to life
-// as SceneQuest does (Init, CheckAvailable, focus by its camera) and played by taps and drags.
+// V2-V8: each puzzle built as a quest scene holds it (under ROOT, the view point with its own main camera),
+// brought to life as SceneQuest does (Init, CheckAvailable, focus by its camera) and played by taps and drags.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -25,6 +25,7 @@ public class PuzzleTests1
 	static GameObject View(string name = "vp")
 	{
 		Fresh.Game();
+		UnityEngine.Random.InitState(1);
 		finished.Clear();
 		caught.Clear();
 		ObjBase.initROOT();
@@ -90,7 +91,8 @@ public class PuzzleTests1
 		ViewPointCode vp = CodeLock<ViewPointCode>("1234");
 		Taps("key-1", "key-5", "key-del", "key-2", "key-3", "key-4");
 		Assert.Equal("1 2 3 4", Shown(vp));
-		Taps("key-enter");
+		Taps("key-enter", "key-enter");
+		Assert.Equal("1 2 3 4", Shown(vp));
 		AssertSolved(vp, true);
 	}
 
@@ -108,7 +110,6 @@ public class PuzzleTests1
 	[Fact]
 	public void V2_CodePicDrawsItsCodeAndShowsIt()
 	{
-		UnityEngine.Random.InitState(7);
 		ViewPointCodePic vp = CodeLock<ViewPointCodePic>("-1");
 		int[] code = vp.GetCode();
 		string text = string.Concat(code);
@@ -232,7 +233,6 @@ public class PuzzleTests1
 	// A picture of three pieces in a row, facing the camera, mixed at start; a piece dropped on another swaps with it.
 	static ViewPointPuzzle Picture(out GameObject[] pieces)
 	{
-		UnityEngine.Random.InitState(1);
 		GameObject go = View(), skin = Add("picture", ObjBase.ROOT, 0), puzzle = Add("PUZZLE", skin, 0);
 		puzzle.transform.rotation = Quaternion.LookRotation(Vector3.up, Vector3.forward);
 		pieces = new GameObject[3];
@@ -326,7 +326,7 @@ public class PuzzleTests1
 		return Live<ViewPointRotor>(go, v =>
 		{
 			v.skinName = "crank-skin"; v.rotorItemName = "crank"; v.rotorFadeName = "glow"; v.rotorAnimateName = "gate";
-			v.rotorAnimateClip = new AnimationClip { name = "gate-open", length = 2f };
+			v.rotorAnimateClip = new AnimationClip { name = "gate-open", length = 2f }; v.messageToBlock = "CRANK-JAM";
 		});
 	}
 
@@ -356,10 +356,13 @@ public class PuzzleTests1
 	}
 
 	[Fact]
-	public void V8_CrankTurnedBackDoesNothing()
+	public void V8_CrankTurnedBackOrJammedDoesNothing()
 	{
 		ViewPointRotor vp = Crank();
-		Turn(-2.5f);
+		Turn(-1f);
+		Assert.Equal(0f, Alpha("glow"));
+		ObjBase.SendMessageDown("CRANK-JAM");
+		Turn(2.5f);
 		Assert.Equal(0f, Alpha("glow"));
 		AssertSolved(vp, false);
 	}

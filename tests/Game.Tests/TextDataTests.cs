@@ -41,6 +41,16 @@ public class TextDataTests
 		GameHost.Wait(0.1f);
 		Assert.Equal("coin-real.png", coin.GetComponent<SpriteTextureMap2D>().getPictureName());
 		Assert.Equal("2", Letters(price.transform.Find("txt").gameObject));
+
+		GameObject go = new GameObject("own-font");
+		go.SetActive(false);
+		ObjectTextMaterial own = go.AddComponent<ObjectTextMaterial>();
+		own.FontMaterial = Resources.Load<Material>("materials/font");
+		own.setWidth(60);
+		own.setText("ab ab", "аб аб");
+		go.SetActive(true);
+		Assert.Equal("абаб", Letters(go));
+		Assert.Equal(2, go.transform.Find("text-data").childCount);
 		Assert.Empty(Engine.Exceptions);
 	}
 
@@ -159,6 +169,8 @@ public class TextDataTests
 		GameHost.Wait(0.1f);
 		Assert.Equal(new Rect(1000, -24, 48, 48), gui.GetRectPosition());
 		Input.SetMouse(new Vector2(1010, 760), true);
+		GameHost.Wait(0.1f);
+		Input.SetMouse(new Vector2(1010, 760), false);
 		GameHost.Wait(0.1f);
 		Assert.Equal(gui.gameObject.GetInstanceID(), tapped);
 		Assert.Empty(Engine.Exceptions);
@@ -340,7 +352,10 @@ public class TextDataTests
 			slot.transform.parent = panel.transform;
 			slot.transform.position = new Vector3(i * 100, 0, 0);
 			slot.AddComponent<BoxCollider>().size = new Vector3(80, 80, 1);
-			Quad("pic", "interface").AddComponent<SpriteTextureMap2D>().transform.parent = slot.transform;
+			GameObject pic = Quad("pic", "interface");
+			pic.transform.parent = slot.transform;
+			pic.transform.localPosition = Vector3.zero;
+			pic.AddComponent<SpriteTextureMap2D>();
 		}
 		ItemsPanel items = panel.AddComponent<ItemsPanel>();
 		ItemID dropped = ItemID.NONE;
@@ -350,26 +365,97 @@ public class TextDataTests
 		Assert.Equal("1-hook.png", panel.transform.Find("slot-1/pic").GetComponent<SpriteTextureMap2D>().getPictureName());
 
 		Input.SetMouse(new Vector2(612, 384), true);
-		GameHost.Wait(0.1f);
-		GameHost.Wait(0.1f);
+		GameHost.Wait(0.2f);
 		Assert.True(items.IsDrag());
-		ItemsPanelElement e1 = panel.transform.Find("slot-1").GetComponent<ItemsPanelElement>();
-		string log = "";
-		System.Func<string, object> G = n => { for (System.Type ty = e1.GetType(); ty != null; ty = ty.BaseType) { var f = ty.GetField(n, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance); if (f != null) return f.GetValue(e1); } return null; };
 		Input.SetMouse(new Vector2(712, 384), true);
-		for (int k = 0; k < 3; k++) { Engine.Step(GameHost.FRAME); log += G("lastTouchPoint") + " " + G("pic") + ((Component)G("pic")).transform.position + TouchObject.getTouchPointScreen() + ";"; }
-		Transform pt = ((Component)G("pic")).transform; pt.position = new Vector3(200, 0, 0); Assert.True(false, log + pt.position + pt.localPosition + G("basePosition") + pt.parent.name);
-		ItemsPanelElement e2 = panel.transform.Find("slot-1").GetComponent<ItemsPanelElement>();
-		System.Func<string, object> F = n => { for (System.Type ty = e1.GetType(); ty != null; ty = ty.BaseType) { var f = ty.GetField(n, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance); if (f != null) return f.GetValue(e1); } return null; };
-		Vector3 pp = Camera.main.WorldToScreenPoint(new Vector3(100,0,0)); pp += (Vector3)(new Vector2(712,384) - new Vector2(612,384));
-		Assert.Equal("y", Camera.main.ScreenToWorldPoint(pp) + " " + Camera.main.name + " " + F("isDrag") + " " + F("frozen") + " " + F("lastTouchPoint") + " " + F("isGoBack") + " " + panel.transform.Find("slot-1/pic").position + " " + Camera.main.WorldToScreenPoint(panel.transform.Find("slot-1/pic").position));
+		GameHost.Wait(0.1f);
 		Input.SetMouse(new Vector2(712, 384), false);
 		GameHost.Wait(0.2f);
-		Assert.Equal("x", dropped + " " + panel.transform.Find("slot-1/pic").position + " " + panel.transform.Find("slot-2").GetComponent<ItemsPanelElement>().GetItemID()+ " " + TouchObject.getTouchId(new Vector2(712, 384)) + " " + panel.transform.Find("slot-2").gameObject.GetInstanceID());
 		Assert.False(items.HasItem(ItemID.HOOK));
 		Assert.True(items.HasItem(ItemID.BUCKET_WATER_HOOK));
 		Assert.Equal("1-bucket-water-hook.png", panel.transform.Find("slot-1/pic").GetComponent<SpriteTextureMap2D>().getPictureName());
 		Assert.Equal(ItemID.NONE, dropped);
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	static Light Lamp(string message)
+	{
+		LightBlink blink = UnderRoot<LightBlink>("lamp-" + message);
+		blink.messageToStart = message;
+		Light light = blink.gameObject.AddComponent<Light>();
+		light.range = 0;
+		return light;
+	}
+
+	[Fact]
+	public void I2_TagTapAndSwipe()
+	{
+		Fresh.Game();
+		OrthoCamera().transform.position = new Vector3(0, 0, -10);
+		GameHost.Wait(0.1f);
+		TouchObjectTag door = UnderRoot<TouchObjectTag>("door");
+		door.tag = "door";
+		door.gameObject.AddComponent<BoxCollider>().size = new Vector3(50, 50, 1);
+		Animation anim = door.gameObject.AddComponent<Animation>();
+		anim.AddClip(new AnimationClip { length = 5 }, "open");
+		anim.clip = anim.GetClip("open");
+		Light onDoor = Lamp("door"), onSwipe = Lamp("ARROW-RIGHT");
+		TouchSlideControl swipe = UnderRoot<TouchSlideControl>("swipe");
+		swipe.transform.position = new Vector3(0, -200, 0);
+		swipe.gameObject.AddComponent<BoxCollider>().size = new Vector3(1000, 100, 1);
+		GameHost.Wait(0.1f);
+		Assert.True(GameHost.Tap("door"));
+		Assert.True(onDoor.range > 0);
+		ObjBase.SendMessageUp("door-RUN");
+		Assert.True(anim.isPlaying);
+
+		for (int x = 800; x >= 400; x -= 40)
+		{
+			Input.SetMouse(new Vector2(x, 184), true);
+			Engine.Step(GameHost.FRAME);
+		}
+		Input.SetMouse(new Vector2(400, 184), false);
+		GameHost.Wait(0.1f);
+		Assert.True(onSwipe.range > 0);
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	[Fact]
+	public void I3_UiPressClickMessagesAndDragFliesBack()
+	{
+		Fresh.Game();
+		OrthoCamera().gameObject.AddComponent<TouchObject>();
+		Light onTouch = Lamp("PRESSED"), onTap = Lamp("CLICKED");
+		Canvas canvas = UnderRoot<Canvas>("canvas");
+		GameObject button = new GameObject("button"), slot = new GameObject("slot"), icon = new GameObject("icon");
+		button.transform.parent = slot.transform.parent = canvas.transform;
+		icon.transform.parent = slot.transform;
+		ObjectMessager messager = button.AddComponent<ObjectMessager>();
+		messager.onTouchMessage = "PRESSED";
+		messager.onTapMessage = "CLICKED";
+		GameHost.Wait(0.2f);
+		Assert.True(GameHost.Tap("button"));
+		Assert.True(onTouch.range > 0 && onTap.range > 0);
+
+		icon.transform.position = new Vector3(100, 100, 0);
+		icon.AddComponent<UnityEngine.UI.Image>();
+		SpriteGuiDrag drag = icon.AddComponent<SpriteGuiDrag>();
+		int back = 0;
+		drag.onBackCompleteAction = id => back = id;
+		Input.SetMouse(new Vector2(100, 100), true);
+		UnityEngine.EventSystems.EventSystem.PointerDown(icon);
+		GameHost.Wait(0.1f);
+		Input.SetMouse(new Vector2(600, 400), true);
+		GameHost.Wait(0.1f);
+		Assert.True(drag.IsDrag());
+		Assert.Equal(new Vector3(600, 400, 0), icon.transform.position);
+		Assert.Same(canvas.transform, icon.transform.parent);
+		Input.SetMouse(new Vector2(600, 400), false);
+		UnityEngine.EventSystems.EventSystem.PointerUp(icon);
+		GameHost.Wait(0.5f);
+		Assert.Equal(icon.GetInstanceID(), back);
+		Assert.Equal(new Vector3(100, 100, 0), icon.transform.position);
+		Assert.Same(slot.transform, icon.transform.parent);
 		Assert.Empty(Engine.Exceptions);
 	}
 }
