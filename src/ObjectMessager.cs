@@ -7,7 +7,7 @@ using UnityEngine.EventSystems;
 /// Send message to receiver on touch event
 /// </summary>
 
-public class ObjectMessager : MonoBehaviour, IPointerDownHandler, IPointerClickHandler
+public class ObjectMessager : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IPointerClickHandler
 {
 	public string onTapMessage;
 	public string onTouchMessage;
@@ -55,6 +55,16 @@ public class ObjectMessager : MonoBehaviour, IPointerDownHandler, IPointerClickH
         }
     }
 
+
+    public void OnPointerUp(PointerEventData eventData)
+    {
+        if (isDrag)
+        {
+            if (!string.IsNullOrEmpty(onReleaseMessage)) ObjBase.SendMessageUp(onReleaseMessage);
+            transform.parent = parent;
+            isDrag = false;
+        }
+    }
 
     public void OnPointerEnter(PointerEventData eventData)
     {

@@ -425,7 +425,7 @@ public class TextDataTests
 	{
 		Fresh.Game();
 		OrthoCamera().gameObject.AddComponent<TouchObject>();
-		Light onTouch = Lamp("PRESSED"), onTap = Lamp("CLICKED");
+		Light onTouch = Lamp("PRESSED"), onTap = Lamp("CLICKED"), onRelease = Lamp("RELEASED");
 		Canvas canvas = UnderRoot<Canvas>("canvas");
 		GameObject button = new GameObject("button"), slot = new GameObject("slot"), icon = new GameObject("icon");
 		button.transform.parent = slot.transform.parent = canvas.transform;
@@ -433,9 +433,13 @@ public class TextDataTests
 		ObjectMessager messager = button.AddComponent<ObjectMessager>();
 		messager.onTouchMessage = "PRESSED";
 		messager.onTapMessage = "CLICKED";
+		messager.onReleaseMessage = "RELEASED";
 		GameHost.Wait(0.2f);
 		Assert.True(GameHost.Tap("button"));
-		Assert.True(onTouch.range > 0 && onTap.range > 0);
+		Assert.True(onTouch.range > 0 && onTap.range > 0 && onRelease.range > 0);
+		onTouch.range = 0;
+		Assert.True(GameHost.Tap("button"));
+		Assert.True(onTouch.range > 0);
 
 		icon.transform.position = new Vector3(100, 100, 0);
 		icon.AddComponent<UnityEngine.UI.Image>();
