@@ -1,7 +1,6 @@
 // Jobs C8-C14: each scene component on objects built here (camera: 1 unit = 1 pixel), run over frames.
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -36,13 +35,12 @@ public class ComponentTests2
 		return c;
 	}
 
-	// The scene's prefabs, in a Resources folder of the test's own.
-	static string res;
-	static void Prefab(string name, string body = "")
+	// The scene's prefabs: templates outside the scene, handed to Resources.
+	static GameObject Prefab(string name)
 	{
-		if (Engine.ResourcesPath != res) Engine.ResourcesPath = res = Directory.CreateTempSubdirectory("res").FullName;
-		File.WriteAllText(Path.Combine(res, "m.mat"), "");
-		File.WriteAllText(Path.Combine(res, name + ".prefab.xml"), "<GameObject name=\"" + name + "\">" + body + "</GameObject>");
+		GameObject template = new GameObject(name, false);
+		Resources.scene[name] = template;
+		return template;
 	}
 
 	// The mouse held and moved through world points, one a frame; then released.
@@ -98,7 +96,7 @@ public class ComponentTests2
 	[Fact]
 	public void C8_ObjectChains_HangsPrefabLinksWithTheCoreBelow()
 	{
-		Scene(); Prefab("chain1", "<Rigidbody/>"); Prefab("chain2", "<Rigidbody/>");
+		Scene(); Prefab("chain1").AddComponent<Rigidbody>(); Prefab("chain2").AddComponent<Rigidbody>();
 		ObjectChains c = Make<ObjectChains>("top", o => new GameObject("core").transform.parent = o.transform);
 		HingeJoint[] links = c.GetComponentsInChildren<HingeJoint>();
 		Transform core = c.transform.GetChild(0);
@@ -445,7 +443,7 @@ public class ComponentTests2
 	[Fact]
 	public void C14_ObjectSmoke_PuffsRiseUntilSwitchedOff()
 	{
-		Scene(); Prefab("puff", "<MeshRenderer sharedMaterial=\"res:m\"/>");
+		Scene(); Prefab("puff").AddComponent<MeshRenderer>().sharedMaterial = new Material();
 		Make<ObjectSmoke>("smoke", o => { o.sampleName = "puff"; o.generateTime = 0.3f; o.cloudLifeTime = 0.8f; o.stateSwitchMessage = "SMOKE"; o.windForce = 50; o.windDirection = 90; });
 		GameHost.Wait(1f);
 		Assert.InRange(Count("puff(Clone)"), 2, 3);

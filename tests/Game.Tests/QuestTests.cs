@@ -39,6 +39,16 @@ public class QuestTests
 		GameHost.Wait(1f);
 	}
 
+	// scene-A with these items in its panel, as item-0, item-1, ...
+	static ItemsPanelGUI PanelOfSceneA(params ItemID[] items)
+	{
+		Quest("scene-A");
+		ItemsPanelGUI panel = InterfaceGame.Instance.itemsPanel;
+		foreach (ItemID item in items) panel.Add(item);
+		GameHost.Wait(0.1f);
+		return panel;
+	}
+
 	// quest-A's tasks done the quick way: the key by taps, the rest by their messages and the key applied.
 	static void FinishQuestA()
 	{
@@ -103,12 +113,7 @@ public class QuestTests
 	[Fact]
 	public void Q2_ItemsCombineByDropAndShowTheirDescriptionOnTap()
 	{
-		Quest("scene-A");
-		ItemsPanelGUI panel = InterfaceGame.Instance.itemsPanel;
-		panel.Add(ItemID.VASE_1);
-		panel.Add(ItemID.TABLETS);
-		panel.Add(ItemID.NEWSPAPER);
-		GameHost.Wait(0.1f);
+		ItemsPanelGUI panel = PanelOfSceneA(ItemID.VASE_1, ItemID.TABLETS, ItemID.NEWSPAPER);
 		GameHost.Drag("item-0", "item-1");
 		GameHost.Wait(1f);
 		Assert.True(panel.HasItem(ItemID.VASE_2));
@@ -122,12 +127,7 @@ public class QuestTests
 	[Fact]
 	public void Recipes_OnlyTheTwoPartsOfARecipeCombineInEitherOrder()
 	{
-		Quest("scene-A");
-		ItemsPanelGUI panel = InterfaceGame.Instance.itemsPanel;
-		panel.Add(ItemID.VASE_1);
-		panel.Add(ItemID.TABLETS);
-		panel.Add(ItemID.NEWSPAPER);
-		GameHost.Wait(0.1f);
+		ItemsPanelGUI panel = PanelOfSceneA(ItemID.VASE_1, ItemID.TABLETS, ItemID.NEWSPAPER);
 		GameHost.Drag("item-2", "item-1");     // no recipe: both stay
 		GameHost.Wait(1f);
 		Assert.True(panel.HasItem(ItemID.NEWSPAPER) && panel.HasItem(ItemID.TABLETS));
