@@ -53,8 +53,8 @@ public class ViewPointButtonRotate : ViewPoint {
 		
 			playAudio(audioReaction);
 
-		isDone = true;
-		Complete ();
+			isDone = true;
+			Complete ();
 		}
 	}
 	
