@@ -58,8 +58,6 @@ namespace UTNotifications
 		}
 
 		public int AsInt { get { double d; return double.TryParse(Value, NumberStyles.Float, CultureInfo.InvariantCulture, out d) ? (int)d : 0; } }
-		public float AsFloat { get { float f; return float.TryParse(Value, NumberStyles.Float, CultureInfo.InvariantCulture, out f) ? f : 0f; } }
-		public bool AsBool { get { bool b; return bool.TryParse(Value, out b) ? b : AsInt != 0; } }
 
 		public override string ToString() { return element.GetRawText(); }
 	}

@@ -25,10 +25,8 @@ namespace UnityEngine
 		public bool enabled { get; set; }
 		public float time { get; set; }
 		public float speed { get; set; } = 1f;
-		public float weight { get; set; } = 1f;
 		public WrapMode wrapMode { get; set; }
 		public float length => clip != null ? clip.length : 0f;
-		public float normalizedTime { get => length > 0f ? time / length : 0f; set => time = value * length; }
 
 		internal void Advance(float dt)
 		{
@@ -89,7 +87,6 @@ namespace UnityEngine
 
 		public AnimationState this[string name] => States.Find(s => s.name == name);
 		public IEnumerator GetEnumerator() => States.GetEnumerator();
-		public int GetClipCount() => States.Count;
 		public AnimationClip GetClip(string name) => this[name]?.clip;
 
 		public void AddClip(AnimationClip clip, string newName)

@@ -285,8 +285,6 @@ namespace UnityEngine
 		public static float deltaTime { get { return Engine.deltaTime; } }
 		public static float unscaledDeltaTime { get { return Engine.unscaledDeltaTime; } }
 		public static float realtimeSinceStartup { get { return (float)Engine.realtime; } }
-		public static float timeSinceLevelLoad { get { return (float)Engine.levelTime; } }
-		public static int frameCount { get { return Engine.frame; } }
 		public static float timeScale { get; set; } = 1f;
 	}
 
@@ -304,7 +302,6 @@ namespace UnityEngine
 		public static readonly List<string> openedUrls = new List<string>();
 		public static RuntimePlatform platform { get { return Engine.Platform; } }
 		public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
-		public static bool isEditor { get { return false; } }
 		public static bool isPlaying { get { return true; } }
 		public static string persistentDataPath
 		{

@@ -29,7 +29,6 @@ namespace UnityEngine
 		public int layer { get; set; }
 		public bool activeSelf { get; internal set; } = true;
 		public bool activeInHierarchy { get { return !template && activeSelf && (tr.par == null || tr.par.go.activeInHierarchy); } }
-		public bool CompareTag(string t) { return tag == t; }
 
 		public void SetActive(bool value)
 		{
@@ -189,7 +188,5 @@ namespace UnityEngine
 			foreach (GameObject g in Engine.AllGameObjects) if (g.tag == tag && g.activeInHierarchy) res.Add(g);
 			return res.ToArray();
 		}
-		public static GameObject FindWithTag(string tag) { GameObject[] a = FindGameObjectsWithTag(tag); return a.Length > 0 ? a[0] : null; }
-		public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
 	}
 }

@@ -84,8 +84,6 @@ namespace UnityEngine
 		public static bool GetMouseButtonDown(int button) => button >= 0 && button < 3 && s_Down[button];
 		public static bool GetMouseButtonUp(int button) => button >= 0 && button < 3 && s_Up[button];
 		public static bool GetKeyDown(KeyCode key) => s_KeysDown.Contains(key);
-		// Keys are pressed by the host for one frame only, so a key is held exactly while it is down.
-		public static bool GetKey(KeyCode key) => s_KeysDown.Contains(key);
 		public static Vector3 acceleration => s_Acceleration;
 		public static DeviceOrientation deviceOrientation => s_DeviceOrientation;
 

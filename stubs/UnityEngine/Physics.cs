@@ -24,7 +24,6 @@ namespace UnityEngine
 		public Vector3 normal { get; set; }
 		public float distance { get; set; }
 		public Transform transform => collider != null ? collider.transform : null;
-		public Rigidbody rigidbody => collider != null ? collider.attachedRigidbody : null;
 	}
 
 	public static class Physics
@@ -89,14 +88,12 @@ namespace UnityEngine
 		PhysicMaterial m_Material;
 
 		public bool enabled { get; set; } = true;
-		public bool isTrigger { get; set; }
 		/// <summary>The collider's own material (a default one is made on first use).</summary>
 		public PhysicMaterial material
 		{
 			get { if (m_Material == null) m_Material = new PhysicMaterial("Default (Instance)"); return m_Material; }
 			set => m_Material = value;
 		}
-		public Rigidbody attachedRigidbody => GetComponentInParent<Rigidbody>();
 
 		/// <summary>World hit of the ray with this collider's shape (the ray's entry point).</summary>
 		internal abstract bool Intersect(Ray ray, out RaycastHit hit);
@@ -176,7 +173,6 @@ namespace UnityEngine
 			}
 			set => m_Mesh = value;
 		}
-		public bool convex { get; set; }
 
 		/// <summary>Hit test by the mesh's bounds.</summary>
 		internal override bool Intersect(Ray ray, out RaycastHit hit)
@@ -235,7 +231,6 @@ namespace UnityEngine
 		/// <summary>Stops the body until WakeUp, a force or a velocity set.</summary>
 		public void Sleep() { m_Sleeping = true; m_Velocity = m_AngularVelocity = m_Force = m_Torque = Vector3.zero; }
 		public void WakeUp() => m_Sleeping = false;
-		public bool IsSleeping() => m_Sleeping;
 
 		protected internal override void EngineFrame(float dt)
 		{
@@ -283,6 +278,5 @@ namespace UnityEngine
 		public Vector3 relativeVelocity { get; }
 		public GameObject gameObject => collider != null ? collider.gameObject : null;
 		public Transform transform => collider != null ? collider.transform : null;
-		public Rigidbody rigidbody => collider != null ? collider.attachedRigidbody : null;
 	}
 }

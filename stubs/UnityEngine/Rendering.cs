@@ -72,7 +72,6 @@ namespace UnityEngine
 		public Vector3[] vertices { get => (Vector3[])m_Vertices.Clone(); set { m_Vertices = Copy(value); RecalculateBounds(); } }
 		public Vector3[] normals { get => (Vector3[])m_Normals.Clone(); set => m_Normals = Copy(value); }
 		public Vector2[] uv { get => (Vector2[])m_Uv.Clone(); set => m_Uv = Copy(value); }
-		public int vertexCount => m_Vertices.Length;
 		public Bounds bounds { get; set; }
 
 		/// <summary>Triangle indices; an index outside the vertices is refused with an error, as Unity does.</summary>

@@ -10,7 +10,6 @@ namespace UnityEngine.UI
 	public abstract class Graphic : MonoBehaviour
 	{
 		public virtual Color color { get; set; } = Color.white;
-		public RectTransform rectTransform => transform as RectTransform;
 	}
 
 	public abstract class MaskableGraphic : Graphic { }
@@ -24,7 +23,6 @@ namespace UnityEngine.UI
 	{
 		float m_FillAmount = 1f;
 		public Sprite sprite { get; set; }
-		public float fillAmount { get => m_FillAmount; set => m_FillAmount = Mathf.Clamp01(value); }
 	}
 
 	public class RawImage : MaskableGraphic
@@ -113,7 +111,6 @@ namespace UnityEngine.Events
 	{
 		readonly List<UnityAction> m_Calls = new List<UnityAction>();
 		public void AddListener(UnityAction call) => m_Calls.Add(call);
-		public void RemoveListener(UnityAction call) => m_Calls.Remove(call);
 		public void RemoveAllListeners() => m_Calls.Clear();
 		/// <summary>Calls the listeners in the order added (a listener added during the call waits for the next).</summary>
 		public void Invoke()
