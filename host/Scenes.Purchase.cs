@@ -2,7 +2,6 @@
 // house ads (BannerMy) are fetched through WWW from addresses that point here at the folder Resources/ads.
 using System.IO;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 public static partial class Scenes
@@ -26,10 +25,10 @@ public static partial class Scenes
 		Camera("Main Camera", root.transform, new Vector3(0, 0, -10));
 		ScenePurchase scene = root.AddComponent<ScenePurchase>();
 		scene.text_cost = Text<Text>("text-cost", root.transform, Vector3.zero);
-		SceneButton.Add("button-buy", root, "OnBuy");
-		scene.buttonAds = SceneButton.Add("button-ads", root, "OnAds");
-		scene.buttonRestore = SceneButton.Add("button-restore", root, "OnRestore");
-		SceneButton.Add("button-close", root, "OnClose");
+		UIButton("button-buy", root.transform, Vector3.zero, root, "OnBuy");
+		scene.buttonAds = UIButton("button-ads", root.transform, Vector3.zero, root, "OnAds");
+		scene.buttonRestore = UIButton("button-restore", root.transform, Vector3.zero, root, "OnRestore");
+		UIButton("button-close", root.transform, Vector3.zero, root, "OnClose");
 		root.SetActive(true);
 	}
 
@@ -37,25 +36,5 @@ public static partial class Scenes
 	static void BuildDownload()
 	{
 		Add(SCENE.SCENE_DOWNLOAD, null, Vector3.zero).AddComponent<DownloadObbExample>();
-	}
-}
-
-// A scene file's uGUI button: a click calls the named method of the target (a persistent onClick listener).
-public class SceneButton : MonoBehaviour, IPointerClickHandler
-{
-	public GameObject target;
-	public string method;
-
-	public static GameObject Add(string name, GameObject target, string method)
-	{
-		SceneButton b = Scenes.Add(name, target.transform, Vector3.zero).AddComponent<SceneButton>();
-		b.target = target;
-		b.method = method;
-		return b.gameObject;
-	}
-
-	public void OnPointerClick(PointerEventData eventData)
-	{
-		target.SendMessage(method);
 	}
 }

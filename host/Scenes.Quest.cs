@@ -4,6 +4,7 @@
 // collider goes (disableColliderOnFocus) and the things inside take the taps. The key on the table and the lock
 // keep theirs: a tap in focus takes the key, a dropped item is ray-cast onto the lock.
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 public static partial class Scenes
@@ -66,11 +67,25 @@ public static partial class Scenes
 		return go;
 	}
 
-	static GameObject UIButton(string name, Transform parent, Vector3 position, UnityEngine.Events.UnityAction onClick)
+	static GameObject UIButton(string name, Transform parent, Vector3 position, GameObject target, string method)
 	{
 		GameObject go = UI(name, parent, position);
 		go.AddComponent<Image>();
-		go.AddComponent<Button>().onClick.AddListener(onClick);
+		SceneButton button = go.AddComponent<SceneButton>();
+		button.target = target;
+		button.method = method;
 		return go;
+	}
+}
+
+// A scene file's uGUI button: a click calls the named method of the target (a persistent onClick listener).
+public class SceneButton : MonoBehaviour, IPointerClickHandler
+{
+	public GameObject target;
+	public string method;
+
+	public void OnPointerClick(PointerEventData eventData)
+	{
+		target.SendMessage(method);
 	}
 }

@@ -82,9 +82,9 @@ public static partial class Scenes
 		InterfaceGame ig = canvas.AddComponent<InterfaceGame>();
 		ig.textMessage = UI("text-message", canvas.transform, new Vector3(512, 700, 0)).AddComponent<Text>();
 		ig.textTimer = UI("text-timer", canvas.transform, new Vector3(940, 740, 0)).AddComponent<Text>();
-		ig.buttonHelp = UIButton("button-help", canvas.transform, new Vector3(960, 660, 0), ig.OnHelp);
-		ig.buttonPause = UIButton("button-pause", canvas.transform, new Vector3(60, 720, 0), ig.OnPause);
-		ig.buttonBack = UIButton("button-back", canvas.transform, new Vector3(60, 60, 0), ig.OnBack);
+		ig.buttonHelp = UIButton("button-help", canvas.transform, new Vector3(960, 660, 0), canvas, "OnHelp");
+		ig.buttonPause = UIButton("button-pause", canvas.transform, new Vector3(60, 720, 0), canvas, "OnPause");
+		ig.buttonBack = UIButton("button-back", canvas.transform, new Vector3(60, 60, 0), canvas, "OnBack");
 		GameObject panel = UI("items-panel", canvas.transform, new Vector3(300, 60, 0));
 		panel.AddComponent<HorizontalLayoutGroup>();
 		ItemsPanelGUI items = panel.AddComponent<ItemsPanelGUI>();

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's uGUI (not the real engine): UnityEngine.UI's Text, Image, RawImage, Button and
+// Stand-in for the Unity engine's uGUI (not the real engine): UnityEngine.UI's Text, Image, RawImage and
 // HorizontalLayoutGroup hold their data only (nothing is drawn; the row layout only places its children);
 // UnityEngine.EventSystems' pointer handlers are called through the host's EventSystem hooks (the host decides
 // which object the pointer is over); UnityEngine.Events' UnityEvent.
@@ -28,13 +28,6 @@ namespace UnityEngine.UI
 	public class RawImage : MaskableGraphic
 	{
 		public Texture texture { get; set; }
-	}
-
-	// A button: a click on it (the host's pointer hooks) calls its onClick listeners, as the scene wires them.
-	public class Button : MonoBehaviour, IPointerClickHandler
-	{
-		public Events.UnityEvent onClick { get; } = new Events.UnityEvent();
-		public void OnPointerClick(PointerEventData eventData) { if (enabled) onClick.Invoke(); }
 	}
 
 	// A row layout: after each frame's updates its active children stand side by side, spacing apart (local x).
