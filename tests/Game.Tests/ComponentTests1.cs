@@ -1,14 +1,13 @@
 // C1-C7: the scene components on objects built here, started by a tap, a message or on start, run over frames.
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
 
 public class ComponentTests1
 {
-	// On ROOT: notes every message that goes down the bus.
-	public class Got : MonoBehaviour { public static List<string> m = new List<string>(); void CatchMessage(string s) { m.Add(s); } }
+	// On ROOT: every message that goes down the bus.
+	static Heard heard;
 
 	// An object below ROOT (the bus reaches it) before an orthographic main camera, with a box collider (a
 	// tap hits it) and a material; a top object stays inactive until Add has set its fields.
@@ -16,11 +15,7 @@ public class ComponentTests1
 	{
 		if (ObjBase.ROOT == null)
 		{
-			Input.SetTouches();
-			Input.SetMouse(Vector2.zero, false);   // Engine.Reset keeps the input of the test before
-			ObjBase.initROOT();
-			Got.m.Clear();
-			ObjBase.ROOT.AddComponent<Got>();
+			heard = Heard.OnRoot();
 			GameObject cam = new GameObject("cam");
 			cam.tag = "MainCamera";
 			cam.AddComponent<Camera>().orthographic = true;
@@ -77,7 +72,7 @@ public class ComponentTests1
 		Assert.True(an.isPlaying);
 		W(0.7f);
 		Assert.False(an.isPlaying);
-		Assert.Contains("end", Got.m);
+		Assert.Contains("end", heard.messages);
 	}
 
 	[Fact]
@@ -88,7 +83,7 @@ public class ComponentTests1
 		Animation an = Anim(go, true);
 		Add<ObjectAnimator>(go, c => { c.isLoop = true; c.delayAnimation = 0.5f; c.onLoopMessage = "loop"; });
 		W(1.2f);
-		Assert.Contains("loop", Got.m);
+		Assert.Contains("loop", heard.messages);
 		Assert.False(an.isPlaying);
 		W(0.5f);
 		Assert.True(an.isPlaying);
@@ -118,7 +113,7 @@ public class ComponentTests1
 		Tap();
 		W(0.5f);
 		Assert.Equal(1, A(f));
-		Assert.Contains("end", Got.m);
+		Assert.Contains("end", heard.messages);
 	}
 
 	[Fact]
@@ -127,7 +122,7 @@ public class ComponentTests1
 		Fresh.Game();
 		Make<ObjectAnimatorClass>(c => { c.messageToStart = "go"; c.onTapMessage = "tapped"; });
 		Msg("go");
-		Assert.Contains("tapped", Got.m);
+		Assert.Contains("tapped", heard.messages);
 	}
 
 	[Fact]
@@ -138,11 +133,11 @@ public class ComponentTests1
 		Msg("go");
 		W(0.6f);
 		Near(0.2f, A(f), 0.001f);
-		Assert.Contains("down", Got.m);
+		Assert.Contains("down", heard.messages);
 		Msg("go");
 		W(0.6f);
 		Assert.Equal(1, A(f));
-		Assert.Contains("up", Got.m);
+		Assert.Contains("up", heard.messages);
 	}
 
 	[Fact]
@@ -154,7 +149,7 @@ public class ComponentTests1
 		Msg("go");
 		W(0.6f);
 		Assert.Equal(0, A(f));
-		Assert.Contains("end", Got.m);
+		Assert.Contains("end", heard.messages);
 	}
 
 	[Fact]
@@ -215,7 +210,7 @@ public class ComponentTests1
 		Near(new Vector3(0, 0, 2), P(m), 0.1f);
 		W(0.6f);
 		Assert.Equal(new Vector3(0, -1, 2), P(m));
-		Assert.Contains("end", Got.m);
+		Assert.Contains("end", heard.messages);
 	}
 
 	[Fact]
@@ -242,7 +237,7 @@ public class ComponentTests1
 		m.unfreeze();
 		W(0.6f);
 		Assert.Equal(Vector3.zero, P(m));
-		Assert.Contains("end", Got.m);
+		Assert.Contains("end", heard.messages);
 	}
 
 	[Fact]
@@ -265,7 +260,7 @@ public class ComponentTests1
 		Near(0.75f, P(o).x, 0.1f);
 		W(0.8f);
 		Assert.Equal(Vector3.zero, P(o));
-		Assert.Contains("end", Got.m);
+		Assert.Contains("end", heard.messages);
 	}
 
 	[Fact]
@@ -299,7 +294,7 @@ public class ComponentTests1
 		W(0.5f);
 		Near(2, P(j).y);
 		W(0.6f);
-		Assert.Contains("loop", Got.m);
+		Assert.Contains("loop", heard.messages);
 	}
 
 	[Fact]
@@ -421,7 +416,7 @@ public class ComponentTests1
 		Near(2, S(s).x);
 		W(0.6f);
 		Assert.Equal(Vector3.one, S(s));
-		Assert.Contains("end", Got.m);
+		Assert.Contains("end", heard.messages);
 	}
 
 	[Fact]
@@ -524,7 +519,7 @@ public class ComponentTests1
 		W(0.3f);
 		Assert.Equal(ObjBase.ROOT.transform, a.transform.parent);
 		Assert.True(a.transform.position.x > 1);
-		Assert.Contains("boom", Got.m);
+		Assert.Contains("boom", heard.messages);
 	}
 
 	[Fact]
@@ -538,7 +533,7 @@ public class ComponentTests1
 		Msg("go");
 		W(0.1f);
 		Gone();
-		Assert.Contains("boom", Got.m);
+		Assert.Contains("boom", heard.messages);
 		Assert.Equal(3, Count("p1(Clone)"));
 		Assert.Equal(1, Count("fx(Clone)"));
 	}
@@ -570,7 +565,7 @@ public class ComponentTests1
 		W(0.1f);
 		Tap();
 		Gone();
-		Assert.Contains("boom", Got.m);
+		Assert.Contains("boom", heard.messages);
 		Assert.Equal(3, Count("o piece"));
 	}
 
@@ -622,7 +617,7 @@ public class ComponentTests1
 		Assert.Null(GameHost.FindActive("a"));
 		Assert.NotNull(GameHost.FindActive("b"));
 		W(0.6f);
-		Assert.Contains("down", Got.m);
+		Assert.Contains("down", heard.messages);
 		Gone();
 	}
 

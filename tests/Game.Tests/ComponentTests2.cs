@@ -7,8 +7,6 @@ using Xunit;
 
 public class ComponentTests2
 {
-	class Heard : ObjBase { public List<string> all = new List<string>(); protected override void CatchMessage(string m) { all.Add(m); } }
-
 	// A fresh game with an orthographic main camera; returns the messages heard on the bus.
 	static List<string> Scene()
 	{
@@ -16,7 +14,7 @@ public class ComponentTests2
 		Camera cam = new GameObject("cam").AddComponent<Camera>();
 		cam.tag = "MainCamera"; cam.orthographic = true; cam.orthographicSize = Screen.height / 2;
 		cam.transform.position = new Vector3(0, 0, -100);
-		return Make<Heard>("heard", null, 5000).all;
+		return Make<Heard>("heard", null, 5000).messages;
 	}
 
 	// An object below ROOT (or parent) with a 60-px box and a renderer; its fields are set before it wakes.

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -7,17 +6,11 @@ using Xunit;
 // helpers and Randomizer.
 public class CoreTests
 {
-	public class Catcher : ObjBase
-	{
-		public readonly List<string> got = new List<string>();
-		protected override void CatchMessage(string message) { got.Add(message); }
-	}
-
-	static Catcher AddCatcher(string name, Transform parent)
+	static Heard AddHeard(string name, Transform parent)
 	{
 		GameObject go = new GameObject(name);
 		go.transform.parent = parent;
-		return go.AddComponent<Catcher>();
+		return go.AddComponent<Heard>();
 	}
 
 	[Fact]
@@ -25,16 +18,16 @@ public class CoreTests
 	{
 		Fresh.Game();
 		ObjBase.initROOT();
-		Catcher child = AddCatcher("child", ObjBase.ROOT.transform);
-		Catcher deep = AddCatcher("deep", child.transform);
-		Catcher outside = AddCatcher("outside", null);
+		Heard child = AddHeard("child", ObjBase.ROOT.transform);
+		Heard deep = AddHeard("deep", child.transform);
+		Heard outside = AddHeard("outside", null);
 
 		deep.SendMessage("DOOR_OPEN");
 		ObjBase.SendMessageUp("LIGHT_ON");
 
-		Assert.Equal(new[] { "DOOR_OPEN", "LIGHT_ON" }, child.got);
-		Assert.Equal(new[] { "DOOR_OPEN", "LIGHT_ON" }, deep.got);
-		Assert.Empty(outside.got);
+		Assert.Equal(new[] { "DOOR_OPEN", "LIGHT_ON" }, child.messages);
+		Assert.Equal(new[] { "DOOR_OPEN", "LIGHT_ON" }, deep.messages);
+		Assert.Empty(outside.messages);
 	}
 
 	[Fact]

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using Xunit;
@@ -47,22 +48,15 @@ public class PurchaseTests
 		Assert.Empty(Engine.Exceptions);
 	}
 
-	class Listener : ObjBase
-	{
-		public readonly List<string> got = new List<string>();
-		protected override void CatchMessage(string message) { if (message.StartsWith("IAP_")) got.Add(message); }
-	}
-
 	[Fact]
 	public void PurchaseMessages_FailedUnlessPaidCompleteWhenPaid()
 	{
 		Fresh.Game();
-		ObjBase.initROOT();
-		Listener bus = ObjBase.ROOT.AddComponent<Listener>();
+		Heard bus = Heard.OnRoot();
 		IAP.Purchase("ru.daldaza.rooms.full");
 		IAP.RestorePurchase("ru.daldaza.rooms.full");
 		Paid(true, () => { IAP.Purchase("no.such.product"); IAP.RestorePurchase("ru.daldaza.rooms.full"); IAP.Purchase("ru.daldaza.rooms.1"); });
-		Assert.Equal(new[] { "IAP_PURCHASE_FAILED", "IAP_RESTORE_FAILED", "IAP_PURCHASE_FAILED", "IAP_RESTORE_COMPLETE", "IAP_PURCHASE_COMPLETE" }, bus.got);
+		Assert.Equal(new[] { "IAP_PURCHASE_FAILED", "IAP_RESTORE_FAILED", "IAP_PURCHASE_FAILED", "IAP_RESTORE_COMPLETE", "IAP_PURCHASE_COMPLETE" }, bus.messages.Where(m => m.StartsWith("IAP_")));
 		Assert.Equal(100, ACCOUNT.GetMoney().ingame);
 		Assert.False(ACCOUNT.IsFull());   // only the purchase screen makes the account full
 	}

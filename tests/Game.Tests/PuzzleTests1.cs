@@ -9,12 +9,7 @@ using Xunit;
 public class PuzzleTests1
 {
 	static List<TaskID> finished = new List<TaskID>();
-	static List<string> caught = new List<string>();
-
-	class Catcher : ObjBase
-	{
-		protected override void CatchMessage(string message) { caught.Add(message); }
-	}
+	static Heard heard;
 
 	static GameObject Add(string name, GameObject parent, float x, float y = 0, float z = 0)
 	{
@@ -27,9 +22,7 @@ public class PuzzleTests1
 		Fresh.Game();
 		UnityEngine.Random.InitState(1);
 		finished.Clear();
-		caught.Clear();
-		ObjBase.initROOT();
-		ObjBase.ROOT.AddComponent<Catcher>();
+		heard = Heard.OnRoot();
 		GameObject go = Add(name, ObjBase.ROOT, 0);
 		go.SetActive(false);
 		go.AddComponent<BoxCollider>();
@@ -64,7 +57,7 @@ public class PuzzleTests1
 		Assert.Empty(Engine.Exceptions);
 		Assert.Equal(solved, vp.IsFinished());
 		Assert.Equal(solved ? new[] { TaskID.R24_CODE_1 } : new TaskID[0], finished.ToArray());
-		Assert.Equal(solved, caught.Contains("PUZZLE-OPEN"));
+		Assert.Equal(solved, heard.messages.Contains("PUZZLE-OPEN"));
 	}
 
 	// A code lock: DIGITS show what the KEYS typed; enter checks it.

@@ -7,7 +7,6 @@ using Xunit;
 // point's own camera; Init/CheckAvailable/SetFocus as SceneQuest joins them.
 public class PuzzleTests2
 {
-	public class Heard : MonoBehaviour { public List<string> got = new List<string>(); void CatchMessage(string m) { got.Add(m); } }
 
 	List<TaskID> done = new List<TaskID>();
 	Heard heard;
@@ -55,7 +54,7 @@ public class PuzzleTests2
 		Assert.Empty(Engine.Exceptions);
 		Assert.Equal(yes, vp.IsComplete());
 		Assert.Equal(yes ? new[] { vp.taskID } : new TaskID[0], done.ToArray());
-		Assert.Equal(yes, heard.got.Contains("solved"));
+		Assert.Equal(yes, heard.messages.Contains("solved"));
 	}
 
 	[Fact]

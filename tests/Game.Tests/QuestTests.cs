@@ -4,13 +4,6 @@ using Xunit;
 
 public class QuestTests
 {
-	// Hears the messages that reach ObjBase.CatchMessage below ROOT.
-	class Heard : ObjBase
-	{
-		public List<string> messages = new List<string>();
-		protected override void CatchMessage(string message) { messages.Add(message); }
-	}
-
 	class Probe : TouchObject
 	{
 		public int taps, slides;
