@@ -48,15 +48,16 @@ public static partial class Scenes
 		return go;
 	}
 
-	// The boot scene: START with its intro camera, loading texts, start button and star.
+	// The boot scene: START with its intro camera, loading texts, start button and star. The button stands
+	// in front of the scene loaded beneath it (main's tiles reach z -0.5), so the camera's ray meets it first.
 	static void BuildBoot()
 	{
 		GameObject root = Add("START", null, Vector3.zero);
 		root.SetActive(false);
 		Camera("CameraIntro", root.transform, new Vector3(0, 0, -10));
 		Text<ObjectText>("txt", root.transform, new Vector3(0, 1, 0));
-		Text<ObjectText>("txt-percent", root.transform, new Vector3(0, 0, 0));
-		Button("button-start", root.transform, new Vector3(0, -2, 0), new Vector3(4, 1, 0.1f));
+		Text<ObjectText>("txt-percent", root.transform, new Vector3(0, 0, 0)).setTextAll("0%");
+		Button("button-start", root.transform, new Vector3(0, -2, -1), new Vector3(4, 1, 0.1f));
 		Add("star", root.transform, new Vector3(3, 2, 0));
 		root.AddComponent<START>();
 		root.SetActive(true);

@@ -56,7 +56,7 @@ public class FlowTests
 	public void F1_F7_PlayerWithStarsBootsIntoMainAfterRestart()
 	{
 		string save = Fresh.Game();
-		Stars(2, "quest-A");
+		Stars(2, "quest-A", "quest-B", "quest-C", "quest-1");   // tile 5, in the middle of the first page, is open
 		Fresh.Game(save);
 		GameHost.Start();
 		GameHost.Wait(2f);

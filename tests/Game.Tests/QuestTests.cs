@@ -294,6 +294,7 @@ public class QuestTests
 		Quest("scene-1");                      // help costs 3, reminder at 65 s
 		GameHost.Wait(66f);
 		Assert.NotNull(GameHost.FindActive("MENU-HELP"));
+		Assert.Contains("txt-cost-prefix: for", GameHost.Texts());
 		GameHost.Tap("button-start");
 		GameHost.Wait(1f);
 		Assert.NotNull(GameHost.FindActive("MENU-IAP"));

@@ -9,6 +9,7 @@ public class StartTests
 		Fresh.Game();
 		GameHost.Start();
 		Assert.Contains("txt: loading", GameHost.Texts());
+		Assert.Contains("txt-percent: 0%", GameHost.Texts());
 		bool percent = false;
 		for (int frame = 0; frame < 60 && GameHost.FindActive("button-start") == null; frame++)
 		{
@@ -20,7 +21,10 @@ public class StartTests
 		Assert.DoesNotContain("txt: loading", GameHost.Texts());
 		GameHost.Wait(0.5f);
 		Assert.True(GameHost.Tap("button-start"));
+		Renderer darkness = GameHost.FindActive("DARKNESS").GetComponent<Renderer>();   // the fade to the quest rises
+		Assert.InRange(darkness.material.color.a, 0.01f, 0.99f);
 		GameHost.Wait(3f);
+		Assert.Equal(0f, darkness.material.color.a);
 		Assert.Empty(Engine.Exceptions);
 		Assert.Null(GameHost.FindActive("START"));
 		Assert.Equal("scene-A", SCENE.currScene.name);
