@@ -350,11 +350,11 @@ public class BANNER : ObjBase {
 	}
 
 	/// <summary>
-	/// Init(true) may start the download or rerun InitAds. House ads are always requested, plus
-	/// Unity Ads or, if there is no Unity Ads provider, the interstitial provider.
+	/// LoadAdsFromUrl may start the download; the banner is left as it is. House ads are always
+	/// requested, plus Unity Ads or, if there is no Unity Ads provider, the interstitial provider.
 	/// </summary>
 	public static void RequestRewardedVideo () {
-        Init(true);
+        LoadAdsFromUrl();
 
         if (providerMyAds != null) {
             providerMyAds.videoRequested = true;
@@ -376,8 +376,8 @@ public class BANNER : ObjBase {
     private static bool showBannerOnStart = false;
 
 	/// <summary>
-	/// Each branch that shows a video stamps both timers. When no provider exists at all,
-	/// onComplete receives -1.
+	/// Each branch that shows a video stamps both timers. When no provider exists at all, or Unity
+	/// Ads has no video loaded, onComplete receives -1.
 	/// </summary>
 	public static void ShowRewardedVideo (Action<int> onComplete) {
         if (providerMyAds != null && providerMyAds.hasRewardedVideo()) {
@@ -387,6 +387,8 @@ public class BANNER : ObjBase {
             if(providerUnityAds.hasRewardedVideo()) {
                 providerUnityAds.showRewardedVideo(onComplete);
                 lastInterstitialTime = lastVideoTime = Time.time;
+            } else if (onComplete != null) {
+                onComplete(-1);
             }
         } else if(providerInterstitial != null) {
             providerInterstitial.showRewardedVideo(onComplete);
@@ -418,7 +420,7 @@ public class BANNER : ObjBase {
 	}
 
 	public static void RequestInterstitial () {
-        Init(true);
+        LoadAdsFromUrl();
         if (providerInterstitial != null) {
 			providerInterstitial.requestInterstitial ();
 		}

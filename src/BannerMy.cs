@@ -203,6 +203,9 @@ public class BannerMy : BANNER
 		WWW www = new WWW (ads.pic_url);
 		yield return www;
 		iePrepare = null;
+		if (www.error != null) {
+			yield break;
+		}
 
 		adsTexture = www.texture;
 		adsTexture.name = ads.pic_url;
@@ -245,10 +248,7 @@ public class BannerMy : BANNER
 
 		isShowing = false;
 
-		RecordAdsState state = GetState (adsNext.ads_id);
-		if (state == null) {
-			state = new RecordAdsState{ ads_id = adsNext.ads_id };
-		}
+		RecordAdsState state = new RecordAdsState{ ads_id = adsNext.ads_id };
 		
 		state.date = DateTime.UtcNow.ToFileTime ();
 		state.clicked = clicked;

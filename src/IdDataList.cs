@@ -106,6 +106,10 @@ public class IdDataList
 	}
 	public void RemoveAtTime (float time)
 	{
+		if (list == null) 
+		{
+			return;
+		}
 		ArrayList list2 = new ArrayList ();
 		
 		foreach (IdData idd in list)

@@ -18,10 +18,10 @@ public class Money {
 	}
 
 	public bool More(Money money) {
-		const float MULT_SPECIAL = 1000*1000;
-		const float MULT_REAL = 1e11f;
-		float us = real*MULT_REAL+special*MULT_SPECIAL+ingame;
-		float vs = money.real*MULT_REAL+money.special*MULT_SPECIAL+money.ingame;
+		const double MULT_SPECIAL = 1000*1000;
+		const double MULT_REAL = 1e11;
+		double us = real*MULT_REAL+special*MULT_SPECIAL+ingame;
+		double vs = money.real*MULT_REAL+money.special*MULT_SPECIAL+money.ingame;
 		if (us>vs) return true;
 		return false;
 	}

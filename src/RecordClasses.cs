@@ -243,7 +243,7 @@ public class RecordQuest
 		return time_cooper;
 	}
 
-	public string ToString()
+	public override string ToString()
 	{
 		return "[id=" + id + ", scene_name=" + scene_name + "]";
 	}
@@ -275,7 +275,7 @@ public class RecordRating
 			+ ", name=" + name.getString()
 			+ ", scenes=" + scenes.ToString() 
 			+ ", stars=" + stars.ToString() 
-			+ ", score=" + score.ToString();
+			+ ", score=" + score.ToString() + "]";
 	}
 }
 [System.Serializable] 

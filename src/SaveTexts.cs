@@ -54,6 +54,6 @@ public class SaveTexts : ObjBase
   void saveText(string fileName, string text)
   {
     fileName = XMLStoreClass.getPath() + fileName;
-    System.IO.File.AppendAllText(fileName, text, Encoding.UTF8);
+    System.IO.File.WriteAllText(fileName, text, Encoding.UTF8);
   }
 }

@@ -4589,7 +4589,7 @@ public class Task
 		return tasks;
 	}
 
-	public string ToString () {
+	public override string ToString () {
 		return 
 			"[ id=" + id + ", item_id=" + item_id + ", required_item=" + required_item + 
 			", game_over=" + game_over + "]"

@@ -184,11 +184,10 @@ public class XMLStoreClass {
 		try {
 		    XmlSerializer serializer = new XmlSerializer(type);
 		    
-			FileStream fileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read, FileShare.Read);
-			
-		    result = serializer.Deserialize(fileStream);
-		            
-		    fileStream.Close();
+			using (FileStream fileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read, FileShare.Read)) {
+			    result = serializer.Deserialize(fileStream);
+			    fileStream.Close();
+			}
 	    }
 	    catch (Exception exception) {
 	    	PUBLIC.OutDebug("!!!! Could Not Serialize object from " + fileName + ", exception: " + exception);

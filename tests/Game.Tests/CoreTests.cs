@@ -82,6 +82,13 @@ public class CoreTests
 	}
 
 	[Fact]
+	public void MoneyMoreCountsInGameCoinsBesideEqualRealOnes()
+	{
+		Assert.True(new Money { real = 2, ingame = 5 }.More(new Money { real = 2, ingame = 4 }));
+		Assert.False(new Money { real = 2, ingame = 4 }.More(new Money { real = 2, ingame = 5 }));
+	}
+
+	[Fact]
 	public void UnreadableAccountFileGivesANewLiteAccount()
 	{
 		string save = Fresh.Game();

@@ -132,6 +132,20 @@ public class PurchaseTests
 	}
 
 	[Fact]
+	public void P4_AdRequestsLeaveAHiddenOrClosedBannerHidden()
+	{
+		Fresh.Game();
+		OpenPurchase();
+		BANNER.HideBanner();
+		BANNER.RequestInterstitial();
+		Assert.False(BANNER.IsVisible());
+		BANNER.Close();
+		BANNER.RequestRewardedVideo();
+		Assert.False(BANNER.IsVisible());
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	[Fact]
 	public void P5_HouseAdPlaysGoesToStoreAndSavesState()
 	{
 		string save = Fresh.Game();

@@ -197,6 +197,18 @@ public class QuestTests
 	}
 
 	[Fact]
+	public void I1_TapIdListRemoveAtTimeKeepsLaterTapsAndTakesAnEmptyList()
+	{
+		IdDataList ids = new IdDataList();
+		ids.RemoveAtTime(1f);
+		ids.Add(1, 0.5f);
+		ids.Add(2, 2f);
+		ids.RemoveAtTime(1f);
+		Assert.Equal(1, ids.Count());
+		Assert.Equal(2, ids.GetList()[0].id);
+	}
+
+	[Fact]
 	public void TapVersusSlide_ShortMoveTapsLongMoveSlidesLongHoldDoesNotTap()
 	{
 		Fresh.Game();
