@@ -192,6 +192,8 @@ public class ItemsPanelGUI : ObjBase
         if (this.helpMode != helpMode)
         {
             this.helpMode = helpMode;
+            if (!helpMode)
+                DrawHelpPointer(-1, -1);
             RedrawPointer();
         }
     }

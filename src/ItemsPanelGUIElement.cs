@@ -23,7 +23,7 @@ public class ItemsPanelGUIElement : MonoBehaviour
         this.onItemDropHandle = onItemDropHandle;
         this.onItemDragHandle = onItemDragHangle;
 
-        if (pic != null)
+        if (GetPic() != null)
         {
             pic.onTouchAction = this.onTouchPic;
             pic.onReleaseAction = this.onReleasePic;

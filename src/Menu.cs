@@ -214,7 +214,10 @@ public class Menu : MenuClass
                                      "easetype", "linear",
                                      "oncompletetarget", this.gameObject, "oncomplete", "Go"));
 
-        bgSprite.setAlfa(0);
+        if (bgSprite != null)
+            bgSprite.setAlfa(0);
+        else
+            bgSpriteMap.setAlpha(0);
         iTween.FadeTo(bg, bgAlfa, 0.2f);
 
         playAudio(this.onOpenSound);
@@ -255,6 +258,7 @@ public class Menu : MenuClass
     {
         SCENE.DecPauseCount();
         stopCams();
+        screenRenderTex = null;
         toKill = false;
         if (onKillMessage != null)
         {
@@ -283,8 +287,6 @@ public class Menu : MenuClass
         {
             this.Delete();
         }
-
-        screenRenderTex = null;
     }
 
     /// <summary>
@@ -498,13 +500,17 @@ public class Menu : MenuClass
             float ratioOS = 1.0f * Screen.height / Screen.width;
             ratioY *= ratioOS;
 
+            Texture2D captured = png;
             png = resizeTexture(png, Mathf.RoundToInt(png.width * ratioX), Mathf.RoundToInt(png.height * ratioY),
                                 0.0f, 1.2f);
+            Destroy(captured);
 
             Texture2D stamp = (Texture2D)Resources.Load("screenshot-logo", typeof(Texture2D));
             Color[] pix2 = stamp.GetPixels();
             png.SetPixels(0, 0, stamp.width, stamp.height, pix2);
-            return png.EncodeToJPG(80);
+            byte[] jpg = png.EncodeToJPG(80);
+            Destroy(png);
+            return jpg;
         }
 
         return null;

@@ -85,7 +85,7 @@ public class SCENE : ObjBase
 	
 	protected override void OnPause(bool pause)
 	{
-		if(pause && pauseTime < 0f)
+		if(pause && pauseTime < 0f && startTime >= 0f)
 		{
 			pauseTime = Time.time;
 		}

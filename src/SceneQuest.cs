@@ -165,7 +165,7 @@ public class SceneQuest : SCENE {
 
 	void outTime(float time)
 	{
-		time	= Mathf.RoundToInt(time * 10) / 10;
+		time	= Mathf.RoundToInt(time * 10) / 10.0f;
 		
 		if ( time != lastOutTime ) {
 			string str	= string.Empty;

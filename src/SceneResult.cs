@@ -69,7 +69,7 @@ public class SceneResult : SCENE {
 	{
 		int h		= Mathf.FloorToInt(time / 3600.0f);
 		int m		= Mathf.FloorToInt((time - h * 3600.0f) / 60.0f);
-		int s		= Mathf.RoundToInt(time - h * 3600 - m * 60);
+		int s		= Mathf.FloorToInt(time - h * 3600 - m * 60);
 		
 		string str	= s.ToString();
 		if ( s < 10 ) {

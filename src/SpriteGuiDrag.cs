@@ -2,9 +2,10 @@
  * Lets a UI Image be dragged with the pointer and then returns it to where the drag began. A
  * pointer press records the start position, moves the object under its Canvas and sets the drag
  * flag. From then on, Update makes the object follow the mouse each frame until the touch point
- * disappears; that path and pointer-up both end in OnRelease. OnRelease restores the saved parent.
- * It then either tweens the item back with iTween or snaps it back at once, and OnBackComplete
- * clears the return flag. Every callback receives the GameObject's instance ID.
+ * disappears; that path and a pointer-up during the drag both end in OnRelease. OnRelease
+ * restores the saved parent. It then either tweens the item back with iTween or snaps it back at
+ * once, and OnBackComplete clears the return flag. Every callback receives the GameObject's
+ * instance ID.
  */
 using UnityEngine;
 using UnityEngine.UI;
@@ -90,7 +91,8 @@ public class SpriteGuiDrag : MonoBehaviour, IPointerDownHandler, IPointerClickHa
 
 	public void OnPointerUp(PointerEventData eventData)
 	{
-		OnRelease();
+		if (isDrag)
+			OnRelease();
 	}
 	
 	private void OnRelease()
@@ -126,9 +128,8 @@ public class SpriteGuiDrag : MonoBehaviour, IPointerDownHandler, IPointerClickHa
 
     bool IsFar()
     {
-        // Without a sprite, a 50x50 size is assumed. The horizontal limit is half the width but
-        // the vertical limit is the full height. For a 100x80 sprite, moving 60 right counts as
-        // far, while moving 60 up does not and snaps back instantly.
+        // Without a sprite, a 50x50 size is assumed. The limits are half the width and half the
+        // height: for a 100x80 sprite, moving 60 right or 60 up counts as far and tweens back.
         Vector2 spriteSize = new Vector2(50, 50);
         Image img = GetComponent<Image>();
         if(img != null && img.sprite != null)
@@ -138,7 +139,7 @@ public class SpriteGuiDrag : MonoBehaviour, IPointerDownHandler, IPointerClickHa
         
         Vector2 d = (Vector2)transform.position - basePosition;
         return Mathf.Abs(d.x) > spriteSize.x / 2 ||
-                    Mathf.Abs(d.y) > spriteSize.y;
+                    Mathf.Abs(d.y) > spriteSize.y / 2;
     }
 	private void OnBackComplete()
 	{

@@ -101,6 +101,7 @@ public class SpriteTextureGUI : ObjBase
 		set
 		{
 			layer = value;
+			AddItem(this);
 		}
 	}
 

@@ -206,6 +206,37 @@ public class FlowTests
 	}
 
 	[Fact]
+	public void MenuWithAnAtlasBackgroundCapturesTheViewAgainWhenReopened()
+	{
+		Fresh.Game();
+		PlayQuestA();
+		Resources.scene["screenshot-logo"] = new Texture2D(8, 8);
+		GameObject go = new GameObject("MENU-SHOT");
+		go.SetActive(false);
+		foreach (string part in new[] { "CONTENT", "bg", "bg-screen", "camera" }) new GameObject(part).transform.parent = go.transform;
+		GameObject bg = go.transform.Find("bg").gameObject, screen = go.transform.Find("bg-screen").gameObject;
+		bg.AddComponent<MeshRenderer>().sharedMaterial = new Material();
+		bg.AddComponent<SpriteTextureMap2D>();
+		screen.AddComponent<MeshRenderer>().sharedMaterial = new Material { mainTexture = new RenderTexture(64, 48, 0) };
+		go.transform.Find("camera").gameObject.AddComponent<Camera>();
+		Menu shot = go.AddComponent<Menu>();
+		shot.hideble = true;
+		shot.Activate();
+		GameHost.Wait(1f);
+		Assert.NotNull(Menu.GetScreenShot());
+		shot.Close();
+		GameHost.Wait(1f);
+		Menu over = PUBLIC.OpenMenu("MENU-REVIEW", ObjBase.ROOT.transform).GetComponent<Menu>();
+		over.AddOnKillUnhide(go);
+		GameHost.Wait(1f);
+		over.Close();
+		GameHost.Wait(1f);
+		Assert.True(go.activeSelf);
+		Assert.NotNull(Menu.GetScreenShot());
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	[Fact]
 	public void Q4_PauseCardShowsTheQuestAndNextGoesOn()
 	{
 		Fresh.Game();

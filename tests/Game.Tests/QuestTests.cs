@@ -118,6 +118,31 @@ public class QuestTests
 	}
 
 	[Fact]
+	public void Q2_SlotWhosePictureIsFoundAtSetStillDragsAndCombines()
+	{
+		Quest("scene-A");
+		ItemsPanelGUI panel = InterfaceGame.Instance.itemsPanel;
+		panel.itemProto.pic = null;
+		panel.Add(ItemID.VASE_1);
+		panel.Add(ItemID.TABLETS);
+		GameHost.Wait(0.1f);
+		GameHost.Drag("item-0", "item-1");
+		GameHost.Wait(1f);
+		Assert.True(panel.HasItem(ItemID.VASE_2));
+	}
+
+	[Fact]
+	public void Q3_HelpPointerBetweenRecipePartsHidesWhenHelpModeEnds()
+	{
+		ItemsPanelGUI panel = PanelOfSceneA(ItemID.VASE_1, ItemID.TABLETS);
+		panel.HelpMode(true);
+		GameHost.Wait(1.5f);
+		Assert.True(panel.helpPointer.gameObject.activeSelf);
+		panel.HelpMode(false);
+		Assert.False(panel.helpPointer.gameObject.activeSelf);
+	}
+
+	[Fact]
 	public void Recipes_OnlyTheTwoPartsOfARecipeCombineInEitherOrder()
 	{
 		ItemsPanelGUI panel = PanelOfSceneA(ItemID.VASE_1, ItemID.TABLETS, ItemID.NEWSPAPER);

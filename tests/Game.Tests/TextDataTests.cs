@@ -444,8 +444,9 @@ public class TextDataTests
 		icon.transform.position = new Vector3(100, 100, 0);
 		icon.AddComponent<UnityEngine.UI.Image>();
 		SpriteGuiDrag drag = icon.AddComponent<SpriteGuiDrag>();
-		int back = 0;
+		int back = 0, releases = 0;
 		drag.onBackCompleteAction = id => back = id;
+		drag.onReleaseAction = id => releases++;
 		Input.SetMouse(new Vector2(100, 100), true);
 		UnityEngine.EventSystems.EventSystem.PointerDown(icon);
 		GameHost.Wait(0.1f);
@@ -460,6 +461,13 @@ public class TextDataTests
 		Assert.Equal(icon.GetInstanceID(), back);
 		Assert.Equal(new Vector3(100, 100, 0), icon.transform.position);
 		Assert.Same(slot.transform, icon.transform.parent);
+		Input.SetMouse(new Vector2(100, 100), true);
+		UnityEngine.EventSystems.EventSystem.PointerDown(icon);
+		GameHost.Wait(0.1f);
+		Input.SetMouse(new Vector2(100, 100), false);
+		GameHost.Wait(0.1f);                               // the touch point is lost: Update releases
+		UnityEngine.EventSystems.EventSystem.PointerUp(icon);
+		Assert.Equal(2, releases);
 		Assert.Empty(Engine.Exceptions);
 	}
 }
