@@ -37,7 +37,7 @@ public class ObjectOnSideScreen : ObjBase
     private void Align()
     {
         Debug.Log("from: " + transform.position);
-        float zDist = transform.position.z;
+        float zDist = Vector3.Dot(transform.position - GetCurrentCamera().transform.position, GetCurrentCamera().transform.forward);
         Vector3 screenLookPoint = GetCurrentCamera().WorldToScreenPoint(transform.position);
         screenLookPoint.z = zDist; 
 

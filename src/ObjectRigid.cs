@@ -10,7 +10,7 @@ public class ObjectRigid : TouchObject {
 
 	protected override void onTouchAction(){
 		if(dTime>=delayAnimation){
-			GetComponent<Rigidbody>().AddTorque(0, 0, 100);	
+			GetComponent<Rigidbody>().AddTorque(0, 0, torqueForce);	
 			dTime = 0;
 			print ("rigid torqued");
 		}

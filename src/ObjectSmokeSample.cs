@@ -12,9 +12,9 @@ public class ObjectSmokeSample : ObjBase {
   public float windForce;
   public bool useGravitation;
   
-  private float startTime = Time.time;
+  private float startTime;
 
-  private float dA = Random.Range(-0.1f, 0.1f);
+  private float dA;
   private float mass = 0.01f;
   private float fadeRate = 0.3f;
 
@@ -22,6 +22,8 @@ public class ObjectSmokeSample : ObjBase {
 
   private void Awake () {
    startPos = transform.localPosition;
+   startTime = Time.time;
+   dA = Random.Range(-0.1f, 0.1f);
   }
 
   private void Start () {

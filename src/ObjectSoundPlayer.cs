@@ -56,7 +56,7 @@ public class ObjectSoundPlayer : TouchObject {
 	}
 
   private void stopAudio(){
-    stoped = true;
+    if (loop) stoped = true; // a stopped loop waits for the start message
     if (GetComponent<AudioSource>() != null) {
        GetComponent<AudioSource>().Stop();
     }
@@ -71,7 +71,7 @@ public class ObjectSoundPlayer : TouchObject {
         }
       }
     }
-     if ((message == messageToStop) &&  (GetComponent<AudioSource>() != null) && GetComponent<AudioSource>().isPlaying) {
+     if ((message == messageToStop) &&  (GetComponent<AudioSource>() != null) && (GetComponent<AudioSource>().isPlaying || loop)) {
        iTween.AudioTo(this.gameObject, iTween.Hash("volume", 0, "time", 1, "oncomplete", "stopAudio"));
     }
   }

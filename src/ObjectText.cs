@@ -353,7 +353,7 @@ public partial class ObjectText : ObjBase {
 	#endregion
 	#region work
 	protected static void deleteInEdit(GameObject gameObj){
-		for(int i=0; i<gameObj.transform.childCount; i++){
+		for(int i=gameObj.transform.childCount-1; i>=0; i--){
 			GameObject letter=gameObj.transform.GetChild(i).gameObject;
 			deleteInEdit(letter);
 		}
@@ -368,7 +368,7 @@ public partial class ObjectText : ObjBase {
 		}
 	}
 	protected static void deleteChildsInEdit(GameObject obj){
-		for(int i=0; i<obj.transform.childCount; i++){
+		for(int i=obj.transform.childCount-1; i>=0; i--){
 			deleteInEdit(obj.transform.GetChild(i).gameObject);
 		}
 	}

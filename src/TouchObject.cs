@@ -190,7 +190,7 @@ public class TouchObject : ObjBase {
     {
         if (!ObjBase.mute)
         {
-            if (GetComponent<AudioSource>() == null || GetComponent<AudioSource>().clip == null)
+            if (GetComponent<AudioSource>() == null || GetComponent<AudioSource>().clip != clip)
             {
                 if (GetComponent<AudioSource>() == null)
                     gameObject.AddComponent<AudioSource>();

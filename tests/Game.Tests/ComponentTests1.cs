@@ -482,7 +482,7 @@ public class ComponentTests1
 		Fresh.Game();
 		var s = Make<ObjectOnSideScreen>(c => { c.alignX = ObjectOnSide.AlignX.LEFT; c.alignY = ObjectOnSide.AlignY.TOP; c.shiftPixels = new Vector2(0, 76.8f); });
 		W(0.1f);
-		Near(new Vector2(-20 / 3f, 4), (Vector2)P(s));
+		Near(new Vector3(-20 / 3f, 4, 0), P(s));
 	}
 
 	[Fact]

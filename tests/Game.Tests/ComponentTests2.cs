@@ -111,6 +111,10 @@ public class ComponentTests2
 		GameHost.Wait(0.2f);
 		Assert.True(GameHost.Tap("rigid"));
 		Assert.True(r.GetComponent<Rigidbody>().angularVelocity.z > 0);
+		ObjectRigid back = Make<ObjectRigid>("back", o => { o.GetComponent<Rigidbody>().useGravity = false; o.torqueForce = -10; }, 200);
+		GameHost.Wait(0.2f);
+		Assert.True(GameHost.Tap("back"));
+		Assert.True(back.GetComponent<Rigidbody>().angularVelocity.z < 0);
 		Assert.Empty(Engine.Exceptions);
 	}
 
@@ -462,6 +466,19 @@ public class ComponentTests2
 		Assert.InRange(s.GetComponent<Renderer>().material.color.a, 0.05f, 0.95f);
 		GameHost.Wait(0.3f);
 		Assert.Null(GameHost.FindActive("cloud"));
+	}
+
+	[Fact]
+	public void C14_ObjectSmokeSample_LivesFromWhenItWakes()
+	{
+		Scene();
+		GameObject go = Make<Transform>("cloud").gameObject;
+		go.SetActive(false);
+		go.AddComponent<ObjectSmokeSample>().lifeTime = 1f;
+		GameHost.Wait(1.5f);
+		go.SetActive(true);
+		GameHost.Wait(0.5f);
+		Assert.NotNull(GameHost.FindActive("cloud"));
 	}
 
 	[Fact]

@@ -257,6 +257,7 @@ public class TextDataTests
 		player.messageToStart = "RAIN";
 		player.messageToStop = "RAIN-OFF";
 		player.loop = true;
+		player.pauseMin = 1;
 		LightBlink blink = UnderRoot<LightBlink>("lamp");
 		blink.gameObject.AddComponent<Light>();
 		blink.messageToStart = "FLASH";
@@ -269,6 +270,12 @@ public class TextDataTests
 		GameHost.Wait(3f);
 		Assert.False(player.GetComponent<AudioSource>().isPlaying);
 		Assert.Equal(0, blink.GetComponent<Light>().range);
+		ObjBase.SendMessageUp("RAIN");
+		GameHost.Wait(2.5f);
+		Assert.Equal(1f, player.GetComponent<AudioSource>().volume);
+		ObjBase.SendMessageUp("RAIN-OFF");
+		GameHost.Wait(1.5f);
+		Assert.False(player.GetComponent<AudioSource>().isPlaying);
 		Assert.Empty(Engine.Exceptions);
 	}
 
