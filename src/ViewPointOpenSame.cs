@@ -90,6 +90,7 @@ public class ViewPointOpenSame : ViewPoint {
             if (n >= 0 && !currItems.Contains(items[n]))
             {
                 currItems.Add(items[n]);
+                items[n].GetComponent<Collider>().enabled = false;
                 if (currType < 0)
                 {
                     currType = itemTypes[n];
@@ -220,6 +221,7 @@ public class ViewPointOpenSame : ViewPoint {
         if (isAvailable && !isDone)
         {
             enableCollider(puzzle, true);
+            foreach (ObjectRotorTap item in currItems) item.GetComponent<Collider>().enabled = false;
             this.GetComponent<Collider>().enabled = false;
         }
     }

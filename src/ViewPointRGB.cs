@@ -114,6 +114,7 @@ public class ViewPointRGB : ViewPoint {
 
     private void onRelease(int id)
     {
+        currId = 0;
         for (int n = 0; n < handles.Length; n++)
         {
             handles[n].unfreeze();

@@ -71,8 +71,8 @@ public class ViewPointSwitchers : ViewPoint {
 		
 		for (int i = 0; i < switchers.Length; i++) {
 			
-			float a = Mathf.Round(switchers[i].transform.localRotation.eulerAngles.z);
-			float b = Mathf.Round(switchersBaseAngles[i]);
+			float a = Mathf.Round(switchers[i].transform.localRotation.eulerAngles.z) % 360;
+			float b = Mathf.Round(switchersBaseAngles[i]) % 360;
 			
 			if (a != b) {
 				if (!switch180 || a != b + 180 && a != b - 180) {

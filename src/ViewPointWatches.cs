@@ -99,8 +99,8 @@ public class ViewPointWatches : ViewPoint {
 	}
 	
 	void onTouchPendulum () {
-		if (isAvailable && getHour() == requiredHours 
-			&& getMins() >= requiredMins - 2 && getMins() <= requiredMins + 2) 
+		float d = (getHour() * 60 + getMins() - requiredHours * 60 - requiredMins + 1080) % 720 - 360; // minutes off, round the dial
+		if (isAvailable && d >= -2 && d <= 2) 
 		{
 			isDone = true;
 			isComplete = true;

@@ -194,12 +194,19 @@ public class PuzzleTests1
 	public void V4_DifferentTilesTurnBack()
 	{
 		ViewPointOpenSame vp = Tiles();
-		Quaternion start = GameObject.Find("tile-2").transform.rotation;
+		Quaternion start = GameObject.Find("tile-2").transform.rotation, start1 = GameObject.Find("tile-1").transform.rotation;
+		Taps("tile-1");
+		GameHost.Wait(0.6f);
+		Taps("tile-1"); // a turned tile tapped again stays turned, also after the view is left and focused again
+		vp.SetFocus(null);
+		vp.SetFocus(vp.getCamera());
 		Taps("tile-1", "tile-2");
 		GameHost.Wait(0.5f);
 		Assert.True(Quaternion.Angle(start, GameObject.Find("tile-2").transform.rotation) > 170f);
+		Assert.True(Quaternion.Angle(start1, GameObject.Find("tile-1").transform.rotation) > 170f);
 		GameHost.Wait(2f);
 		Assert.True(Quaternion.Angle(start, GameObject.Find("tile-2").transform.rotation) < 1f);
+		Assert.True(Quaternion.Angle(start1, GameObject.Find("tile-1").transform.rotation) < 1f);
 		Assert.NotNull(GameHost.FindActive("tile-1"));
 		AssertSolved(vp, false);
 	}

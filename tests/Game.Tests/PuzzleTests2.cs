@@ -70,6 +70,18 @@ public class PuzzleTests2
 		Finished(vp);
 	}
 
+	// Turned round and round, a switch back at its base angle may read just under 360.
+	[Fact]
+	public void V9_SwitchTurnedRoundManyTimesStillStraight()
+	{
+		Skin("board", "s1", "s2");
+		ViewPointSwitchers vp = Puzzle<ViewPointSwitchers>("board", p => { p.switchersNames = new[] { "s1", "s2" }; p.angleStep = 40; p.switch180 = false; });
+		for (int n = 0; n < 36; n++) GameHost.Tap("s1");
+		foreach (string s in new[] { "s1", "s2" })
+			for (int n = 0; n < 9 && Mathf.Round(GameHost.FindActive(s).transform.localRotation.eulerAngles.z) % 360 != 0; n++) GameHost.Tap(s);
+		Finished(vp);
+	}
+
 	[Fact]
 	public void V10_SwitchersInOrderShowCodeWrongOrderResets()
 	{
