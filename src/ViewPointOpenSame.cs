@@ -221,7 +221,6 @@ public class ViewPointOpenSame : ViewPoint {
         if (isAvailable && !isDone)
         {
             enableCollider(puzzle, true);
-            foreach (ObjectRotorTap item in currItems) item.GetComponent<Collider>().enabled = false;
             this.GetComponent<Collider>().enabled = false;
         }
     }
@@ -237,7 +236,7 @@ public class ViewPointOpenSame : ViewPoint {
         GameObject[] items = ObjBase.GetChilds(obj);
         foreach(GameObject item in items)
         {
-            item.GetComponent<Collider>().enabled = enabled;
+            item.GetComponent<Collider>().enabled = enabled && !currItems.Contains(item.GetComponent<ObjectRotorTap>());
         }
     }
 }

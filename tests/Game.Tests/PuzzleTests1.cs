@@ -197,7 +197,9 @@ public class PuzzleTests1
 		Quaternion start = GameObject.Find("tile-2").transform.rotation, start1 = GameObject.Find("tile-1").transform.rotation;
 		Taps("tile-1");
 		GameHost.Wait(0.6f);
-		Taps("tile-1"); // a turned tile tapped again stays turned, also after the view is left and focused again
+		Taps("tile-1"); // a turned tile tapped again stays turned, also once its turn is judged and after the view is left and focused again
+		GameHost.Wait(1.5f);
+		Taps("tile-1");
 		vp.SetFocus(null);
 		vp.SetFocus(vp.getCamera());
 		Taps("tile-1", "tile-2");
