@@ -523,15 +523,16 @@ public class BANNER : ObjBase {
 
     private static IEnumerator ieLoadAdsFromUrl;
     /// <summary>
-    /// The raw response is written under AdsFileName and parsed back through LoadAds, so the
-    /// downloaded text must be in the format LoadFromEncrypted reads. A network error passes null.
+    /// The raw response is written beside AdsFileName and parsed back through LoadAds, so the
+    /// downloaded text must be in the format LoadFromEncrypted reads; the stored copy stays until
+    /// SaveAds. A network error passes null.
     /// </summary>
     private static IEnumerator IELoadAdsFromUrl (string url) {
         WWW www = new WWW(url);
         yield return www;
         if (www.error == null && www.text != null) {
-            System.IO.File.WriteAllText ((XMLStoreClass.getPath() + AdsFileName), www.text);
-            RecordAds result = LoadAds(AdsFileName);
+            System.IO.File.WriteAllText ((XMLStoreClass.getPath() + AdsFileName + ".new"), www.text);
+            RecordAds result = LoadAds(AdsFileName + ".new");
             OnLoadAdsFromUrlComplete(result);
         } else {
             OnLoadAdsFromUrlComplete(null);

@@ -128,6 +128,14 @@ public class PurchaseTests
 		OpenPurchase();
 		Assert.True(BANNER.IsVisible());
 		Assert.Equal("standin-admob-banner", ((RecordAds)XMLStoreClass.LoadFromEncrypted(typeof(RecordAds), ADS_FILE)).ads[0].id_Android_banner);
+
+		// a reply that is no settings file leaves the stored copy in use
+		string reply = Directory.CreateDirectory(Path.Combine(save, "reply")).FullName;
+		File.WriteAllText(Path.Combine(reply, ADS_FILE), "<html>not found</html>");
+		Fresh.Game(save);
+		WWW.Map(BANNER.XmlUrl, reply);
+		OpenPurchase();
+		Assert.Equal("standin-admob-banner", ((RecordAds)XMLStoreClass.LoadFromEncrypted(typeof(RecordAds), ADS_FILE)).ads[0].id_Android_banner);
 		Assert.Empty(Engine.Exceptions);
 	}
 
