@@ -36,7 +36,7 @@ public class AnimationCaders : MonoBehaviour
 		if(spr!=null)
 		{
 			int c = (int)currFloat;
-			int sprRow = (int)(texSize.x/spr.Size.x);
+			int sprRow = (int)((texSize.x+cadersPadding)/(spr.Size.x+cadersPadding));
 			int sprPV = (int)(Mathf.Floor(c/sprRow));
 			int sprPH = c - (sprRow*sprPV);
 			float resX = firstTexCoords.x + (sprPH * (spr.Size.x+cadersPadding));

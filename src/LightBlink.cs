@@ -26,7 +26,7 @@ public class LightBlink : ObjBase {
     // Update is called once per frame
     void Update ()
     {
-        if (startTime > 0)
+        if (startTime >= 0)
         {
             float passed = Time.time - startTime;
             // The sine argument spans blinkNum·π over blinkTime, giving blinkNum peaks; with

@@ -372,8 +372,8 @@ public class ObjBase : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Groups digits in threes by reversing the string, inserting a space before every third digit,
-	/// then reversing back. Example: 1234 → "4321" → " 432 1" → "1 234 " (with a trailing space).
+	/// Groups digits in threes by reversing the string, inserting a space between each group of three
+	/// digits (not before a minus sign), then reversing back. Example: 1234 → "4321" → "432 1" → "1 234".
 	/// </summary>
 	public static string intToString(int n)
 	{
@@ -381,7 +381,7 @@ public class ObjBase : MonoBehaviour
 		string score = n.ToString();
 		score = ObjBase.invertString(score);
 		for(int m = 0; m < score.Length; m++){
-			if( m - Mathf.FloorToInt(m / 3) * 3 == 0 ){
+			if( m > 0 && m - Mathf.FloorToInt(m / 3) * 3 == 0 && score[m] != '-' ){
 				str += " ";
 			}
 			str += score[m];
@@ -512,7 +512,7 @@ public class ObjBase : MonoBehaviour
 	private static void deleteObj(GameObject gameObj)
 	{
 		// Children are handled before the parent's own meshes and the parent object are destroyed.
-		for(int n = 0; n < gameObj.transform.childCount; n++){
+		for(int n = gameObj.transform.childCount - 1; n >= 0; n--){
 			GameObject child = gameObj.transform.GetChild(n).gameObject;
 			deleteObj(child);
 		}

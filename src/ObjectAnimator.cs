@@ -32,6 +32,7 @@ public class ObjectAnimator : ObjectAnimatorClass {
 
 	public override void Stop() {
 		GetComponent<Animation>().Stop(GetComponent<Animation>().clip.name);
+		isPlaying = false;
 	}
 
 	public override void Pause() {
@@ -64,6 +65,7 @@ public class ObjectAnimator : ObjectAnimatorClass {
 	private void pausePlay(float delay) {
 		GetComponent<Animation>().Stop(GetComponent<Animation>().clip.name);
 		isPlaying = false;
+		fisrtPlay = false;
 		dTime =  Mathf.Min(0, delayAnimation - delay);
 	}
 	#endregion

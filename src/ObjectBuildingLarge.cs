@@ -25,7 +25,7 @@ public class ObjectBuildingLarge : ObjectBuilding {
 			{
 				GameObject obj1 = (GameObject)items[i];
 				GameObject obj2 = (GameObject)items[j];
-				yMin = Mathf.Min(yMin, obj1.transform.position.y);
+				yMin = Mathf.Min(yMin, Mathf.Min(obj1.transform.position.y, obj2.transform.position.y));
 				if(obj1.transform.position.y > obj2.transform.position.y)
 				{
 					items[i] = obj2;
@@ -155,7 +155,7 @@ public class ObjectBuildingLarge : ObjectBuilding {
 
 	protected override void CatchMessage(string message)
 	{
-		if(message != null && message.Length > 0 && touchMessage != null && message.Contains(touchMessage))
+		if(message != null && message.Length > 0 && touchMessage != null && message.StartsWith(touchMessage + ":"))
 		{
 			string[] msg = message.Split(new char[]{':'});
 			int index = int.Parse(msg[1]);

@@ -32,7 +32,7 @@ public class ObjectDragAxis : TouchObject
 	{
 		basePos = transform.localPosition;
 
-		if ( dragToSet == null )
+		if ( dragToSet == null || dragToSet.Length == 0 )
 		{
 			dragToSet = new Vector3[]{ dragTo };
 		}

@@ -39,7 +39,8 @@ public class ObjectFallSimple : TouchObject {
             if (!sleep)
                 dragThis();
             tapLast = tapCurrent;
-            move();
+            if (!sleep)
+                move();
             checkOutside();
             checkLifeTime();
         }
@@ -68,6 +69,7 @@ public class ObjectFallSimple : TouchObject {
     }
     protected override void onTouchAction() {
         isDrag = true;
+        if (sleep) startTime = Time.time;
         sleep = false;
     }
     private Vector3 getDragForce() {

@@ -37,7 +37,7 @@ public class ObjectFitToScreen : ObjBase {
             if (proportional) size.y = size.x / rate;
         }
         if (fitY) {
-            size.y = TouchObject.screenToWorldX(Screen.height);
+            size.y = TouchObject.screenToWorldY(Screen.height);
             if (proportional) size.x = size.y * rate;
         }
         spr.setSize(size);
@@ -62,7 +62,7 @@ public class ObjectFitToScreen : ObjBase {
             if (proportional) rateY = rateX;
         }
         if (fitY) {
-            rateY = TouchObject.screenToWorldX(Screen.height) / Camera2D.targetHeight;
+            rateY = TouchObject.screenToWorldY(Screen.height) / Camera2D.targetHeight;
             if (proportional) rateX = rateY;
         }
         transform.localScale = new Vector3(scale.x*rateX, scale.y*rateY, scale.z);

@@ -30,13 +30,13 @@ public class ObjectFollowRotation : ObjBase {
 		Vector3 Axis=Vector3.forward;
 		float angle;
 		objTo.transform.localRotation.ToAngleAxis (out angle, out Axis);
-		return angle;
+		return Vector3.Dot(Axis, axis) < 0 ? 360 - angle : angle;
 	}
 	void Update () {
         if (!frozen) { 
 		    for (int i=0;i<objsTo.Length;i++) {
 			    float curAngle=getParentAngle(objsTo[i]);
-			    float deltaAngle=curAngle - lastAngles[i];
+			    float deltaAngle=Mathf.DeltaAngle(lastAngles[i], curAngle);
                 lastAngles[i] = curAngle;
 			    transform.Rotate (axis, deltaAngle*rate);
 		    }

@@ -7,7 +7,7 @@ using UnityEngine.EventSystems;
 /// Send message to receiver on touch event
 /// </summary>
 
-public class ObjectMessager : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IPointerClickHandler
+public class ObjectMessager : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IPointerClickHandler, IPointerEnterHandler, IPointerExitHandler
 {
 	public string onTapMessage;
 	public string onTouchMessage;

@@ -43,7 +43,7 @@ public class ObjectMove : ObjBase {
 	
 	void Update() {
 		
-		if (accelerationRate != 0) {
+		if (accelerationRate != 0 && onMove) {
 			Vector3 accel = Input.acceleration;
 			Vector3 deltaPos = (Vector3)((moveTo-moveFrom)/moveTime*accelerationRate);
 			deltaPos.x *= accel.x;

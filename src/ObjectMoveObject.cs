@@ -135,7 +135,7 @@ public class ObjectMoveObject : ObjBase {
 		Vector3 p1 = o2w.MultiplyPoint(pointTo);
 		Vector3 p2 = o2w.MultiplyPoint(pointFrom);
 		
-		Debug.DrawLine(pointFrom, pointTo, Color.red, 10f);
+		Debug.DrawLine(p2, p1, Color.red, 10f);
 	}
 	
 	private Node createLoopNode(Vector3 p1, string name1, Vector3 p2, string name2) {

@@ -20,9 +20,9 @@ public class ObjectMoveRing3D : ObjBase {
 	void Update () {
 		if (startTime<0) {
 			startTime = Time.time;
-			Vector3 d = viewPoint - transform.position;
-			radius = d.magnitude;
-			a0 = Mathf.Atan2(transform.position.z, transform.position.x);
+			Vector3 d = transform.position - viewPoint;
+			radius = new Vector2(d.x, d.z).magnitude;
+			a0 = Mathf.Atan2(d.z, d.x);
 		}
 		else {
 			float dt = Time.time - startTime;
@@ -32,8 +32,8 @@ public class ObjectMoveRing3D : ObjBase {
 			}
 			
 			float a = 2*Mathf.PI * dt/moveTime;
-			float x = radius * Mathf.Cos(a0 + a);
-			float z = radius * Mathf.Sin(a0 + a);
+			float x = viewPoint.x + radius * Mathf.Cos(a0 + a);
+			float z = viewPoint.z + radius * Mathf.Sin(a0 + a);
 			float y = transform.position.y;
 			
 			transform.position = new Vector3(x, y, z);

@@ -40,7 +40,7 @@ public class ObjectMoveTo : TouchObject {
 
 			Vector3 moveTo = basePos + moveVector;
 			if (!loop) {
-				float d = (transform.position - basePos).magnitude;
+				float d = (transform.localPosition - basePos).magnitude;
 				if (d>10) {
 					moveTo = basePos;
 				}

@@ -104,6 +104,20 @@ public class ComponentTests1
 	}
 
 	[Fact]
+	public void C1_ObjectAnimator_TapBeforeItsDelayHoldsALoopToo()
+	{
+		Fresh.Game();
+		GameObject go = O();
+		Animation an = Anim(go, true);
+		Add<ObjectAnimator>(go, c => { c.isLoop = true; c.delayAnimation = 0.5f; c.onClickPause = 1; });
+		W(0.2f);
+		Tap();
+		Assert.False(an.isPlaying);
+		W(1.2f);
+		Assert.True(an.isPlaying);
+	}
+
+	[Fact]
 	public void C1_ObjectAnimatorFade_TapFadesUpThenFinishes()
 	{
 		Fresh.Game();
@@ -238,6 +252,14 @@ public class ComponentTests1
 		W(0.6f);
 		Assert.Equal(Vector3.zero, P(m));
 		Assert.Contains("end", heard.messages);
+
+		GameObject parent = O("parent", x: 20);
+		parent.SetActive(true);
+		var under = Add<ObjectMoveTo>(O("under", parent), c => { c.messageToStart = "go2"; c.moveVector = new Vector3(2, 0, 0); });
+		W(0.1f);
+		Msg("go2");
+		W(0.5f);
+		Near(1, P(under).x, 0.1f);
 	}
 
 	[Fact]
@@ -248,6 +270,10 @@ public class ComponentTests1
 		W(1f);
 		Near(new Vector3(0, 0, 2), P(r), 0.15f);
 		Near(-P(r).normalized, r.transform.forward, 0.01f);
+
+		var high = Add<ObjectMoveRing3D>(O("high", x: 3, y: 1), c => { c.moveTime = 4; c.viewPoint = new Vector3(1, 0, 0); });
+		W(1f);
+		Near(new Vector3(1, 1, 2), P(high), 0.15f);
 	}
 
 	[Fact]
@@ -395,6 +421,13 @@ public class ComponentTests1
 		lead.transform.Rotate(Vector3.forward, 30);
 		W(0.1f);
 		Near(60, f.transform.localEulerAngles.z, 0.5f);
+
+		f.rate = 1.5f;
+		lead.transform.Rotate(Vector3.forward, -60);
+		W(0.1f);
+		Near(330, f.transform.localEulerAngles.z, 0.5f);
+		for (int i = 0; i < 13; i++) { lead.transform.Rotate(Vector3.forward, 30); W(0.05f); }
+		Near(195, f.transform.localEulerAngles.z, 0.5f);
 	}
 
 	[Fact]
@@ -619,6 +652,13 @@ public class ComponentTests1
 		W(0.6f);
 		Assert.Contains("down", heard.messages);
 		Gone();
+
+		GameObject tower = O("tower");
+		GameObject mid = O("mid", tower, 0, 1), top = O("top", tower, 0, 2), low = O("low", tower, 0, 0);
+		Add<ObjectBuildingLarge>(tower, c => c.pieceNumber = 0);
+		W(0.1f);
+		Assert.Null(low.GetComponent<ObjectExplosion3D>().groundTag);
+		Assert.NotNull(mid.GetComponent<ObjectExplosion3D>().groundTag);
 	}
 
 	[Fact]
@@ -640,12 +680,16 @@ public class ComponentTests1
 	public void C7_ObjectDestroyOnMessage_MessageRemovesIt()
 	{
 		Fresh.Game();
-		Make<ObjectDestroyOnMessage>(c => c.messageToDestroy = "kill");
+		GameObject go = O();
+		Mesh[] meshes = { new Mesh(), new Mesh(), new Mesh() };
+		for (int i = 0; i < meshes.Length; i++) O("child", go).AddComponent<MeshFilter>().mesh = meshes[i];
+		Add<ObjectDestroyOnMessage>(go, c => c.messageToDestroy = "kill");
 		W(0.1f);
 		Assert.NotNull(GameHost.FindActive("o"));
 		Msg("kill");
 		W(0.1f);
 		Gone();
+		Assert.All(meshes, m => Assert.True(m == null));
 	}
 
 	[Fact]

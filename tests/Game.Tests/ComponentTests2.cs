@@ -79,6 +79,19 @@ public class ComponentTests2
 	}
 
 	[Fact]
+	public void C8_ObjectFallSimple_SleepsUntilTouched()
+	{
+		Scene();
+		ObjectFallSimple f = Make<ObjectFallSimple>("fs", o => o.sleepOnStart = true);
+		GameHost.Wait(1f);
+		Assert.Equal(0f, f.transform.position.y);
+		Assert.True(GameHost.Tap("fs"));
+		GameHost.Wait(0.4f);
+		Assert.InRange(f.transform.position.y, -60f, -5f);
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	[Fact]
 	public void C8_ObjectFallZ_SleepsUntilTappedThenSinksAndShrinks()
 	{
 		Scene();
@@ -133,7 +146,7 @@ public class ComponentTests2
 	{
 		Scene();
 		int released = 0;
-		ObjectDragAxis d = Make<ObjectDragAxis>("axis", o => { o.dragTo = new Vector3(100, 0, 0); o.backTime = 0.3f; o.onReleaseAction = id => released++; });
+		ObjectDragAxis d = Make<ObjectDragAxis>("axis", o => { o.dragTo = new Vector3(100, 0, 0); o.dragToSet = new Vector3[0]; o.backTime = 0.3f; o.onReleaseAction = id => released++; });
 		GameHost.Wait(0.2f);
 		Press(Line(6, 10, 10));
 		Assert.InRange(d.transform.localPosition.x, 40f, 60f);

@@ -111,6 +111,16 @@ public class TextDataTests
 		caders.cadersNumber = 3;
 		GameHost.Wait(0.2f);
 		Assert.Equal(new Rect(66, 0, 64, 64), s2.TextureCoords);
+		GameObject sheet = Quad("sheet", "menu-bg");
+		Sprite2D s3 = sheet.AddComponent<Sprite2D>();
+		s3.TextureCoords = new Rect(0, 0, 64, 64);
+		s3.Size = new Vector2(64, 64);
+		AnimationCaders rows = sheet.AddComponent<AnimationCaders>();
+		rows.texSize = new Vector2(384, 384);   // five 64-px frames with 16 px between fill a row
+		rows.cadersPadding = 16;
+		rows.cadersNumber = 7;
+		GameHost.Wait(0.6f);
+		Assert.Equal(new Rect(0, 80, 64, 64), s3.TextureCoords);
 		GameObject bg = Quad("bg", "menu-bg");
 		bg.AddComponent<Sprite2D>();
 		bg.AddComponent<Sprite2DFullScreen>();
@@ -440,6 +450,13 @@ public class TextDataTests
 		onTouch.range = 0;
 		Assert.True(GameHost.Tap("button"));
 		Assert.True(onTouch.range > 0);
+		Input.SetMouse(new Vector2(10, 10), true);
+		GameHost.Wait(0.1f);
+		UnityEngine.EventSystems.EventSystem.PointerEnter(button);
+		Assert.True(messager.IsTouched());
+		UnityEngine.EventSystems.EventSystem.PointerExit(button);
+		Assert.False(messager.IsTouched());
+		Input.SetMouse(new Vector2(10, 10), false);
 
 		icon.transform.position = new Vector3(100, 100, 0);
 		icon.AddComponent<UnityEngine.UI.Image>();
