@@ -186,7 +186,6 @@ public class XMLStoreClass {
 		    
 			using (FileStream fileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read, FileShare.Read)) {
 			    result = serializer.Deserialize(fileStream);
-			    fileStream.Close();
 			}
 	    }
 	    catch (Exception exception) {
