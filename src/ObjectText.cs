@@ -95,24 +95,24 @@ public partial class ObjectText : ObjBase {
 		Delete(objFrom);
 	}
 
-	protected GameObject createLine(ArrayList array, float width, float spaceWidth, bool forcedScretch){
+	protected GameObject createLine(ArrayList words, float width, float spaceWidth, bool forcedScretch){
 		GameObject line=new GameObject("text-line");
 		float itemX=0;
-		float arrayWidth=0;
-		for(int i=0; i<array.Count; i++){
-			GameObject letObj=(GameObject)array[i];
-			arrayWidth+=getObjSize(letObj).width*letObj.transform.localScale.x;
+		float wordsWidth=0;
+		for(int i=0; i<words.Count; i++){
+			GameObject letObj=(GameObject)words[i];
+			wordsWidth+=getObjSize(letObj).width*letObj.transform.localScale.x;
 		}
-		if(forcedScretch || (array.Count>1 && arrayWidth/width>0.8f)){
-			spaceWidth=Mathf.Max(0, (width-arrayWidth)/(array.Count-1));
+		if(forcedScretch || (words.Count>1 && wordsWidth/width>0.8f)){
+			spaceWidth=Mathf.Max(0, (width-wordsWidth)/(words.Count-1));
 		}
-		for(int i=0; i<array.Count; i++){
-			GameObject letObj=(GameObject)array[i];
-			float width1=getObjSize(letObj).width;
+		for(int i=0; i<words.Count; i++){
+			GameObject letObj=(GameObject)words[i];
+			float wordWidth=getObjSize(letObj).width;
 			line.transform.localScale=letObj.transform.localScale;
 			letObj.transform.parent=line.transform;
-			letObj.transform.localPosition=(itemX+width1/2)*Vector3.right;
-			itemX+=width1+spaceWidth/line.transform.localScale.x;
+			letObj.transform.localPosition=(itemX+wordWidth/2)*Vector3.right;
+			itemX+=wordWidth+spaceWidth/line.transform.localScale.x;
 			attachTo(letObj, line);
 		}
 		return line;
@@ -144,12 +144,12 @@ public partial class ObjectText : ObjBase {
 		if(textString.Contains("\\")){
 			sep='\\';
 		}
-		string[] arrayAll=textString.Split(sep);
-		if(arrayAll!=null && arrayAll.Length>1){
+		string[] paragraphs=textString.Split(sep);
+		if(paragraphs!=null && paragraphs.Length>1){
 			textObject=new GameObject();
 			float itemY=0;
-			for(int i=0; i<arrayAll.Length; i++){
-				GameObject lineObj=createAbzac(arrayAll[i], width, spaceSize, out sizeAll);
+			for(int i=0; i<paragraphs.Length; i++){
+				GameObject lineObj=createAbzac(paragraphs[i], width, spaceSize, out sizeAll);
 				lineObj.transform.position=textObject.transform.position+itemY*Vector3.down;
 				itemY+=sizeAll.y;
 				attachTo(lineObj, textObject);
