@@ -95,7 +95,7 @@ public partial class ObjectText : ObjBase {
 		Delete(objFrom);
 	}
 
-	protected GameObject createLine(ArrayList words, float width, float spaceWidth, bool forcedScretch){
+	protected GameObject createLine(ArrayList words, float width, float spaceWidth, bool forcedStretch){
 		GameObject line=new GameObject("text-line");
 		float itemX=0;
 		float wordsWidth=0;
@@ -103,7 +103,7 @@ public partial class ObjectText : ObjBase {
 			GameObject letObj=(GameObject)words[i];
 			wordsWidth+=getObjSize(letObj).width*letObj.transform.localScale.x;
 		}
-		if(forcedScretch || (words.Count>1 && wordsWidth/width>0.8f)){
+		if(forcedStretch || (words.Count>1 && wordsWidth/width>0.8f)){
 			spaceWidth=Mathf.Max(0, (width-wordsWidth)/(words.Count-1));
 		}
 		for(int i=0; i<words.Count; i++){
