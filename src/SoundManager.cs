@@ -51,11 +51,9 @@ public class SoundManager : ObjBase {
 				}
 			} else {
 				
-				AudioClip asT	= newClip;
-
-				if ( asT != null ) {
+				if ( newClip != null ) {
 					Destroy(GetComponent<AudioSource>().clip);
-					GetComponent<AudioSource>().clip = asT;
+					GetComponent<AudioSource>().clip = newClip;
 					GetComponent<AudioSource>().Play();
 					GetComponent<AudioSource>().volume = maxVolume;
 					muteSounds = true;
