@@ -15,7 +15,7 @@ public class ObjectTextMaterial : ObjectText {
 	protected override Vector2 getSpaceSize(int size){
 		TextureMapPlist map=ResourceManager.getAtlas(fontMaterial.name);
 		Vector2 letSize=map.getItem(FONT.getPicName('I')).spriteSize;
-		float r=(float)size/(float)sizeBase;
+		float r=(float)size/sizeBase;
 		return letSize*r;
 	}
 

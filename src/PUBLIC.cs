@@ -205,7 +205,7 @@ public static class PUBLIC
 		if(prefab == null){
 			throw new ArgumentException("menu prefab not found in Resources: " + menuName);
 		}
-		GameObject menu = UnityEngine.Object.Instantiate(prefab) as GameObject;
+		GameObject menu = UnityEngine.Object.Instantiate(prefab);
 		menu.name = menuName;
 		return menu;
 	}
