@@ -78,13 +78,13 @@ public class Node
 	}
 
 	public Node findNode(Vector3 point) {
-		zzz = 0;
+		searchSteps = 0;
 		return Node.findNode(this, point);
 	}
 
 	static private Node findNode(Node enterNode, Vector3 point, Node passedNodes) {
-		zzz++;
-		if (zzz>1000) {
+		searchSteps++;
+		if (searchSteps>1000) {
 			Debug.LogError("Node: overcycling!");
 			return null;
 		}
@@ -113,7 +113,7 @@ public class Node
 	}
 
 	static public Node findNode(Node enterNode, Vector3 point) {
-		zzz = 0;
+		searchSteps = 0;
 		return Node.findNode(enterNode, point, null);
 	}
 
@@ -161,7 +161,7 @@ public class Node
 	}
 
 	public Node[] findNodes(Vector3 point, float precision) {
-		zzz = 0;
+		searchSteps = 0;
 		return Node.findNodes(this, point,null,precision);
 	}
 
@@ -172,8 +172,8 @@ public class Node
 	}
 
 	static private Node[] findNodes(Node enterNode, Vector3 point, Node passedNodes,float precision) {
-		zzz++;
-		if (zzz>1000) {
+		searchSteps++;
+		if (searchSteps>1000) {
 			Debug.LogError("Node: overcycling!");
 			return null;
 		}
@@ -214,7 +214,7 @@ public class Node
 	}
 
 	static public Node[] findNodes(Node enterNode, Vector3 point) {
-		zzz = 0;
+		searchSteps = 0;
 		return Node.findNodes(enterNode, point, null);
 	}
 
@@ -222,12 +222,12 @@ public class Node
 		return Node.GetNodeList(this);
 	}
 	static public Node[] GetNodeList(Node enterNode) {
-		zzz = 0;
+		searchSteps = 0;
 		return Node.GetNodeList(enterNode, null);
 	}
 	static private Node[] GetNodeList(Node enterNode, Node passedNodes) {
-		zzz++;
-		if (zzz>1000) {
+		searchSteps++;
+		if (searchSteps>1000) {
 			Debug.LogError("Node: overcycling!");
 			return null;
 		}
@@ -333,5 +333,5 @@ public class Node
 		return "[name="+name+", point="+point.ToString()+", nodes="+ss+"]";
 	}
 
-	private static float zzz = 0;
+	private static float searchSteps = 0;
 }
