@@ -59,23 +59,23 @@ public class IdDataList
 			else
 			{
 				// keep old
-				ArrayList list2 = new ArrayList ();
+				ArrayList newEntries = new ArrayList ();
 				foreach (IdData idd in idds)
 				{
 					// Only the current list is checked, so ids repeated inside idds all pass and
 					// are appended together.
 					if (GetIndex (idd.id) < 0) 
 					{
-						list2.Add (idd);
+						newEntries.Add (idd);
 					}
 				}
-				if (list2.Count > 0)
+				if (newEntries.Count > 0)
 				{
-					IdData[] l = new IdData[list.Length + list2.Count];
+					IdData[] l = new IdData[list.Length + newEntries.Count];
 					list.CopyTo (l, 0);
-					for (int i = 0; i < list2.Count; i++)
+					for (int i = 0; i < newEntries.Count; i++)
 					{
-						l [i + list.Length] = (IdData)list2 [i];
+						l [i + list.Length] = (IdData)newEntries [i];
 					}
 					list = l;
 				}
@@ -110,7 +110,7 @@ public class IdDataList
 		{
 			return;
 		}
-		ArrayList list2 = new ArrayList ();
+		ArrayList kept = new ArrayList ();
 		
 		foreach (IdData idd in list)
 		{
@@ -118,15 +118,15 @@ public class IdDataList
 			// entries at 5 and 9 remain.
 			if (idd.time >= time) 
 			{
-				list2.Add (idd);
+				kept.Add (idd);
 			}
 		}
-		if (list2.Count > 0)
+		if (kept.Count > 0)
 		{
-			list = new IdData[list2.Count];
-			for (int i = 0; i < list2.Count; i++) 
+			list = new IdData[kept.Count];
+			for (int i = 0; i < kept.Count; i++) 
 			{
-				list [i] = (IdData)list2 [i];
+				list [i] = (IdData)kept [i];
 			}
 		}
 		else
@@ -185,7 +185,7 @@ public class IdDataList
 			return idds;
 		}
 		
-		IdData[] list2 = null;
+		IdData[] newEntries = null;
 		if (idds != null) 
 		{
 			ArrayList arr = new ArrayList ();
@@ -199,14 +199,14 @@ public class IdDataList
 			}
 			if (arr.Count > 0)
 			{
-				list2 = new IdData[arr.Count];
+				newEntries = new IdData[arr.Count];
 				for (int i = 0; i < arr.Count; i++)
 				{
-					list2[i] = (IdData)arr[i];
+					newEntries[i] = (IdData)arr[i];
 				}
 			}
 		}
-		return list2;
+		return newEntries;
 	}
 	public IdData[] GetList ()
 	{
