@@ -515,8 +515,7 @@ public class BANNER : ObjBase {
     /// </summary>
     private static void LoadAdsFromUrl () {
         if (ieLoadAdsFromUrl == null) {
-            string url = xml_url + AdsFileName;
-            ieLoadAdsFromUrl = IELoadAdsFromUrl(url);
+            ieLoadAdsFromUrl = IELoadAdsFromUrl(xml_url + AdsFileName);
             ObjBase.ROOT.GetComponent<MonoBehaviour>().StartCoroutine(ieLoadAdsFromUrl);
         }
     }
@@ -532,8 +531,7 @@ public class BANNER : ObjBase {
         yield return www;
         if (www.error == null && www.text != null) {
             System.IO.File.WriteAllText ((XMLStoreClass.getPath() + AdsFileName + ".new"), www.text);
-            RecordAds result = LoadAds(AdsFileName + ".new");
-            OnLoadAdsFromUrlComplete(result);
+            OnLoadAdsFromUrlComplete(LoadAds(AdsFileName + ".new"));
         } else {
             OnLoadAdsFromUrlComplete(null);
         }

@@ -112,8 +112,7 @@ public class BannerMy : BANNER
 
 			RecordAds records = null;
 			{
-				System.Type myType = typeof(RecordAds);
-				XmlSerializer ser = new XmlSerializer (myType);
+				XmlSerializer ser = new XmlSerializer (typeof(RecordAds));
 				
 				byte[] data = System.Text.Encoding.UTF8.GetBytes (www.text);
 				System.IO.Stream wstream = new System.IO.MemoryStream (data);
@@ -167,8 +166,7 @@ public class BannerMy : BANNER
 		}
 		int delayClick = 24 * 60; // a day, in minutes like delay_mins
 		int delay = state.clicked ? delayClick : ads.delay_mins;
-		DateTime afterTime = DateTime.FromFileTimeUtc (state.date).AddMinutes (delay);
-		return afterTime;
+		return DateTime.FromFileTimeUtc (state.date).AddMinutes (delay);
 	}
 
 	private RecordAdsData GetNextAds ()
