@@ -225,7 +225,7 @@ public class BannerAdmob : BANNER
 
 	private static float GetDensity ()
 	{
-		return (float)Screen.dpi / 164.83f;
+		return Screen.dpi / 164.83f;
 	}
 }
 
