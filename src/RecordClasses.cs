@@ -394,7 +394,7 @@ public class ResourceManager : MonoBehaviour
 	protected static GameObject createNumberSprExtra(int n, string prefix)
 	{
 		GameObject first = null;
-		Vector3 steep = new Vector3(1f, 0f, 0f);
+		Vector3 step = new Vector3(1f, 0f, 0f);
 		if(n == 0)
 		{
 			first = ResourceManager.createSprite("interface", prefix + "0");
@@ -407,7 +407,7 @@ public class ResourceManager : MonoBehaviour
 				GameObject spr = ResourceManager.createSprite("interface", prefix + x.ToString());
 				if (first != null)
 				{
-					first.transform.position = spr.transform.position + steep * PUBLIC.getSpriteSize(spr).x;
+					first.transform.position = spr.transform.position + step * PUBLIC.getSpriteSize(spr).x;
 					first.transform.parent = spr.transform;
 				}
 				first = spr;
