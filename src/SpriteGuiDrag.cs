@@ -180,7 +180,7 @@ public class SpriteGuiDrag : MonoBehaviour, IPointerDownHandler, IPointerClickHa
         return isBack;
     }
 
-	public bool IsBusy()
+	public bool IsIdle()
 	{
         // Returns true only when the item is neither being dragged nor returning.
         return !isBack && !isDrag;
