@@ -17,11 +17,11 @@ public class ItemsPanelGUIElement : MonoBehaviour
     Action<ItemID> onItemDragHandle;
 
     // Use this for initialization
-    public void Set(ItemID itemID, Action<ItemID> onItemDragHangle, Action<ItemID, Vector2> onItemDropHandle)
+    public void Set(ItemID itemID, Action<ItemID> onItemDragHandle, Action<ItemID, Vector2> onItemDropHandle)
     {
         this.item = Item.GetItem(itemID);
         this.onItemDropHandle = onItemDropHandle;
-        this.onItemDragHandle = onItemDragHangle;
+        this.onItemDragHandle = onItemDragHandle;
 
         if (GetPic() != null)
         {

@@ -32,7 +32,7 @@ public class Menu : MenuClass
     /// field is null when empty.
     /// </summary>
     protected GameObject[] onKillUnhideList;
-    public bool hideble = false;
+    public bool hideable = false;
 
     protected bool toKill = false;
     protected string onKillMessage = null;
@@ -279,7 +279,7 @@ public class Menu : MenuClass
             onKillUnhide.GetComponent<Menu>().Activate();
         }
 
-        if (hideble)
+        if (hideable)
         {
             this.gameObject.SetActive(false);
         }

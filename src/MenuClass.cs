@@ -20,15 +20,15 @@ public class MenuClass : ObjBase
     public static void SetPrice(GameObject objParent, string objName, Money money)
     {
         GameObject goPrice = findWithNameDeep(objParent, objName);
-        GameObject goCointPicture = findWithNameDeep(goPrice, "coin");
-        if (goCointPicture != null)
+        GameObject goCoinPicture = findWithNameDeep(goPrice, "coin");
+        if (goCoinPicture != null)
         {
             string pic = "coin-ingame.png";
             if (money.real > 0)
             {
                 pic = "coin-real.png";
             }
-            goCointPicture.GetComponent<SpriteTextureMap2D>().setPictureName(pic);
+            goCoinPicture.GetComponent<SpriteTextureMap2D>().setPictureName(pic);
         }
 
         if (money.ingame > 0)

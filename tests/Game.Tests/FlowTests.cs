@@ -220,7 +220,7 @@ public class FlowTests
 		screen.AddComponent<MeshRenderer>().sharedMaterial = new Material { mainTexture = new RenderTexture(64, 48, 0) };
 		go.transform.Find("camera").gameObject.AddComponent<Camera>();
 		Menu shot = go.AddComponent<Menu>();
-		shot.hideble = true;
+		shot.hideable = true;
 		shot.Activate();
 		GameHost.Wait(1f);
 		Assert.NotNull(Menu.GetScreenShot());
