@@ -149,11 +149,11 @@ public class ItemsPanelGUI : ObjBase
             RectTransformUtility.ScreenPointToLocalPointInRectangle(parent, leftScreenPos, canvas.worldCamera, out leftScreenPos);
             RectTransformUtility.ScreenPointToLocalPointInRectangle(parent, rightScreenPos, canvas.worldCamera, out rightScreenPos);
 
-            RectTransform G = helpPointer.GetComponent<RectTransform>();
+            RectTransform pointerRect = helpPointer.GetComponent<RectTransform>();
 
             // Only the x offsets change, so the pointer keeps its height and vertical placement.
-            G.offsetMin = new Vector2(leftScreenPos.x, G.offsetMin.y);
-            G.offsetMax = new Vector2(rightScreenPos.x, G.offsetMax.y);
+            pointerRect.offsetMin = new Vector2(leftScreenPos.x, pointerRect.offsetMin.y);
+            pointerRect.offsetMax = new Vector2(rightScreenPos.x, pointerRect.offsetMax.y);
         }
         else
         {
@@ -316,9 +316,9 @@ public class ItemsPanelGUI : ObjBase
         if (this.itemsList == null)
             return false;
 
-        foreach (ItemsPanelGUIElement bar in this.itemsList)
+        foreach (ItemsPanelGUIElement itemGUI in this.itemsList)
         {
-            if (bar != null && bar.GetItemID() == itemId)
+            if (itemGUI != null && itemGUI.GetItemID() == itemId)
                 return true;
         }
 

@@ -314,10 +314,10 @@ public class Menu : MenuClass
     /// </summary>
     protected void attachTapAction(string objName, Action action)
     {
-        GameObject[] btnPlay = findWithNameDeepSet(objName);
-        if (btnPlay != null)
+        GameObject[] buttons = findWithNameDeepSet(objName);
+        if (buttons != null)
         {
-            foreach (GameObject btn in btnPlay)
+            foreach (GameObject btn in buttons)
             {
                 TouchObject to = btn.GetComponent<TouchObject>();
                 if (to != null)
@@ -328,10 +328,10 @@ public class Menu : MenuClass
 
     protected void attachTouchAction(string objName, Action action)
     {
-        GameObject[] btnPlay = findWithNameDeepSet(objName);
-        if (btnPlay != null)
+        GameObject[] buttons = findWithNameDeepSet(objName);
+        if (buttons != null)
         {
-            foreach (GameObject btn in btnPlay)
+            foreach (GameObject btn in buttons)
             {
                 TouchObject to = btn.GetComponent<TouchObject>();
                 if (to != null)

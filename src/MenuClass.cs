@@ -73,10 +73,10 @@ public class MenuClass : ObjBase
     /// </summary>
     public static void SetText(GameObject objParent, string objName, string str)
     {
-        GameObject[] lblv = findWithNameDeepSet(objParent, objName);
-        if (lblv != null)
+        GameObject[] labels = findWithNameDeepSet(objParent, objName);
+        if (labels != null)
         {
-            foreach (GameObject obj in lblv)
+            foreach (GameObject obj in labels)
             {
                 ObjectText lblText = obj.GetComponent<ObjectText>();
                 if (str != null && lblText != null)
@@ -98,10 +98,10 @@ public class MenuClass : ObjBase
     /// </summary>
     public static void SetText(GameObject objParent, string objName, string str, FONT.FontType fontType)
     {
-        GameObject[] lblv = findWithNameDeepSet(objParent, objName);
-        if (lblv != null)
+        GameObject[] labels = findWithNameDeepSet(objParent, objName);
+        if (labels != null)
         {
-            foreach (GameObject obj in lblv)
+            foreach (GameObject obj in labels)
             {
                 ObjectText lblText = obj.GetComponent<ObjectText>();
                 lblText.setTextAll(str);

@@ -116,7 +116,7 @@ public class SceneMain : SCENE
   protected virtual void initScreens()
   {
     int added = 0;
-    int currQuest = 0;
+    int lastFinishedIndex = 0;
     screens = findWithNameDeep("SCREENS");
     screensBasePos = screens.transform.position;
     GameObject[] objs = PUBLIC.SortByIndex(ObjBase.GetChilds(screens));
@@ -140,12 +140,12 @@ public class SceneMain : SCENE
         added++;
         if (ACCOUNT.GetStars(quest.id) > 0)
         {
-          currQuest = i;
+          lastFinishedIndex = i;
         }
       }
     }
     pagesCount = Mathf.CeilToInt((float)added / (float)itemsOnPage);
-    int currScreen = currQuest + 1;
+    int currScreen = lastFinishedIndex + 1;
     if (SCENE.currQuest != null)
     {
       int index = Task.GetQuestIndex(SCENE.currQuest.id);

@@ -401,12 +401,12 @@ public class SceneQuest : SCENE {
 
 	void onItemDrop(ItemID item, Vector2 posScreen)
 	{
-		int id1	= TouchObject.getTouchId(posScreen);
+		int touchId	= TouchObject.getTouchId(posScreen);
 		
 		foreach ( ViewPoint viewPoint in viewPoints ) {
 			if ( viewPoint != null ) {
 				int id2	= viewPoint.gameObject.GetInstanceID();
-				if ( id2 == id1 ) {
+				if ( id2 == touchId ) {
 					if ( !viewPoint.IsActivated() ) {
 						viewPoint.ApplyItem(item);
 						if ( viewPoint.IsActivated() ) {

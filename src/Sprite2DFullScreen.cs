@@ -46,9 +46,9 @@ public class Sprite2DFullScreen : ObjBase
 	{
 		// The top-right screen corner is converted to world space, and its x and y are used
 		// directly as the width and height.
-		Vector3 ll = TouchObject.screenToWorld3(new Vector3(Screen.width, Screen.height, 0));
+		Vector3 topRight = TouchObject.screenToWorld3(new Vector3(Screen.width, Screen.height, 0));
 		
-		Vector2 fullSize = new Vector2(ll.x, ll.y);
+		Vector2 fullSize = new Vector2(topRight.x, topRight.y);
 		
 		return fullSize;
 	}
