@@ -30,8 +30,7 @@ public class ItemsPanelElement : TouchObject
 	public bool Apply(ItemID ItemID) {
 		if (item != null && item.id != ItemID) {
 			Debug.Log ("----->> apply " + ItemID + " to " + item.id);
-			Item[] objs = Item.GetList ();
-			foreach (Item o in objs) {
+			foreach (Item o in Item.GetList ()) {
 				bool o_has_item = hasItem (o.required, ItemID);
 				bool result_has_item = hasItem (o.required, item.id);
 				if (o_has_item && result_has_item) {

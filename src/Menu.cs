@@ -506,8 +506,7 @@ public class Menu : MenuClass
             Destroy(captured);
 
             Texture2D stamp = (Texture2D)Resources.Load("screenshot-logo", typeof(Texture2D));
-            Color[] pix2 = stamp.GetPixels();
-            png.SetPixels(0, 0, stamp.width, stamp.height, pix2);
+            png.SetPixels(0, 0, stamp.width, stamp.height, stamp.GetPixels());
             byte[] jpg = png.EncodeToJPG(80);
             Destroy(png);
             return jpg;

@@ -59,8 +59,7 @@ public class MenuStars : Menu {
                         if (result != null) {
                             timeTexts[i].SetActive(true);
                             ObjectText objectText = timeTexts[i].GetComponent<ObjectText>();
-                            string time = PUBLIC.GetTime(result.time);
-                            objectText.setTextAll(time.ToString());
+                            objectText.setTextAll(PUBLIC.GetTime(result.time));
                             objectText.redraw();
                         }
                     }

@@ -136,9 +136,7 @@ public class SCENE : ObjBase
 
 	private RecordQuest defineCurrentQuest()
 	{
-		string sceneName = Application.loadedLevelName;
-		RecordQuest quest = Task.GetQuestByScene(sceneName);
-		return quest;
+		return Task.GetQuestByScene(Application.loadedLevelName);
 	}
 
     public void RemoveCameras() 

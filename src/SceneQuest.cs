@@ -405,8 +405,7 @@ public class SceneQuest : SCENE {
 		
 		foreach ( ViewPoint viewPoint in viewPoints ) {
 			if ( viewPoint != null ) {
-				int id2	= viewPoint.gameObject.GetInstanceID();
-				if ( id2 == touchId ) {
+				if ( viewPoint.gameObject.GetInstanceID() == touchId ) {
 					if ( !viewPoint.IsActivated() ) {
 						viewPoint.ApplyItem(item);
 						if ( viewPoint.IsActivated() ) {
@@ -477,9 +476,7 @@ public class SceneQuest : SCENE {
 		
 		foreach ( ViewPoint viewPoint in viewPoints ) {
 			
-			bool available = availableTextTask(viewPoint);
-			
-			if ( available ) {
+			if ( availableTextTask(viewPoint) ) {
 				if ( helpMode ) {
 					return viewPoint.GetTextHelp();
 				}
@@ -517,9 +514,8 @@ public class SceneQuest : SCENE {
 					}
 					
 					Transform camT	= v.getCamera().transform;
-					Vector3 v3		= camT.rotation.eulerAngles;
 					
-					CameraMove(camT.position, v3, taskId);
+					CameraMove(camT.position, camT.rotation.eulerAngles, taskId);
 				}
 			}
 		}

@@ -91,8 +91,7 @@ public class SceneResult : SCENE {
 	{
 		if ( starsImages != null && starsImages.Count > 0 ) {
 			for ( int i = 0; i < starsImages.Count; i ++ ) {
-				Sprite nameStar	= (i < stars) ? starFull : starEmpty;
-				starsImages[i].sprite	= nameStar;
+				starsImages[i].sprite	= (i < stars) ? starFull : starEmpty;
 			}
 		} else {
 

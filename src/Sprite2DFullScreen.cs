@@ -48,9 +48,7 @@ public class Sprite2DFullScreen : ObjBase
 		// directly as the width and height.
 		Vector3 topRight = TouchObject.screenToWorld3(new Vector3(Screen.width, Screen.height, 0));
 		
-		Vector2 fullSize = new Vector2(topRight.x, topRight.y);
-		
-		return fullSize;
+		return new Vector2(topRight.x, topRight.y);
 	}
 	
 	void Update()

@@ -231,8 +231,7 @@ public class SpriteTextureGUI : ObjBase
 					// bottom. For example, aY=0 and aH=0.25 map to v from 0.75 to 1.
 					Rect texRect = new Rect(aX, 1.0f - aY - aH, aW, aH);
 					
-					Rect position = GetRectPosition(pos);
-                    GUI.DrawTextureWithTexCoords(position, tex, texRect, true);
+                    GUI.DrawTextureWithTexCoords(GetRectPosition(pos), tex, texRect, true);
                 }
 			}
 		}
@@ -240,9 +239,7 @@ public class SpriteTextureGUI : ObjBase
 	
 	public static Vector2 CalcPosition(GameObject obj)
 	{
-		Vector3 pos = Camera.main.WorldToScreenPoint(obj.transform.position);
-
-		return pos;
+		return Camera.main.WorldToScreenPoint(obj.transform.position);
 	}
 	
 	public Vector2 CalcPosition()
@@ -289,8 +286,7 @@ public class SpriteTextureGUI : ObjBase
 			// The rect is centred on pos, and y is flipped because GUI y grows downward. With pos
 			// (100,100), a screen height of 600, a 40x20 sprite, scale 1 and no offset, the result
 			// is Rect(80, 490, 40, 20).
-			Rect position = new Rect(pos.x - width / 2 + zeroOffset.x * scale.x, Screen.height - pos.y - height / 2 - zeroOffset.y * scale.y, width, height);
-			return position;
+			return new Rect(pos.x - width / 2 + zeroOffset.x * scale.x, Screen.height - pos.y - height / 2 - zeroOffset.y * scale.y, width, height);
 		}
 		
 		return new Rect();
