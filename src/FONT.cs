@@ -61,7 +61,7 @@ public static class FONT {
 				x += w;
 			}
 		}
-		float r = (float)size / (float)sizeBase;
+		float r = (float)size / sizeBase;
 		textObj.transform.localScale = new Vector3(r, r, 1f);
 		return textObj;
 	}

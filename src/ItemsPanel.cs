@@ -43,7 +43,7 @@ public class ItemsPanel : ObjBase
 			if (ItemIDs != null && i < ItemIDs.Length) 
 			{
 				// Filled slots get this panel's drop callback, and empty slots get none.
-				items[i].Set(ItemIDs[i], new Action<ItemID, Vector2>(onItemDrop));
+				items[i].Set(ItemIDs[i], onItemDrop);
 			}
 			else
 			{
@@ -58,7 +58,7 @@ public class ItemsPanel : ObjBase
 		{
 			if (ItemIDs != null && i < ItemIDs.Length) 
 			{
-				items[i].Set(ItemIDs[i], new Action<ItemID, Vector2>(onItemDrop));
+				items[i].Set(ItemIDs[i], onItemDrop);
 			}
 			else
 			{
@@ -73,7 +73,7 @@ public class ItemsPanel : ObjBase
 		{
 			if (items[i].GetItemID() ==  ItemID.NONE)
 			{
-				items[i].Set(ItemID, new Action<ItemID, Vector2>(onItemDrop));
+				items[i].Set(ItemID, onItemDrop);
 				break;
 			}
 		}

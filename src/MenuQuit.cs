@@ -5,7 +5,7 @@ public class MenuQuit : Menu {
     public MenuQuit() {
     }
     protected override void init() {
-        MenuClass.SetButtonAction(base.gameObject, "button-yes", new System.Action(SCENE.Quit));
+        MenuClass.SetButtonAction(base.gameObject, "button-yes", SCENE.Quit);
     }
     protected override void onAndroidEscape() {
         onClose();

@@ -42,9 +42,9 @@ public class MenuStars : Menu {
         // If there is no TIME-SCALE object, the targets are skipped silently; time_cooper,
         // time_silver and time_gold each go through PUBLIC.GetTime.
         if (timeScale != null) {
-            MenuClass.SetText(timeScale, "txt-time-cooper", PUBLIC.GetTime(recordQuest.time_cooper).ToString());
-            MenuClass.SetText(timeScale, "txt-time-silver", PUBLIC.GetTime(recordQuest.time_silver).ToString());
-            MenuClass.SetText(timeScale, "txt-time-gold", PUBLIC.GetTime(recordQuest.time_gold).ToString());
+            MenuClass.SetText(timeScale, "txt-time-cooper", PUBLIC.GetTime(recordQuest.time_cooper));
+            MenuClass.SetText(timeScale, "txt-time-silver", PUBLIC.GetTime(recordQuest.time_silver));
+            MenuClass.SetText(timeScale, "txt-time-gold", PUBLIC.GetTime(recordQuest.time_gold));
         }
     }
     private void RedrawResult(RecordResult result, string containerName) {

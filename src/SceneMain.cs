@@ -144,7 +144,7 @@ public class SceneMain : SCENE
         }
       }
     }
-    pagesCount = Mathf.CeilToInt((float)added / (float)itemsOnPage);
+    pagesCount = Mathf.CeilToInt((float)added / itemsOnPage);
     int currScreen = lastFinishedIndex + 1;
     if (SCENE.currQuest != null)
     {
@@ -154,7 +154,7 @@ public class SceneMain : SCENE
         currScreen = index;
       }
     }
-    onArrow(Mathf.FloorToInt((float)currScreen / (float)itemsOnPage), false);
+    onArrow(Mathf.FloorToInt((float)currScreen / itemsOnPage), false);
   }
 
   void setBookMarkState(int n, bool state)

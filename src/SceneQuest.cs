@@ -150,7 +150,7 @@ public class SceneQuest : SCENE {
 	{
 		startTime = Time.time;
 		helpCheckTime = Time.time + currQuest.GetHelpRemindTime();
-		cameraRotor	= Camera.main.GetComponent<Camera>().GetComponent<CameraRotor3D>();
+		cameraRotor	= Camera.main.GetComponent<CameraRotor3D>();
 		menu = null;
 		if ( !helpMode )
 			InterfaceGame.ButtonHelpEnable(true);
