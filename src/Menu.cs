@@ -32,7 +32,7 @@ public class Menu : MenuClass
     /// field is null when empty.
     /// </summary>
     protected GameObject[] onKillUnhideList;
-    public bool hideble = false;
+    public bool hideable = false;
 
     protected bool toKill = false;
     protected string onKillMessage = null;
@@ -279,7 +279,7 @@ public class Menu : MenuClass
             onKillUnhide.GetComponent<Menu>().Activate();
         }
 
-        if (hideble)
+        if (hideable)
         {
             this.gameObject.SetActive(false);
         }
@@ -314,10 +314,10 @@ public class Menu : MenuClass
     /// </summary>
     protected void attachTapAction(string objName, Action action)
     {
-        GameObject[] btnPlay = findWithNameDeepSet(objName);
-        if (btnPlay != null)
+        GameObject[] buttons = findWithNameDeepSet(objName);
+        if (buttons != null)
         {
-            foreach (GameObject btn in btnPlay)
+            foreach (GameObject btn in buttons)
             {
                 TouchObject to = btn.GetComponent<TouchObject>();
                 if (to != null)
@@ -328,10 +328,10 @@ public class Menu : MenuClass
 
     protected void attachTouchAction(string objName, Action action)
     {
-        GameObject[] btnPlay = findWithNameDeepSet(objName);
-        if (btnPlay != null)
+        GameObject[] buttons = findWithNameDeepSet(objName);
+        if (buttons != null)
         {
-            foreach (GameObject btn in btnPlay)
+            foreach (GameObject btn in buttons)
             {
                 TouchObject to = btn.GetComponent<TouchObject>();
                 if (to != null)
@@ -506,8 +506,7 @@ public class Menu : MenuClass
             Destroy(captured);
 
             Texture2D stamp = (Texture2D)Resources.Load("screenshot-logo", typeof(Texture2D));
-            Color[] pix2 = stamp.GetPixels();
-            png.SetPixels(0, 0, stamp.width, stamp.height, pix2);
+            png.SetPixels(0, 0, stamp.width, stamp.height, stamp.GetPixels());
             byte[] jpg = png.EncodeToJPG(80);
             Destroy(png);
             return jpg;

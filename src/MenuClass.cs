@@ -20,15 +20,15 @@ public class MenuClass : ObjBase
     public static void SetPrice(GameObject objParent, string objName, Money money)
     {
         GameObject goPrice = findWithNameDeep(objParent, objName);
-        GameObject goCointPicture = findWithNameDeep(goPrice, "coin");
-        if (goCointPicture != null)
+        GameObject goCoinPicture = findWithNameDeep(goPrice, "coin");
+        if (goCoinPicture != null)
         {
             string pic = "coin-ingame.png";
             if (money.real > 0)
             {
                 pic = "coin-real.png";
             }
-            goCointPicture.GetComponent<SpriteTextureMap2D>().setPictureName(pic);
+            goCoinPicture.GetComponent<SpriteTextureMap2D>().setPictureName(pic);
         }
 
         if (money.ingame > 0)
@@ -73,10 +73,10 @@ public class MenuClass : ObjBase
     /// </summary>
     public static void SetText(GameObject objParent, string objName, string str)
     {
-        GameObject[] lblv = findWithNameDeepSet(objParent, objName);
-        if (lblv != null)
+        GameObject[] labels = findWithNameDeepSet(objParent, objName);
+        if (labels != null)
         {
-            foreach (GameObject obj in lblv)
+            foreach (GameObject obj in labels)
             {
                 ObjectText lblText = obj.GetComponent<ObjectText>();
                 if (str != null && lblText != null)
@@ -98,10 +98,10 @@ public class MenuClass : ObjBase
     /// </summary>
     public static void SetText(GameObject objParent, string objName, string str, FONT.FontType fontType)
     {
-        GameObject[] lblv = findWithNameDeepSet(objParent, objName);
-        if (lblv != null)
+        GameObject[] labels = findWithNameDeepSet(objParent, objName);
+        if (labels != null)
         {
-            foreach (GameObject obj in lblv)
+            foreach (GameObject obj in labels)
             {
                 ObjectText lblText = obj.GetComponent<ObjectText>();
                 lblText.setTextAll(str);
