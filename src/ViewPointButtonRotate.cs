@@ -25,14 +25,14 @@ public class ViewPointButtonRotate : ViewPoint {
 	}
 	
 	private void attachButton(GameObject objParent, string buttonName, Action action){
-		GameObject button_1 = ObjBase.findWithNameDeep(objParent, buttonName);
+		GameObject button = ObjBase.findWithNameDeep(objParent, buttonName);
 		
-		if (button_1.GetComponent<Collider>() == null){
-			button_1.AddComponent<BoxCollider>();
+		if (button.GetComponent<Collider>() == null){
+			button.AddComponent<BoxCollider>();
 		}
 		
-		TouchObject to = button_1.GetComponent<TouchObject>();
-		if (to == null) to = button_1.AddComponent<TouchObject>();
+		TouchObject to = button.GetComponent<TouchObject>();
+		if (to == null) to = button.AddComponent<TouchObject>();
 
 		to.onTapActionExtern = action;
 	}

@@ -32,8 +32,8 @@ public class ViewPointCheckAnimation : ViewPoint {
 			for (int i = 0; i < items.Length; i++){
 				AnimationState anim = getAnimationState(items[i]);
 				
-				float DELTA_TIME = animationPhases[i] * anim.length;
-				float delta = Mathf.Abs(anim.time - DELTA_TIME);
+				float phaseTime = animationPhases[i] * anim.length;
+				float delta = Mathf.Abs(anim.time - phaseTime);
 				
 				if( delta > precision){
 					return false;

@@ -115,8 +115,8 @@ public class ViewPointCode : ViewPoint{
 		
 		for (int i = 0; i < digits.Length; i ++){
 			string pic = digits[i].getPictureName();
-			string num = pic.Replace(pic_name, string.Empty).Replace(".png", string.Empty);
-			_code += num;
+			string digit = pic.Replace(pic_name, string.Empty).Replace(".png", string.Empty);
+			_code += digit;
 		}
 		
 		if (_code == code){

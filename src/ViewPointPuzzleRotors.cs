@@ -28,7 +28,7 @@ public class ViewPointPuzzleRotors : ViewPoint
         skin = GameObject.Find(skinName);
         GameObject[] objs = PUBLIC.SortByIndex(ObjBase.GetChilds(skin));
         items = new ObjectRotorTap[objs.Length];
-        bool someOneNotRotated = false;
+        bool someOneRotated = false;
         for (int n = 0; n < objs.Length; n++)
         {
             if (objs[n].GetComponent<Collider>() == null)
@@ -52,7 +52,7 @@ public class ViewPointPuzzleRotors : ViewPoint
             items[n].delayTap = rotationTime;
             items[n].audioAction = audioAction;
             items[n].onTapActionExternId = onTapItem;
-            if (angleStep != 180f || Random.Range(0f, 1f) > 0.5f || (n == objs.Length - 1 && !someOneNotRotated))
+            if (angleStep != 180f || Random.Range(0f, 1f) > 0.5f || (n == objs.Length - 1 && !someOneRotated))
             {
                 items[n].randomStartRotation = true;
             }
@@ -62,7 +62,7 @@ public class ViewPointPuzzleRotors : ViewPoint
             }
             if (items[n].randomStartRotation)
             {
-                someOneNotRotated = true;
+                someOneRotated = true;
             }
         }
         createLinks();
