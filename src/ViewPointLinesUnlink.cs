@@ -110,7 +110,7 @@ public class ViewPointLinesUnlink : ViewPoint {
 
     private GameObject outLine(Vector3 pointFrom, Vector3 pointTo)
     {
-        GameObject outObj = (GameObject)(GameObject.Instantiate(lineProto));
+        GameObject outObj = GameObject.Instantiate(lineProto);
         outObj.transform.position = pointFrom;
         outObj.transform.LookAt(pointTo);
         Debug.DrawLine(pointFrom, pointTo, Color.yellow, 10f);

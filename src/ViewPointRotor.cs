@@ -85,7 +85,7 @@ public class ViewPointRotor : ViewPoint {
 				if (touchPos != TouchObject.NULL_VECTOR2 && rotorItem != null) {
 				
 					if (axisTouchPos == TouchObject.NULL_VECTOR2) {
-						axisTouchPos = (Vector2)Camera.main.WorldToScreenPoint(rotorItem.transform.position);
+						axisTouchPos = Camera.main.WorldToScreenPoint(rotorItem.transform.position);
 						tapReport();
 					}
 				

@@ -50,11 +50,11 @@ public class ViewPointWatches : ViewPoint {
 	}
 	
 	float getHour () {
-		return Mathf.FloorToInt((float)12 * angleHour / 360);
+		return Mathf.FloorToInt(12 * angleHour / 360);
 	}
 	
 	float getMins () {
-		return Mathf.FloorToInt((float)60 * angleMin / 360);
+		return Mathf.FloorToInt(60 * angleMin / 360);
 	}
 	
 	float addAngle(float a, float da) {
@@ -74,7 +74,7 @@ public class ViewPointWatches : ViewPoint {
 		if (touchPos != TouchObject.NULL_VECTOR2) {
 			
 			if (axisTouchPos == TouchObject.NULL_VECTOR2) {
-				axisTouchPos = (Vector2)Camera.main.WorldToScreenPoint(arrowMin.transform.position);
+				axisTouchPos = Camera.main.WorldToScreenPoint(arrowMin.transform.position);
 			}
 			
 			if (lastTouchPos != TouchObject.NULL_VECTOR2) {
