@@ -480,9 +480,7 @@ public class ViewPoint : TouchObject {
 	}
 	
 	private bool isViewAvailable(){
-		bool available = true;
-
-		return available;
+		return true;
 	}
 	
 	protected void tapReport (){

@@ -129,8 +129,7 @@ public class ViewPointLinesUnlink : ViewPoint {
             {
                 if (currIndex > 0)
                 {
-                    int n = currIndex - 1;
-                    setState(lines[n], false);
+                    setState(lines[currIndex - 1], false);
                 }
                 currIndex++;
                 pulseFade(items[itemIndex]);
