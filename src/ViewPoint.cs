@@ -15,7 +15,7 @@ public class ViewPoint : TouchObject {
 	public string itemName = string.Empty;
 
 	public AnimationClip taskClip;
-	public bool startAutomaticaly = false;
+	public bool startAutomatically = false;
 	public bool disableColliderOnFocus = true;
 
 	public float taskClipSpeed = 1.0f;
@@ -310,7 +310,7 @@ public class ViewPoint : TouchObject {
 					{
 						Complete();
 					}
-					else if (startAutomaticaly)
+					else if (startAutomatically)
 					{
 						Complete ();
 					}

@@ -11,7 +11,7 @@ public class ViewPointStopAnimation : ViewPoint {
 	}
 	
 	protected override void onUpdateAlways () {
-		if (!isDone && (isComplete || (isAvailable && startAutomaticaly))) {
+		if (!isDone && (isComplete || (isAvailable && startAutomatically))) {
 			
 			if (startTime >= 0) {
 				float dt = Time.time - startTime;

@@ -230,7 +230,7 @@ public class PuzzleTests2
 		AnimationClip spin = new AnimationClip { name = "spin", length = 1, wrapMode = WrapMode.Loop };
 		Animation fan = Skin("fan").AddComponent<Animation>();
 		fan.clip = spin;
-		ViewPointStopAnimation vp = Puzzle<ViewPointStopAnimation>("fan", p => { p.taskClip = spin; p.startAutomaticaly = true; });
+		ViewPointStopAnimation vp = Puzzle<ViewPointStopAnimation>("fan", p => { p.taskClip = spin; p.startAutomatically = true; });
 		Assert.True(fan.isPlaying);
 		GameHost.Wait(0.5f);
 		Assert.Equal(0.5f, fan["spin"].speed, 1);

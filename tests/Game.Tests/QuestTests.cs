@@ -180,7 +180,7 @@ public class QuestTests
 		heard.gameObject.SetActive(true);
 		ViewPoint vp = Under<ViewPoint>("vp", ObjBase.ROOT.transform, Vector3.zero);
 		vp.taskID = TaskID.LADDER_GET;          // gives LADDER, hides the view on completion
-		vp.startAutomaticaly = true;
+		vp.startAutomatically = true;
 		vp.onCompleteMessage = "LADDER_DONE";
 		vp.gameObject.AddComponent<BoxCollider>();
 		vp.gameObject.SetActive(true);
