@@ -110,7 +110,7 @@ public class ViewPointLinesUnlink : ViewPoint {
 
     private GameObject outLine(Vector3 pointFrom, Vector3 pointTo)
     {
-        GameObject outObj = (GameObject)(GameObject.Instantiate(lineProto));
+        GameObject outObj = GameObject.Instantiate(lineProto);
         outObj.transform.position = pointFrom;
         outObj.transform.LookAt(pointTo);
         Debug.DrawLine(pointFrom, pointTo, Color.yellow, 10f);
@@ -129,8 +129,7 @@ public class ViewPointLinesUnlink : ViewPoint {
             {
                 if (currIndex > 0)
                 {
-                    int n = currIndex - 1;
-                    setState(lines[n], false);
+                    setState(lines[currIndex - 1], false);
                 }
                 currIndex++;
                 pulseFade(items[itemIndex]);
