@@ -3,7 +3,7 @@ using UnityEngine;
 public class ObjectAnimator : ObjectAnimatorClass {
     private float dTime;
 	private bool isPlaying;
-	private bool fisrtPlay = true;
+	private bool firstPlay = true;
 	private float pauseTime = -1f;
 
 	#region Unity
@@ -65,7 +65,7 @@ public class ObjectAnimator : ObjectAnimatorClass {
 	private void pausePlay(float delay) {
 		GetComponent<Animation>().Stop(GetComponent<Animation>().clip.name);
 		isPlaying = false;
-		fisrtPlay = false;
+		firstPlay = false;
 		dTime =  Mathf.Min(0, delayAnimation - delay);
 	}
 	#endregion
@@ -87,7 +87,7 @@ public class ObjectAnimator : ObjectAnimatorClass {
 
 	protected override void onTapAction() {
 		if (dTime >= delayAnimation) {
-			if (frontAndBack && !fisrtPlay) {
+			if (frontAndBack && !firstPlay) {
 				AnimationState state = GetComponent<Animation>()[GetComponent<Animation>().clip.name];
 				state.speed *= -1;
 				if (state.speed < 0) {
@@ -95,7 +95,7 @@ public class ObjectAnimator : ObjectAnimatorClass {
 				}
 			}
 
-			fisrtPlay = false;
+			firstPlay = false;
 			startPlay();
 		}
 
@@ -105,14 +105,14 @@ public class ObjectAnimator : ObjectAnimatorClass {
 	}
 
     protected override void Update_This() {
-		if (pauseTime < 0 && (isPlaying || isLoop && !fisrtPlay)) {
+		if (pauseTime < 0 && (isPlaying || isLoop && !firstPlay)) {
 			dTime = Mathf.Min(dTime + Time.deltaTime, delayAnimation);
 
 			if (isLoop) {
 				if (!GetComponent<Animation>().isPlaying && isPlaying) {
 					dTime = 0;
 					isPlaying = false;
-					fisrtPlay = false;
+					firstPlay = false;
 					if (onLoopMessage != null) {
 						SendMessage(onLoopMessage);
 					}

@@ -96,7 +96,7 @@ public class ObjectBuildingLarge : ObjectBuilding {
 				{
 					obj.GetComponent<Rigidbody>().WakeUp();
 				}
-				if(!prevoiusExist(n))
+				if(!previousExist(n))
 				{
 					ObjectExplosion3D obj_ObjectExplosion3D = obj.GetComponent<ObjectExplosion3D>();
 					if(obj_ObjectExplosion3D != null) obj_ObjectExplosion3D.groundTag = null;
@@ -126,7 +126,7 @@ public class ObjectBuildingLarge : ObjectBuilding {
 		}
 	}
 
-	private bool prevoiusExist(int n)
+	private bool previousExist(int n)
 	{
 		bool result = false;
 		for(int i=0; i<n; i++)

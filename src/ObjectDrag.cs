@@ -11,7 +11,7 @@ public class ObjectDrag : TouchObject {
 	private bool isDrag;
 	private bool isBack;
 	private Vector3 lastObjPos;
-	private Vector3 basePostion = Vector3.zero;
+	private Vector3 basePosition = Vector3.zero;
 	private float dragDist = 1;
 
 	void Start()
@@ -29,13 +29,13 @@ public class ObjectDrag : TouchObject {
 		{
 			startPlace = new Vector3(Random.Range(dragRect.xMin, dragRect.xMax), Random.Range(dragRect.yMin, dragRect.yMax), 0);
 		}
-		basePostion = transform.position;
-		transform.position = basePostion + startPlace;
+		basePosition = transform.position;
+		transform.position = basePosition + startPlace;
 	}
 	
 	protected override void Update_This()
 	{
-		if(!isBack && !isDrag && basePostion.magnitude > 0 && (transform.position - basePostion).magnitude > 2) isDrag = true;
+		if(!isBack && !isDrag && basePosition.magnitude > 0 && (transform.position - basePosition).magnitude > 2) isDrag = true;
 		if(!isSlideID(this.gameObject.GetInstanceID()) && isDrag)
 		{
 			if(backForceOn) isBack = true;
@@ -44,7 +44,7 @@ public class ObjectDrag : TouchObject {
 		}
 		if(isBack && !isDrag)
 		{
-			Vector3 dist = basePostion - transform.position;
+			Vector3 dist = basePosition - transform.position;
 			if(dist.magnitude > 10)
 			{
 				float force = 20 * dist.magnitude / dragDist;
@@ -52,7 +52,7 @@ public class ObjectDrag : TouchObject {
 			}
 			else
 			{
-				transform.position = basePostion;
+				transform.position = basePosition;
 				isBack = false;
 				isDrag = false;
 				if(onBackMessage != null && onBackMessage.Length > 0)
@@ -77,25 +77,25 @@ public class ObjectDrag : TouchObject {
 		isDrag = true;
 		Vector2 d = delta;
 		Vector3 v = transform.position + (Vector3)d;
-		v.x = Mathf.Max(Mathf.Min(v.x, basePostion.x + dragRect.xMax), basePostion.x + dragRect.xMin);
-		v.y = Mathf.Max(Mathf.Min(v.y, basePostion.y + dragRect.yMax), basePostion.y + dragRect.yMin);
+		v.x = Mathf.Max(Mathf.Min(v.x, basePosition.x + dragRect.xMax), basePosition.x + dragRect.xMin);
+		v.y = Mathf.Max(Mathf.Min(v.y, basePosition.y + dragRect.yMax), basePosition.y + dragRect.yMin);
 		v.z = transform.position.z;
 		transform.position = v;
 	}
 	
 	float getDragDist()
 	{
-		return Mathf.Max(20, (transform.position - basePostion).magnitude);
+		return Mathf.Max(20, (transform.position - basePosition).magnitude);
 	}
 
 	public Vector3 getBasePosition()
 	{
-		return basePostion;
+		return basePosition;
 	}
 	
 	public void setBasePosition(Vector3 basePosition)
 	{
-		basePostion = basePosition;
+		this.basePosition = basePosition;
 	}
 	
 	public bool IsDrag()

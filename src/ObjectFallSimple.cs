@@ -32,10 +32,10 @@ public class ObjectFallSimple : TouchObject {
     }
     protected override void Update_This() {
         if (!frozen) {
-            int tapTochLimit = 40;
+            int tapTouchLimit = 40;
             Vector2 tapCurrent = getTouchPointThis();
             Vector2 delta = tapCurrent - tapLast;
-            if ((isDrag) && (delta.magnitude > tapTochLimit)) isDrag = false;
+            if ((isDrag) && (delta.magnitude > tapTouchLimit)) isDrag = false;
             if (!sleep)
                 dragThis();
             tapLast = tapCurrent;
