@@ -63,8 +63,8 @@ public class ObjectBuildingLarge : ObjectBuilding {
 			GameObject objI = (GameObject)items[i];
 			if(objI.transform.position.y <= yMin)
 			{
-				ObjectExplosion3D objI_ObjectExplosion3D = objI.GetComponent<ObjectExplosion3D>();
-				if(objI_ObjectExplosion3D != null) objI_ObjectExplosion3D.groundTag = null;
+				ObjectExplosion3D explosion = objI.GetComponent<ObjectExplosion3D>();
+				if(explosion != null) explosion.groundTag = null;
 			}
 		}
 	}
@@ -98,8 +98,8 @@ public class ObjectBuildingLarge : ObjectBuilding {
 				}
 				if(!previousExist(n))
 				{
-					ObjectExplosion3D obj_ObjectExplosion3D = obj.GetComponent<ObjectExplosion3D>();
-					if(obj_ObjectExplosion3D != null) obj_ObjectExplosion3D.groundTag = null;
+					ObjectExplosion3D explosion = obj.GetComponent<ObjectExplosion3D>();
+					if(explosion != null) explosion.groundTag = null;
 					for(int i=0; i<items.Count; i++)
 					{
 						GameObject objI = (GameObject)items[i];
@@ -107,8 +107,8 @@ public class ObjectBuildingLarge : ObjectBuilding {
 						{
 							if(Mathf.Abs(objI.transform.position.y - obj.transform.position.y) < 0.1f)
 							{
-								obj_ObjectExplosion3D = objI.GetComponent<ObjectExplosion3D>();
-								if(obj_ObjectExplosion3D != null) obj_ObjectExplosion3D.groundTag = null;
+								explosion = objI.GetComponent<ObjectExplosion3D>();
+								if(explosion != null) explosion.groundTag = null;
 							}
 						}
 					}

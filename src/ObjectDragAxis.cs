@@ -58,12 +58,12 @@ public class ObjectDragAxis : TouchObject
 
 		if ( !mirror )
 		{
-			Vector3 value2 = basePos + v1;
+			Vector3 axisEnd = basePos + v1;
 			if ( dv.normalized == v1.normalized )
 			{
 				if ( ( pos2 - basePos ).magnitude > v1.magnitude )
 				{
-					return value2 - pos;
+					return axisEnd - pos;
 				}
 			}
 
@@ -82,8 +82,8 @@ public class ObjectDragAxis : TouchObject
 	Vector3 getNearAxis( Vector3 dv )
 	{
 		Vector3 v = Vector3.zero;
-		float fa1 = dragToSet[0].magnitude;
-		if ( dv.magnitude >= fa1 * 0.05f )
+		float firstAxisLength = dragToSet[0].magnitude;
+		if ( dv.magnitude >= firstAxisLength * 0.05f )
 		{
 			if ( dragToSet.Length < 2 )
 			{
@@ -93,15 +93,15 @@ public class ObjectDragAxis : TouchObject
 			foreach ( Vector3 dragElement in dragToSet )
 			{
 				Vector3 v1 = Vector3.Project( dv, dragElement.normalized );
-				float fa2 = v1.magnitude;
+				float projLength = v1.magnitude;
 				if ( ( v1.normalized + dragElement.normalized ).magnitude < ( v1.normalized - dragElement.normalized ).magnitude )
 				{
-					fa2 = 0;
+					projLength = 0;
 				}
 
-				if ( fa2 > max )
+				if ( projLength > max )
 				{
-					max = fa2;
+					max = projLength;
 					v = dragElement;
 				}
 			}

@@ -19,19 +19,19 @@ public class ObjectExplosionSprite : ObjectExplosion
 		theObject.GetComponent<Renderer>().sharedMaterial = GetComponent<Renderer>().sharedMaterial;
 		theObject.AddComponent<SpriteTextureMap2D>();
 
-		int topicN = id;
-		if ( topicN < 0 || topicN > pieceNTo )
+		int pieceN = id;
+		if ( pieceN < 0 || pieceN > pieceNTo )
 		{
-			topicN = (int)Mathf.Round( (float)Random.Range( pieceNFrom, pieceNTo ) );
+			pieceN = (int)Mathf.Round( (float)Random.Range( pieceNFrom, pieceNTo ) );
 		}
 
-		string topicN_ = string.Empty;
+		string pieceSuffix = string.Empty;
 		if ( pieceNFrom >= 0 && pieceNTo >= 0 )
 		{
-			topicN_ = topicN.ToString();
+			pieceSuffix = pieceN.ToString();
 		}
 
-		string picName = pieceName + topicN_ + ".png";
+		string picName = pieceName + pieceSuffix + ".png";
 
 		SpriteTextureMap2D st = theObject.GetComponent<SpriteTextureMap2D>();
 		st.setPictureName( picName );

@@ -37,7 +37,7 @@ public class ObjectFall : TouchObject
 	{
 		if ( !frozen )
 		{
-			int dl = 40;
+			int tapTouchLimit = 40;
 			Vector2 tap = getTouchPoint();
 			Vector2 dv = tap - tapLast;
 
@@ -45,7 +45,7 @@ public class ObjectFall : TouchObject
 			if ( isDrag )
 			{
 				force = getDragForce();
-				if ( dv.magnitude > dl ) isDrag = false;
+				if ( dv.magnitude > tapTouchLimit ) isDrag = false;
 			}
 			else
 			{

@@ -27,10 +27,10 @@ public class ObjectFollowRotation : ObjBase {
 
 	}
 	private  float getParentAngle(GameObject objTo) {
-		Vector3 Axis=Vector3.forward;
+		Vector3 parentAxis=Vector3.forward;
 		float angle;
-		objTo.transform.localRotation.ToAngleAxis (out angle, out Axis);
-		return Vector3.Dot(Axis, axis) < 0 ? 360 - angle : angle;
+		objTo.transform.localRotation.ToAngleAxis (out angle, out parentAxis);
+		return Vector3.Dot(parentAxis, axis) < 0 ? 360 - angle : angle;
 	}
 	void Update () {
         if (!frozen) { 

@@ -121,17 +121,17 @@ public class TouchObjectController : MonoBehaviour {
                             break;
                     }
 
-                    Vector2 val = Vector2.zero;
+                    Vector2 delta = Vector2.zero;
 
                     if (lastTouchPos[i] != TouchObject.NULL_VECTOR2)
                     {
-                        val = touch.position - lastTouchPos[i];
+                        delta = touch.position - lastTouchPos[i];
                     }
 
                     lastTouchPos[i] = touch.position;
 
-                    if (val.magnitude > slide.magnitude)
-                        slide = val;
+                    if (delta.magnitude > slide.magnitude)
+                        slide = delta;
                 }
                 else if (i < lastTouchPos.Length)
                 {
