@@ -169,7 +169,7 @@ public class ObjectBuildingLarge : ObjectBuilding {
 			itemCount++;
 			if(countAction != null)
 			{
-				float rate = 1.0f / (float)items.Count;
+				float rate = 1.0f / items.Count;
 				countAction(rate);
 			}
 			if(itemCount >= items.Count)

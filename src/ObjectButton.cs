@@ -34,7 +34,7 @@ public class ObjectButton : TouchObject {
 		GameObject prefab = Resources.Load(s) as GameObject;
 		if(prefab != null)
 		{
-			result = (GameObject)Instantiate(prefab, transform.position, transform.rotation);
+			result = Instantiate(prefab, transform.position, transform.rotation);
 			result.transform.parent = gameObject.transform;
 		}
 		return result;

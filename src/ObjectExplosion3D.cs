@@ -95,7 +95,7 @@ public class ObjectExplosion3D : ObjectExplosion
 			GameObject explosion = Resources.Load( explosionName ) as GameObject;
 			if ( explosion != null )
 			{	
-				GameObject se = (GameObject)GameObject.Instantiate( explosion, transform.position, transform.rotation );
+				GameObject se = GameObject.Instantiate( explosion, transform.position, transform.rotation );
 				se.transform.parent = getParent();
 
 				SFXExplosion sfx = se.GetComponent<SFXExplosion>();

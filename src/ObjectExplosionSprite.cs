@@ -22,7 +22,7 @@ public class ObjectExplosionSprite : ObjectExplosion
 		int pieceN = id;
 		if ( pieceN < 0 || pieceN > pieceNTo )
 		{
-			pieceN = (int)Mathf.Round( (float)Random.Range( pieceNFrom, pieceNTo ) );
+			pieceN = (int)Mathf.Round( Random.Range( pieceNFrom, pieceNTo ) );
 		}
 
 		string pieceSuffix = string.Empty;
@@ -73,8 +73,8 @@ public class ObjectExplosionSprite : ObjectExplosion
 			}
 			else
 			{
-				startPos = new Vector3( (float)Random.Range( -100, 100 ), (float)Random.Range( -100, 100 ), 0f );
-				pos +=  startPos.normalized * (float)Random.Range( 5, 40 );
+				startPos = new Vector3( Random.Range( -100, 100 ), Random.Range( -100, 100 ), 0f );
+				pos +=  startPos.normalized * Random.Range( 5, 40 );
 				rot = Random.rotation;
 				rot.x = rot.y = 0;
 				scale = Random.Range( pieceScale / 2f, pieceScale );

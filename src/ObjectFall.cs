@@ -19,7 +19,7 @@ public class ObjectFall : TouchObject
 	void Start()
 	{
 		startTime = Time.time;
-		tapLast = (Vector2)gameObject.transform.position;
+		tapLast = gameObject.transform.position;
 
 		if ( sleepOnStart ) sleep = true;
 
@@ -86,7 +86,7 @@ public class ObjectFall : TouchObject
 
 	Vector3 getDragForce()
 	{
-		Vector2 pos = (Vector2)gameObject.transform.position;
+		Vector2 pos = gameObject.transform.position;
 		Vector2 tap = Vector2.zero;
 		float fSpeed = dragRate / 8;
 		int n = Input.touchCount;
@@ -97,7 +97,7 @@ public class ObjectFall : TouchObject
 		}
 		else
 		{
-			tap = (Vector2)Input.mousePosition;
+			tap = Input.mousePosition;
 		}
 
 		tap = new Vector2( tap.x - Screen.width / 2, tap.y - Screen.height / 2 );
@@ -109,15 +109,15 @@ public class ObjectFall : TouchObject
 	Vector3 getFallForce()
 	{
 		Vector3 force = Vector3.zero;
-		Vector2 f = (Vector2)Input.acceleration;
+		Vector2 f = Input.acceleration;
 		if ( useAccelerometer && f.magnitude > 0 )
 		{
-			force = (Vector3)( f.normalized * accelerationRate );
+			force = f.normalized * accelerationRate;
 			force.z = transform.localPosition.z;
 
 			if ( Input.deviceOrientation == DeviceOrientation.LandscapeRight )
 			{
-				Vector2 force2 = (Vector2)force;
+				Vector2 force2 = force;
 				force.x = -force2.y;
 				force.y = force2.x;
 			}

@@ -70,7 +70,7 @@ public class SFXExplosion : TouchObject
 		{
 			v += (float)dtimes[i];
 		}
-		return  v / (float)dtimes.Count;
+		return  v / dtimes.Count;
 	}
 
 	protected virtual void init()

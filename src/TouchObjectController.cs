@@ -357,7 +357,7 @@ public class TouchObjectController : MonoBehaviour {
          if(releaseIDs != null)
         foreach (IdData iddata  in  releaseIDs)
         {
-            if (id == (int)iddata.id)
+            if (id == iddata.id)
            {
                 if (Time.time - iddata.time < 0.5f)
                     return true;
