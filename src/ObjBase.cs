@@ -656,7 +656,6 @@ public class ObjBase : MonoBehaviour
 	// main カメラを取得する.
 	public static Camera GetCurrentCamera()
 	{
-		Camera cam = Camera.main;
-		return cam;
+		return Camera.main;
 	}
 }

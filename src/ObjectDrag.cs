@@ -75,8 +75,7 @@ public class ObjectDrag : TouchObject {
 	protected override void onSlideAction(Vector2 delta)
 	{
 		isDrag = true;
-		Vector2 d = delta;
-		Vector3 v = transform.position + (Vector3)d;
+		Vector3 v = transform.position + (Vector3)delta;
 		v.x = Mathf.Max(Mathf.Min(v.x, basePosition.x + dragRect.xMax), basePosition.x + dragRect.xMin);
 		v.y = Mathf.Max(Mathf.Min(v.y, basePosition.y + dragRect.yMax), basePosition.y + dragRect.yMin);
 		v.z = transform.position.z;

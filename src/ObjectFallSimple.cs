@@ -85,8 +85,7 @@ public class ObjectFallSimple : TouchObject {
             tap = Input.mousePosition;
         tap = new Vector2(tap.x - Screen.width / 2, tap.y - Screen.height / 2);
         Vector2 dVector = tap - center;
-        Vector3 result = new Vector3(dVector.x * rate, dVector.y * rate, transform.localPosition.z);
-        return result;
+        return new Vector3(dVector.x * rate, dVector.y * rate, transform.localPosition.z);
     }
     private Vector3 correctForce(Vector3 force) {
         if (force.magnitude > forceLimit) {

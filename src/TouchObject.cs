@@ -34,8 +34,7 @@ public class TouchObject : ObjBase {
         if (cam == null)
             cam = Camera.current;
 
-        float rate = cam.orthographicSize * 2 / Screen.height;
-        return rate;
+        return cam.orthographicSize * 2 / Screen.height;
     }
 
     public static Vector2 screenToWorld2(Vector2 screenXY)
