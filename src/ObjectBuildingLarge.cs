@@ -63,8 +63,8 @@ public class ObjectBuildingLarge : ObjectBuilding {
 			GameObject objI = (GameObject)items[i];
 			if(objI.transform.position.y <= yMin)
 			{
-				ObjectExplosion3D objI_ObjectExplosion3D = objI.GetComponent<ObjectExplosion3D>();
-				if(objI_ObjectExplosion3D != null) objI_ObjectExplosion3D.groundTag = null;
+				ObjectExplosion3D explosion = objI.GetComponent<ObjectExplosion3D>();
+				if(explosion != null) explosion.groundTag = null;
 			}
 		}
 	}
@@ -96,10 +96,10 @@ public class ObjectBuildingLarge : ObjectBuilding {
 				{
 					obj.GetComponent<Rigidbody>().WakeUp();
 				}
-				if(!prevoiusExist(n))
+				if(!previousExist(n))
 				{
-					ObjectExplosion3D obj_ObjectExplosion3D = obj.GetComponent<ObjectExplosion3D>();
-					if(obj_ObjectExplosion3D != null) obj_ObjectExplosion3D.groundTag = null;
+					ObjectExplosion3D explosion = obj.GetComponent<ObjectExplosion3D>();
+					if(explosion != null) explosion.groundTag = null;
 					for(int i=0; i<items.Count; i++)
 					{
 						GameObject objI = (GameObject)items[i];
@@ -107,8 +107,8 @@ public class ObjectBuildingLarge : ObjectBuilding {
 						{
 							if(Mathf.Abs(objI.transform.position.y - obj.transform.position.y) < 0.1f)
 							{
-								obj_ObjectExplosion3D = objI.GetComponent<ObjectExplosion3D>();
-								if(obj_ObjectExplosion3D != null) obj_ObjectExplosion3D.groundTag = null;
+								explosion = objI.GetComponent<ObjectExplosion3D>();
+								if(explosion != null) explosion.groundTag = null;
 							}
 						}
 					}
@@ -126,7 +126,7 @@ public class ObjectBuildingLarge : ObjectBuilding {
 		}
 	}
 
-	private bool prevoiusExist(int n)
+	private bool previousExist(int n)
 	{
 		bool result = false;
 		for(int i=0; i<n; i++)
@@ -169,7 +169,7 @@ public class ObjectBuildingLarge : ObjectBuilding {
 			itemCount++;
 			if(countAction != null)
 			{
-				float rate = 1.0f / (float)items.Count;
+				float rate = 1.0f / items.Count;
 				countAction(rate);
 			}
 			if(itemCount >= items.Count)
