@@ -45,7 +45,7 @@ public class ObjectMove : ObjBase {
 		
 		if (accelerationRate != 0 && onMove) {
 			Vector3 accel = Input.acceleration;
-			Vector3 deltaPos = (Vector3)((moveTo-moveFrom)/moveTime*accelerationRate);
+			Vector3 deltaPos = (moveTo-moveFrom)/moveTime*accelerationRate;
 			deltaPos.x *= accel.x;
 			deltaPos.y *= accel.y;
 			
@@ -74,7 +74,7 @@ public class ObjectMove : ObjBase {
 		
 		transform.localPosition = new Vector3(tx, ty, transform.localPosition.z);
 		
-		Vector2 pos = (Vector2) transform.localPosition;	
+		Vector2 pos = transform.localPosition;	
 		
 		float segmentTo = (pos - moveFrom).magnitude /(moveTo - moveFrom).magnitude;
 		float scale = scaleFrom + ((scaleTo-scaleFrom) * segmentTo);

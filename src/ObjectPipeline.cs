@@ -10,7 +10,7 @@ public class ObjectPipeline : ObjBase {
 		for(int i=0; i<transform.childCount; i++){
 			GameObject child = transform.GetChild(i).gameObject;
 			if(child.tag!="STATIC"){
-				ObjectRotorTap objRT = (ObjectRotorTap)child.AddComponent<ObjectRotorTap>();
+				ObjectRotorTap objRT = child.AddComponent<ObjectRotorTap>();
 				objRT.randomStartRotation = true;
 				objRT.delayTap = 0.5f;
 				if(pipes==null){
@@ -38,7 +38,7 @@ public class ObjectPipeline : ObjBase {
 	}
 
 	void addScaler(GameObject obj){
-		ObjectScale objS = (ObjectScale)obj.AddComponent<ObjectScale>();
+		ObjectScale objS = obj.AddComponent<ObjectScale>();
 		objS.scaleTo = 1.2f;
 		objS.scaleTime = 0.5f;
 		objS.startOnAwake = true;

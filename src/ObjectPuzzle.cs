@@ -26,9 +26,9 @@ public class ObjectPuzzle : ObjBase {
 			if(segs[i].GetComponent<Collider>()==null){
 				segs[i].AddComponent<BoxCollider>();
 			}
-			TouchObject segTouch = (TouchObject)segs[i].GetComponent<TouchObject>();
+			TouchObject segTouch = segs[i].GetComponent<TouchObject>();
 			if(segTouch==null){
-				segTouch = (TouchObject)segs[i].AddComponent<TouchObject>();
+				segTouch = segs[i].AddComponent<TouchObject>();
 			}
 			segTouch.onTouchActionExternId = onTouchSeg;
 			if(i>0){

@@ -21,7 +21,7 @@ public class ObjectRotorTap : TouchObject {
 		if(randomStartRotation){
 			int num = Mathf.FloorToInt(360/angleStep);
 			int i = Random.Range(1, num);
-			float ang = ((float)i)*angleStep;
+			float ang = i*angleStep;
 			RotateOn(ang, 0);
 		}else{
 			startTime = Time.time;

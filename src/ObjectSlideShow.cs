@@ -135,7 +135,7 @@ public class ObjectSlideShow : TouchObject {
 		string slideName = slideNames[n];
 		GameObject slide1 = Resources.Load(slideName) as GameObject;
 		if (slide1 != null) {
-			sl = (GameObject)Instantiate(slide1, transform.position, transform.rotation);
+			sl = Instantiate(slide1, transform.position, transform.rotation);
 			sl.transform.parent = transform;
 		}
 		return sl;

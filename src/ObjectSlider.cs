@@ -124,7 +124,7 @@ public class ObjectSlider : TouchObject {
     string slideName = this.slideName + n.ToString();
     GameObject slide1 = Resources.Load(slideName) as GameObject;
     if (slide1 != null) {
-		sl = (GameObject)Instantiate(slide1, transform.position, transform.rotation);
+		sl = Instantiate(slide1, transform.position, transform.rotation);
 		sl.transform.parent = transform;
 	}
   	return sl;

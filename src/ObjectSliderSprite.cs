@@ -130,7 +130,7 @@ public class ObjectSliderSprite : TouchObject {
 	SpriteTextureMap2D stm = slide1.GetComponent<SpriteTextureMap2D>();
 	stm.setPictureName(slideName);
     if (slide1.GetComponent<MeshFilter>().mesh != null) {
-		sl = (GameObject)Instantiate(slide1, transform.position, transform.rotation);
+		sl = Instantiate(slide1, transform.position, transform.rotation);
 		sl.transform.parent = transform;
 	}
 	Destroy(slide1);

@@ -28,7 +28,7 @@ public class ObjectSmoke3D : ObjBase {
   }
 
   private GameObject generateCloud() {
-      GameObject cloud = Instantiate(sampleProto, transform.position, transform.rotation) as GameObject;
+      GameObject cloud = Instantiate(sampleProto, transform.position, transform.rotation);
       cloud.transform.parent = transform;
 
       cloud.transform.localScale *= sampleScaleFrom  * (1 + Random.Range(-0.2f, 0.2f));

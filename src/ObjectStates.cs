@@ -52,7 +52,7 @@ public class ObjectStates : ObjBase {
 	    GameObject st = null;
 		GameObject state1 = Resources.Load(stateName) as GameObject;
 		if (state1 != null) {
-			st = (GameObject)Instantiate(state1, transform.position, transform.rotation);
+			st = Instantiate(state1, transform.position, transform.rotation);
 			st.transform.parent = gameObject.transform;
 		}
   		return st;
