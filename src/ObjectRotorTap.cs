@@ -19,8 +19,8 @@ public class ObjectRotorTap : TouchObject {
 
 	void Start () {
 		if(randomStartRotation){
-			int num = Mathf.FloorToInt(360/angleStep);
-			int i = Random.Range(1, num);
+			int stepCount = Mathf.FloorToInt(360/angleStep);
+			int i = Random.Range(1, stepCount);
 			float ang = i*angleStep;
 			RotateOn(ang, 0);
 		}else{

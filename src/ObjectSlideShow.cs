@@ -133,9 +133,9 @@ public class ObjectSlideShow : TouchObject {
 	private GameObject getSlide(int n) {
 		GameObject sl = null;
 		string slideName = slideNames[n];
-		GameObject slide1 = Resources.Load(slideName) as GameObject;
-		if (slide1 != null) {
-			sl = Instantiate(slide1, transform.position, transform.rotation);
+		GameObject prefab = Resources.Load(slideName) as GameObject;
+		if (prefab != null) {
+			sl = Instantiate(prefab, transform.position, transform.rotation);
 			sl.transform.parent = transform;
 		}
 		return sl;

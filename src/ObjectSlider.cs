@@ -122,9 +122,9 @@ public class ObjectSlider : TouchObject {
   GameObject getSlide(int n) {
     GameObject sl = null;
     string slideName = this.slideName + n.ToString();
-    GameObject slide1 = Resources.Load(slideName) as GameObject;
-    if (slide1 != null) {
-		sl = Instantiate(slide1, transform.position, transform.rotation);
+    GameObject prefab = Resources.Load(slideName) as GameObject;
+    if (prefab != null) {
+		sl = Instantiate(prefab, transform.position, transform.rotation);
 		sl.transform.parent = transform;
 	}
   	return sl;

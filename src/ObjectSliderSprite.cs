@@ -124,16 +124,16 @@ public class ObjectSliderSprite : TouchObject {
   GameObject getSlide(int n) {
     GameObject sl = null;
     string slideName = this.slideName + n.ToString();
-	GameObject slide1 = new GameObject();
-	slide1.AddComponent<SpriteTextureMap2D>();
-	slide1.GetComponent<Renderer>().sharedMaterial = mat;
-	SpriteTextureMap2D stm = slide1.GetComponent<SpriteTextureMap2D>();
+	GameObject template = new GameObject();
+	template.AddComponent<SpriteTextureMap2D>();
+	template.GetComponent<Renderer>().sharedMaterial = mat;
+	SpriteTextureMap2D stm = template.GetComponent<SpriteTextureMap2D>();
 	stm.setPictureName(slideName);
-    if (slide1.GetComponent<MeshFilter>().mesh != null) {
-		sl = Instantiate(slide1, transform.position, transform.rotation);
+    if (template.GetComponent<MeshFilter>().mesh != null) {
+		sl = Instantiate(template, transform.position, transform.rotation);
 		sl.transform.parent = transform;
 	}
-	Destroy(slide1);
+	Destroy(template);
   	return sl;
   }
 

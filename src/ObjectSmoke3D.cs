@@ -37,11 +37,11 @@ public class ObjectSmoke3D : ObjBase {
        if (faceScript == null) {
         faceScript = cloud.AddComponent<ObjectFace>();
       }
-      Vector3 wind1 = wind * sampleLifeTime;
-      wind1.x *= 1 + Random.Range(0, deviationRate);
-      wind1.y *= 1 + Random.Range(0, deviationRate);
-      wind1.z *= 1 + Random.Range(0, deviationRate);
-      Vector3 newPos = cloud.transform.position + wind1;
+      Vector3 drift = wind * sampleLifeTime;
+      drift.x *= 1 + Random.Range(0, deviationRate);
+      drift.y *= 1 + Random.Range(0, deviationRate);
+      drift.z *= 1 + Random.Range(0, deviationRate);
+      Vector3 newPos = cloud.transform.position + drift;
       iTween.MoveTo(cloud, iTween.Hash("position", newPos, "time", sampleLifeTime, "easetype", "linear", "oncompletetarget", gameObject, "oncomplete", "removeSample", "oncompleteparams", cloud));
       iTween.FadeTo(cloud, iTween.Hash("alpha", sampleAlphaTo, "time", sampleLifeTime, "easetype", "linear"));
       iTween.ScaleTo(cloud, iTween.Hash("scale", Vector3.one * sampleScaleTo  * (1 + Random.Range(-0.1f, 0.1f)), "time", sampleLifeTime, "easetype", "linear"));
@@ -54,11 +54,11 @@ public class ObjectSmoke3D : ObjBase {
 
     private void Update () {
       float dTime = Time.time - lastTime;
-      int num = Mathf.FloorToInt(dTime / sampleDelay);
-      if (num > 0) {
+      int sampleCount = Mathf.FloorToInt(dTime / sampleDelay);
+      if (sampleCount > 0) {
         lastTime = Time.time;
         if (!frozen && active) {
-           for (int i = 0; i < num; i++) {
+           for (int i = 0; i < sampleCount; i++) {
              generateCloud();
             }
         }

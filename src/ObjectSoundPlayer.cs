@@ -42,17 +42,17 @@ public class ObjectSoundPlayer : TouchObject {
 	}
 
 	private void startAudio() {
-    AudioClip audioAction1 = audioAction;
+    AudioClip clip = audioAction;
     if (audioActions != null && audioActions.Length > 0) {
       if (randomizer == null) {
         randomizer = new Randomizer(0, audioActions.Length);
       }
       int i = randomizer.GetRandom();
-      audioAction1 = audioActions[i];
+      clip = audioActions[i];
     }    
     stoped = false;
    
-    this.playAudio(audioAction1);
+    this.playAudio(clip);
 	}
 
   private void stopAudio(){

@@ -50,9 +50,9 @@ public class ObjectStates : ObjBase {
 
 	GameObject getState(string stateName) {
 	    GameObject st = null;
-		GameObject state1 = Resources.Load(stateName) as GameObject;
-		if (state1 != null) {
-			st = Instantiate(state1, transform.position, transform.rotation);
+		GameObject prefab = Resources.Load(stateName) as GameObject;
+		if (prefab != null) {
+			st = Instantiate(prefab, transform.position, transform.rotation);
 			st.transform.parent = gameObject.transform;
 		}
   		return st;

@@ -31,10 +31,10 @@ public class ObjectWatches : TouchObject {
     private void Start() {
         dots = findWithNameDeep("dots");
         dots.SetActive(false);
-        ObjectPulse pp = dots.AddComponent<ObjectPulse>();
-        pp.startOnAwake = true;
-        pp.timeOn = pp.timeOff = 0.5f;
-        pp.fadeOnOff = false;
+        ObjectPulse pulse = dots.AddComponent<ObjectPulse>();
+        pulse.startOnAwake = true;
+        pulse.timeOn = pulse.timeOff = 0.5f;
+        pulse.fadeOnOff = false;
 
         // The children digit-1 to digit-4 hold hour tens, hour units, minute tens and minute
         // units, in that order.
