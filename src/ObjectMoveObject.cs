@@ -165,31 +165,31 @@ public class ObjectMoveObject : ObjBase {
 			Vector3 p0 = objNode_0.transform.localPosition;
 			Vector3 p1 = objNode_1.transform.localPosition;
 
-			Node newNode0 = null;
 			Node newNode1 = null;
+			Node newNode0 = null;
 									
 			if (nodeList!=null) {
 				foreach(Node node in nodeList) {	// find existing nodes
-					if (node.point==p0) newNode1 = node;
-					if (node.point==p1) newNode0 = node;
+					if (node.point==p0) newNode0 = node;
+					if (node.point==p1) newNode1 = node;
 				}
 				
-				if (newNode0==null) newNode0 = new Node(p1, objNode_1.name);
-				if (newNode1==null)	{ newNode1 = new Node(p0, objNode_0.name); nodeList.Add(newNode1); }
+				if (newNode1==null) newNode1 = new Node(p1, objNode_1.name);
+				if (newNode0==null)	{ newNode0 = new Node(p0, objNode_0.name); nodeList.Add(newNode0); }
 				
-				newNode1.addNode(newNode0);
 				newNode0.addNode(newNode1);
+				newNode1.addNode(newNode0);
 			}
 			else {
 				nodeList = new ArrayList();
 				
-				newNode1 = new Node(p0, objNode_0.name);
-				newNode0 = new Node(p1, objNode_1.name);
+				newNode0 = new Node(p0, objNode_0.name);
+				newNode1 = new Node(p1, objNode_1.name);
 				
-				newNode1.addNode(newNode0);
 				newNode0.addNode(newNode1);
+				newNode1.addNode(newNode0);
 				
-				nodeList.Add(newNode1);
+				nodeList.Add(newNode0);
 			}
 		}
 		

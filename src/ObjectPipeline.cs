@@ -24,14 +24,14 @@ public class ObjectPipeline : ObjBase {
 
 	void Update () {
 		if(pipes!=null){
-			int zeroNumber = 0;
+			int rotatedCount = 0;
 			for(int i=0; i<pipes.Count; i++){
 				ObjectRotorTap objRT = (ObjectRotorTap)pipes[i];
 				if(objRT.isRotated()){
-					zeroNumber++;
+					rotatedCount++;
 				}
 			}
-			if(zeroNumber==0){
+			if(rotatedCount==0){
 				onComplete();
 			}
 		}
