@@ -14,7 +14,7 @@ public class ObjectSoundPlayer : TouchObject {
 
   private Randomizer randomizer;
 
-  private bool stoped;
+  private bool stopped;
 
   private float nextPlayTime = -1f;
      
@@ -26,7 +26,7 @@ public class ObjectSoundPlayer : TouchObject {
 
 	protected override void Update_This() {
     if ((GetComponent<AudioSource>() != null) && !GetComponent<AudioSource>().isPlaying) {
-        if (loop && !stoped) {
+        if (loop && !stopped) {
           if (nextPlayTime < 0) {
             nextPlayTime = Time.time + Random.Range(pauseMin, pauseMax);
           }
@@ -34,8 +34,8 @@ public class ObjectSoundPlayer : TouchObject {
             startAudio();
             nextPlayTime = -1f;
           }
-        } else if (!stoped) {
-          stoped = true;
+        } else if (!stopped) {
+          stopped = true;
           SendMessage(onFinishMessage);
         }
     }
@@ -50,13 +50,13 @@ public class ObjectSoundPlayer : TouchObject {
       int i = randomizer.GetRandom();
       clip = audioActions[i];
     }    
-    stoped = false;
+    stopped = false;
    
     this.playAudio(clip);
 	}
 
   private void stopAudio(){
-    if (loop) stoped = true; // a stopped loop waits for the start message
+    if (loop) stopped = true; // a stopped loop waits for the start message
     if (GetComponent<AudioSource>() != null) {
        GetComponent<AudioSource>().Stop();
     }
