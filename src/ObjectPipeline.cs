@@ -10,7 +10,7 @@ public class ObjectPipeline : ObjBase {
 		for(int i=0; i<transform.childCount; i++){
 			GameObject child = transform.GetChild(i).gameObject;
 			if(child.tag!="STATIC"){
-				ObjectRotorTap objRT = (ObjectRotorTap)child.AddComponent<ObjectRotorTap>();
+				ObjectRotorTap objRT = child.AddComponent<ObjectRotorTap>();
 				objRT.randomStartRotation = true;
 				objRT.delayTap = 0.5f;
 				if(pipes==null){
@@ -24,21 +24,21 @@ public class ObjectPipeline : ObjBase {
 
 	void Update () {
 		if(pipes!=null){
-			int zeroNumber = 0;
+			int rotatedCount = 0;
 			for(int i=0; i<pipes.Count; i++){
 				ObjectRotorTap objRT = (ObjectRotorTap)pipes[i];
 				if(objRT.isRotated()){
-					zeroNumber++;
+					rotatedCount++;
 				}
 			}
-			if(zeroNumber==0){
+			if(rotatedCount==0){
 				onComplete();
 			}
 		}
 	}
 
 	void addScaler(GameObject obj){
-		ObjectScale objS = (ObjectScale)obj.AddComponent<ObjectScale>();
+		ObjectScale objS = obj.AddComponent<ObjectScale>();
 		objS.scaleTo = 1.2f;
 		objS.scaleTime = 0.5f;
 		objS.startOnAwake = true;

@@ -19,9 +19,9 @@ public class ObjectRotorTap : TouchObject {
 
 	void Start () {
 		if(randomStartRotation){
-			int num = Mathf.FloorToInt(360/angleStep);
-			int i = Random.Range(1, num);
-			float ang = ((float)i)*angleStep;
+			int stepCount = Mathf.FloorToInt(360/angleStep);
+			int i = Random.Range(1, stepCount);
+			float ang = i*angleStep;
 			RotateOn(ang, 0);
 		}else{
 			startTime = Time.time;

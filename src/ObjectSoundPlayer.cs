@@ -14,7 +14,7 @@ public class ObjectSoundPlayer : TouchObject {
 
   private Randomizer randomizer;
 
-  private bool stoped;
+  private bool stopped;
 
   private float nextPlayTime = -1f;
      
@@ -26,7 +26,7 @@ public class ObjectSoundPlayer : TouchObject {
 
 	protected override void Update_This() {
     if ((GetComponent<AudioSource>() != null) && !GetComponent<AudioSource>().isPlaying) {
-        if (loop && !stoped) {
+        if (loop && !stopped) {
           if (nextPlayTime < 0) {
             nextPlayTime = Time.time + Random.Range(pauseMin, pauseMax);
           }
@@ -34,29 +34,29 @@ public class ObjectSoundPlayer : TouchObject {
             startAudio();
             nextPlayTime = -1f;
           }
-        } else if (!stoped) {
-          stoped = true;
+        } else if (!stopped) {
+          stopped = true;
           SendMessage(onFinishMessage);
         }
     }
 	}
 
 	private void startAudio() {
-    AudioClip audioAction1 = audioAction;
+    AudioClip clip = audioAction;
     if (audioActions != null && audioActions.Length > 0) {
       if (randomizer == null) {
         randomizer = new Randomizer(0, audioActions.Length);
       }
       int i = randomizer.GetRandom();
-      audioAction1 = audioActions[i];
+      clip = audioActions[i];
     }    
-    stoped = false;
+    stopped = false;
    
-    this.playAudio(audioAction1);
+    this.playAudio(clip);
 	}
 
   private void stopAudio(){
-    if (loop) stoped = true; // a stopped loop waits for the start message
+    if (loop) stopped = true; // a stopped loop waits for the start message
     if (GetComponent<AudioSource>() != null) {
        GetComponent<AudioSource>().Stop();
     }
